@@ -1,0 +1,9 @@
+namespace WelvoTec.UI.Core.Common;
+
+internal enum ProfilerTimeFormat
+{
+    Percent,
+    Ticks,
+    Milliseconds,
+    Seconds
+}

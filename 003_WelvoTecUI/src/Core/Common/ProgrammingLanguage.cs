@@ -1,0 +1,8 @@
+namespace WelvoTec.UI.Core.Common;
+
+internal enum ProgrammingLanguage
+{
+    CSharp,
+    VisualBasic,
+    FSharp
+}

@@ -1,0 +1,11 @@
+namespace WelvoTec.UI.Core.Converters;
+
+internal enum ComparisonOperator
+{
+    Equal,
+    NotEqual,
+    GreaterThan,
+    GreaterThanOrEqual,
+    LessThan,
+    LessThanOrEqual
+}

@@ -1,0 +1,10 @@
+namespace WelvoTec.UI.Core.Mvvm;
+
+internal interface IProgressInfo
+{
+    string? Description { get; }
+
+    double Value { get; }
+
+    bool IsIndeterminate { get; }
+}

@@ -1,0 +1,7 @@
+namespace WelvoTec.UI.Modules.Activation.Interfaces;
+
+internal enum ActivationMode
+{
+    Trial,
+    LicenseKey
+}

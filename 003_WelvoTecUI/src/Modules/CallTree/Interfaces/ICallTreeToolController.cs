@@ -1,0 +1,6 @@
+namespace WelvoTec.UI.Modules.CallTree.Interfaces;
+
+internal interface ICallTreeToolController
+{
+    bool IsActive { get; set; }
+}

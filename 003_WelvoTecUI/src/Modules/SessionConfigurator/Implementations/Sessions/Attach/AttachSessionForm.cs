@@ -1,0 +1,48 @@
+using System.CodeDom.Compiler;
+using System.Diagnostics.CodeAnalysis;
+using FluentValidation.Results;
+using WelvoTec.Foundation.Session;
+using WelvoTec.UI.Core.Mvvm;
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.Attach;
+
+namespace WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions.Attach;
+
+/// <summary>
+/// Represents the base class of classes defining a session form for attach profiling session.
+/// </summary>
+internal abstract class AttachSessionForm : SessionForm, IAttachSessionForm
+{
+    #region Public Methods
+
+    /// <inheritdoc/>
+    /// <exception cref="ArgumentNullException">
+    /// <paramref name="sessionOptions"/> is <see langword="null"/>.
+    /// </exception>
+    public override void LoadSessionOptions(ProfilerSessionOptions sessionOptions)
+    {
+        // The cast throws InvalidCastException for options of another type; callers are expected
+        // to check CanLoadSessionOptions first.
+        ArgumentNullException.ThrowIfNull(sessionOptions);
+        var attachOptions = (AttachSessionOptions)sessionOptions;
+        base.LoadSessionOptions(sessionOptions);
+    }
+
+    #endregion
+
+    #region Protected Methods
+
+    /// <inheritdoc/>
+    /// <exception cref="ArgumentNullException">
+    /// <paramref name="sessionOptions"/> is <see langword="null"/>.
+    /// </exception>
+    protected override void FillSessionOptions(ProfilerSessionOptions sessionOptions)
+    {
+        // This cast also requires AttachSessionOptions, which is the type CreateSessionOptions in
+        // the subclasses produces.
+        ArgumentNullException.ThrowIfNull(sessionOptions);
+        var attachOptions = (AttachSessionOptions)sessionOptions;
+        base.FillSessionOptions(sessionOptions);
+    }
+
+    #endregion
+}

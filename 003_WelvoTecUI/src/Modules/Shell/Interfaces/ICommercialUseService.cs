@@ -1,0 +1,6 @@
+namespace WelvoTec.UI.Modules.Shell.Interfaces;
+
+internal interface ICommercialUseService
+{
+  bool IsCommercialUse();
+}

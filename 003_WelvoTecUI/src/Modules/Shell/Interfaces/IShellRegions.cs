@@ -1,0 +1,10 @@
+using System.Windows.Controls;
+using ActiproSoftware.Windows.Controls.Bars;
+
+namespace WelvoTec.UI.Modules.Shell.Interfaces;
+
+internal interface IShellRegions
+{
+  Ribbon Ribbon { get; set; }
+  Control ThreadSelector { get; set; }
+}

@@ -1,0 +1,6 @@
+namespace WelvoTec.UI.Modules.Timeline.Interfaces;
+
+internal interface ITimelineController
+{
+  bool IsActive { get; set; }
+}

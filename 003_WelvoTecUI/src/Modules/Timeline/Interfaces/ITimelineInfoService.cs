@@ -1,0 +1,9 @@
+using System.ComponentModel;
+
+namespace WelvoTec.UI.Modules.Timeline.Interfaces;
+
+internal interface ITimelineInfoService : INotifyPropertyChanged
+{
+  bool HasSession { get; }
+  DateTimeOffset? SessionStartTime { get; }
+}

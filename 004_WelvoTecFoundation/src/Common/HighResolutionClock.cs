@@ -1,0 +1,58 @@
+using System.Runtime.InteropServices;
+
+namespace WelvoTec.Foundation.Common;
+
+/// <summary>
+/// Wraps the Windows performance counter; raw counts become seconds only after dividing by
+/// Frequency.
+/// </summary>
+public static class HighResolutionClock
+{
+    [DllImport("kernel32.dll")]
+    static extern bool QueryPerformanceCounter(out long value);
+
+    [DllImport("kernel32.dll")]
+    static extern bool QueryPerformanceFrequency(out long value);
+
+    public static long Frequency { get; }
+
+    /// <summary>
+    /// The frequency is read once, when the class is first used; a failure surfaces as a type
+    /// initialization error on every later access.
+    /// </summary>
+    static HighResolutionClock()
+    {
+        if (!QueryPerformanceFrequency(out var value))
+        {
+            throw new NotSupportedException("QueryPerformanceFrequency is not supported.");
+        }
+
+        Frequency = value;
+    }
+
+    public static long Counter
+    {
+        get
+        {
+            if (!QueryPerformanceCounter(out var value))
+            {
+                throw new NotSupportedException("QueryPerformanceCounter is not supported.");
+            }
+
+            return value;
+        }
+    }
+
+    public static PreciseTimeSpan CounterAsPreciseTimeSpan
+    {
+        get
+        {
+            var counter = Counter;
+            // Example: a counter of 30,000,000 at a frequency of 10,000,000 gives 3.0 seconds.
+            // FromSeconds rounds this to whole milliseconds.
+            double seconds = (double)counter / Frequency;
+            return PreciseTimeSpan.FromSeconds(seconds);
+        }
+    }
+
+}

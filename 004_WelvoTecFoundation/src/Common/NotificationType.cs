@@ -1,0 +1,11 @@
+namespace WelvoTec.Foundation.Common;
+
+public enum NotificationType
+{
+    /// <summary>
+    /// Severity of a user notification.
+    /// </summary>
+    Information,
+    Warning,
+    Error
+}

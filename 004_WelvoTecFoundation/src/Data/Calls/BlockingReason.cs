@@ -1,0 +1,13 @@
+namespace WelvoTec.Foundation.Data.Calls;
+
+/// <summary>
+/// Categories for why a Blocking call waited.
+/// </summary>
+public enum BlockingReason
+{
+    Synchronization,
+    Sleep,
+    InputOutput,
+    WindowMessage,
+    Unknown
+}

@@ -1,0 +1,11 @@
+global using SnapshotTree = WelvoTec.Shared.RedBlackTree<WelvoTec.Foundation.Data.Entities.SnapshotRow>;
+
+namespace WelvoTec.Foundation.Data.Reading;
+
+public interface ISnapshotReader : IProfilingReader
+{
+    /// <summary>
+    /// Null when no snapshots have been recorded.
+    /// </summary>
+    long? GetMaxSnapshotId();
+}

@@ -1,0 +1,9 @@
+namespace WelvoTec.Foundation.Services;
+
+public interface ITrackingInfo
+{
+    /// <summary>
+    /// Null when no user id is available.
+    /// </summary>
+    string? UserId { get; }
+}
