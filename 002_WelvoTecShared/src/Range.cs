@@ -2,10 +2,10 @@ using System.Runtime.CompilerServices;
 
 namespace WelvoTec.Shared;
 
-public readonly struct Range<T> : IEquatable<Range<T>> where T : IEquatable<T>
+public readonly struct Range<T>(T begin, T end) : IEquatable<Range<T>> where T : IEquatable<T>
 {
-    public T Begin { get; }
-    public T End { get; }
+    public T Begin { get; } = begin;
+    public T End { get; } = end;
 
     /// <summary>
     /// Both bounds must match; no ordering between Begin and End is enforced.
