@@ -1,4 +1,4 @@
-using WelvoTec.Shared.Exceptions;
+using static WelvoTec.Shared.Exceptions;
 
 namespace WelvoTec.Foundation.Common;
 

@@ -1,6 +1,6 @@
 using Microsoft.Data.Sqlite;
 
-using WelvoTec.Shared.Exceptions;
+using static WelvoTec.Shared.Exceptions;
 
 namespace WelvoTec.Foundation.Data
 {

@@ -10,7 +10,7 @@ internal static class ProtobufHelper
     /// A null ByteString gives null; otherwise the span must hold exactly 16 bytes or the Guid
     /// constructor throws.
     /// </summary>
-    public static Guid? ToGuid(ByteString bytes)
+    public static Guid? ToGuid(this ByteString bytes)
     {
         if (bytes is null)
         {
@@ -23,7 +23,7 @@ internal static class ProtobufHelper
     /// <summary>
     /// Protobuf strings cannot be null, so an empty string stands for an absent value.
     /// </summary>
-    public static string? EmptyStringToNull(string input)
+    public static string? EmptyStringToNull(this string input)
     {
         if (string.IsNullOrEmpty(input))
         {
@@ -33,7 +33,7 @@ internal static class ProtobufHelper
         return input;
     }
 
-    public static Duration? ToDuration(TimeSpan? timeSpan)
+    public static Duration? ToDuration(this TimeSpan? timeSpan)
     {
         if (timeSpan is not { } span)
         {

@@ -1,5 +1,5 @@
 using System.Text;
-using WelvoTec.Shared.Exceptions;
+using static WelvoTec.Shared.Exceptions;
 
 namespace WelvoTec.Foundation.Session;
 

@@ -1,5 +1,5 @@
 using WelvoTec.Foundation.Common;
-using WelvoTec.Shared.Exceptions;
+using static WelvoTec.Shared.Exceptions;
 using WelvoTec.UI.Core.Common;
 
 namespace WelvoTec.UI.Core.Helpers;

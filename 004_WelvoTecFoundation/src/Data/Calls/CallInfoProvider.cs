@@ -1,6 +1,6 @@
 using WelvoTec.Foundation.Data.Entities;
 using WelvoTec.Foundation.Data.Objects;
-using WelvoTec.Shared.Exceptions;
+using static WelvoTec.Shared.Exceptions;
 
 namespace WelvoTec.Foundation.Data.Calls;
 

@@ -6,7 +6,7 @@ namespace WelvoTec.Foundation.Data.Metadata;
 
 internal static class MetadataHelper
 {
-    public static TableIndex GetTokenType(int token)
+    public static TableIndex GetTokenType(this int token)
     {
         // The top byte of a token is its table; the unsigned shift keeps it in range: 0x06000001
         // gives 0x06.

@@ -1,5 +1,5 @@
 using JetBrains.Annotations;
-using WelvoTec.Shared.Exceptions;
+using static WelvoTec.Shared.Exceptions;
 using WelvoTec.UI.Core.Services.Interfaces;
 
 namespace WelvoTec.UI.Core.Services.Implementations;

@@ -4,7 +4,7 @@ using System.Windows;
 
 using WelvoTec.Foundation.Data.Calls;
 using WelvoTec.Foundation.Data.Metadata;
-using WelvoTec.Shared.Exceptions;
+using static WelvoTec.Shared.Exceptions;
 using WelvoTec.UI.Modules.CallGrid.Views;
 using WelvoTec.UI.Modules.TreeList.Implementations;
 using WelvoTec.UI.Modules.TreeList.Interfaces;

@@ -1,5 +1,5 @@
 using WelvoTec.Foundation.Data.StringGeneration;
-using WelvoTec.Shared.Exceptions;
+using static WelvoTec.Shared.Exceptions;
 using WelvoTec.UI.Core.Common;
 using WelvoTec.UI.Modules.Data.Interfaces;
 using WelvoTec.UI.Modules.Session.Interfaces;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using WelvoTec.Foundation.Data.Objects;
 using WelvoTec.Shared;
-using WelvoTec.Shared.Exceptions;
+using static WelvoTec.Shared.Exceptions;
 
 namespace WelvoTec.Foundation.Data.Metadata.Signatures;
 

@@ -1,5 +1,5 @@
 using System;
-using WelvoTec.Shared.Exceptions;
+using static WelvoTec.Shared.Exceptions;
 
 namespace WelvoTec.Foundation.Data.Metadata.Signatures;
 

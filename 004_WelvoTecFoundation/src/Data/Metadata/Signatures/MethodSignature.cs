@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.Reflection.Metadata;
 using WelvoTec.Foundation.Data.Objects;
 using WelvoTec.Shared;
-using WelvoTec.Shared.Exceptions;
+using static WelvoTec.Shared.Exceptions;
 
 namespace WelvoTec.Foundation.Data.Metadata.Signatures;
 

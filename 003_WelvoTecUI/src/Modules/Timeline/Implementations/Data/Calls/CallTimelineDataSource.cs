@@ -9,7 +9,7 @@ using WelvoTec.UI.Modules.Data.Interfaces;
 using WelvoTec.UI.Modules.Session.Interfaces;
 using WelvoTec.UI.Modules.Timeline.Implementations.Data.Snapshots;
 using WelvoTec.Foundation.Common;
-using WelvoTec.Shared.Exceptions;
+using static WelvoTec.Shared.Exceptions;
 
 namespace WelvoTec.UI.Modules.Timeline.Implementations.Data.Calls;
 

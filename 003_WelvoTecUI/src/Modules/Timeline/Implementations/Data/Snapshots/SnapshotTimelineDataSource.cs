@@ -3,7 +3,7 @@ using WelvoTec.Foundation.Data;
 using WelvoTec.UI.Modules.Data.Interfaces;
 using WelvoTec.UI.Modules.Session.Interfaces;
 using WelvoTec.UI.Modules.Timeline.Interfaces.Data;
-using WelvoTec.Shared.Exceptions;
+using static WelvoTec.Shared.Exceptions;
 
 namespace WelvoTec.UI.Modules.Timeline.Implementations.Data.Snapshots;
 
