@@ -3,8 +3,8 @@ using System.Runtime.InteropServices;
 namespace WelvoTec.Foundation.Common;
 
 /// <summary>
-/// Wraps the Windows performance counter; raw counts become seconds only after dividing by
-/// Frequency.
+/// Wraps the Windows performance counter (elsewhere the system's monotonic clock, through
+/// Stopwatch); raw counts become seconds only after dividing by Frequency.
 /// </summary>
 public static class HighResolutionClock
 {
@@ -22,18 +22,29 @@ public static class HighResolutionClock
     /// </summary>
     static HighResolutionClock()
     {
-        if (!QueryPerformanceFrequency(out var value))
+        if (!OperatingSystem.IsWindows())
+        {
+            Frequency = System.Diagnostics.Stopwatch.Frequency;
+        }
+        else if (!QueryPerformanceFrequency(out var value))
         {
             throw new NotSupportedException("QueryPerformanceFrequency is not supported.");
         }
-
-        Frequency = value;
+        else
+        {
+            Frequency = value;
+        }
     }
 
     public static long Counter
     {
         get
         {
+            if (!OperatingSystem.IsWindows())
+            {
+                return System.Diagnostics.Stopwatch.GetTimestamp();
+            }
+
             if (!QueryPerformanceCounter(out var value))
             {
                 throw new NotSupportedException("QueryPerformanceCounter is not supported.");

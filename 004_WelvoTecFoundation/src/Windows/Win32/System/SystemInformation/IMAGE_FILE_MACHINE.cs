@@ -1,0 +1,9 @@
+using System.CodeDom.Compiler;
+
+namespace Windows.Win32.System.SystemInformation;
+
+[GeneratedCode("Microsoft.Windows.CsWin32", "0.3.275+02bc0c298e.RR")]
+internal enum IMAGE_FILE_MACHINE : ushort
+{
+    IMAGE_FILE_MACHINE_UNKNOWN = 0,
+}

@@ -1,0 +1,11 @@
+// Stand-in for IIS's Microsoft.Web.Administration (not served): works on an applicationHost.config file; it finds no IIS here.
+namespace Microsoft.Web.Administration;
+
+public enum ObjectState
+{
+    Starting,
+    Started,
+    Stopping,
+    Stopped,
+    Unknown,
+}

@@ -1,0 +1,7 @@
+// Stand-in for IIS's Microsoft.Web.Administration (not served): works on an applicationHost.config file; it finds no IIS here.
+namespace Microsoft.Web.Administration;
+
+public sealed class VirtualDirectory : ConfigurationElement
+{
+    public string? PhysicalPath => this["physicalPath"] as string;
+}
