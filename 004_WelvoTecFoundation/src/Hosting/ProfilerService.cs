@@ -147,7 +147,7 @@ internal class ProfilerService : Rpc.ProfilerService.ProfilerServiceBase
 
         // The wire level is cast straight to LogLevel, so the sender must use the same numeric
         // levels.
-        Logger.Log((LogLevel)request.Level, eventId, request.Message, values);
+        Logger.Log((Microsoft.Extensions.Logging.LogLevel)request.Level, eventId, request.Message, values);
 
         return Task.FromResult(new LogResponse());
     }

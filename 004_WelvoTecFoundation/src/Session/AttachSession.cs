@@ -151,7 +151,7 @@ public abstract class AttachSession : ProfilerSession
         {
             attachResults = await triggerClient.AttachToProcessAsync(
                 processId: processId,
-                callbackGuid: ProfilerCore.SamplingCallbackGuid,
+                profilerCallback: ProfilerCore.SamplingCallbackGuid,
                 clientData: attachClientData,
                 timeout: AttachTimeout,
                 cancellationToken: cancellationToken).ConfigureAwait(false);

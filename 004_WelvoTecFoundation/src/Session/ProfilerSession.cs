@@ -112,7 +112,7 @@ public abstract class ProfilerSession : IAsyncDisposable, IProfilerServiceContex
         {
             // A session can be started only once. A session that failed to start ends up Completed
             // and cannot be started again.
-            if (this.Status != ProfilerSessionStatus.NotStarted)
+            if (this.Status != ProfilerSessionStatus.Created)
             {
                 throw new InvalidOperationException("Session has already been started.");
             }

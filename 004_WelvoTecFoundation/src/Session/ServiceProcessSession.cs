@@ -107,7 +107,7 @@ public abstract class ServiceProcessSession : ProfilerSession
 			if (timeoutCts.IsCancellationRequested)
 			{
 				Notify(string.Format(Strings.WindowsServiceTimeout, message), NotificationType.Error);
-				throw new TimeoutException("The service is taking too long to start or stop. You may try to increase the service timeout in your session options.", ex);
+				throw new System.TimeoutException("The service is taking too long to start or stop. You may try to increase the service timeout in your session options.", ex);
 			}
 
 			Notify(string.Format(Strings.WindowsServiceStartFailed, message), NotificationType.Error);
