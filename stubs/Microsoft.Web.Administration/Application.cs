@@ -8,5 +8,7 @@ public sealed class Application : ConfigurationElement
 {
     public string? Path => this["path"] as string;
 
+    public string? ApplicationPoolName => this["applicationPool"] as string;
+
     public VirtualDirectoryCollection VirtualDirectories => As<VirtualDirectoryCollection>();
 }
