@@ -9,7 +9,7 @@ namespace WelvoTec.Foundation.Hosting.Rpc {
   /// host: the service name, the marshallers, the method descriptors, the server base class and the
   /// binding helpers.
   /// </summary>
-  internal static class ProfilerService
+  internal static partial class ProfilerService
   {
     /// <summary>
     /// This is the fully qualified service name sent on the wire. Client and server route calls by

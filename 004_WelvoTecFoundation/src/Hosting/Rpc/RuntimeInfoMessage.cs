@@ -72,7 +72,7 @@ internal sealed class RuntimeInfoMessage : IMessage<RuntimeInfoMessage>, IEquata
     private int clrInstanceId_;
     /// <summary>Field number for the "clrInstanceId" field.</summary>
     public const int ClrInstanceIdFieldNumber = 5;
-    private global::WelvoTec.Foundation.Hosting.Rpc.RuntimePlatform runtimePlatform_ = global::WelvoTec.Foundation.Hosting.Rpc.RuntimePlatform.Unknown;
+    private global::WelvoTec.Foundation.Hosting.Rpc.RuntimePlatform runtimePlatform_ = global::WelvoTec.Foundation.Hosting.Rpc.RuntimePlatform.X86;
     /// <summary>Field number for the "runtimePlatform" field.</summary>
     public const int RuntimePlatformFieldNumber = 6;
     private global::WelvoTec.Foundation.Hosting.Rpc.RuntimeType runtimeType_ = global::WelvoTec.Foundation.Hosting.Rpc.RuntimeType.Unknown;
@@ -291,7 +291,7 @@ internal sealed class RuntimeInfoMessage : IMessage<RuntimeInfoMessage>, IEquata
       hash ^= commandLineArguments_.GetHashCode();
       if (MaxProfilerInfoVersion != 0) hash ^= MaxProfilerInfoVersion.GetHashCode();
       if (ClrInstanceId != 0) hash ^= ClrInstanceId.GetHashCode();
-      if (RuntimePlatform != global::WelvoTec.Foundation.Hosting.Rpc.RuntimePlatform.Unknown) hash ^= RuntimePlatform.GetHashCode();
+      if (RuntimePlatform != global::WelvoTec.Foundation.Hosting.Rpc.RuntimePlatform.X86) hash ^= RuntimePlatform.GetHashCode();
       if (RuntimeType != global::WelvoTec.Foundation.Hosting.Rpc.RuntimeType.Unknown) hash ^= RuntimeType.GetHashCode();
       if (MajorVersion != 0) hash ^= MajorVersion.GetHashCode();
       if (MinorVersion != 0) hash ^= MinorVersion.GetHashCode();
@@ -344,7 +344,7 @@ internal sealed class RuntimeInfoMessage : IMessage<RuntimeInfoMessage>, IEquata
         output.WriteRawTag(40);
         output.WriteInt32(ClrInstanceId);
       }
-      if (RuntimePlatform != global::WelvoTec.Foundation.Hosting.Rpc.RuntimePlatform.Unknown) {
+      if (RuntimePlatform != global::WelvoTec.Foundation.Hosting.Rpc.RuntimePlatform.X86) {
         output.WriteRawTag(48);
         output.WriteEnum((int) RuntimePlatform);
       }
@@ -400,7 +400,7 @@ internal sealed class RuntimeInfoMessage : IMessage<RuntimeInfoMessage>, IEquata
       if (ClrInstanceId != 0) {
         size += 1 + global::Google.Protobuf.CodedOutputStream.ComputeInt32Size(ClrInstanceId);
       }
-      if (RuntimePlatform != global::WelvoTec.Foundation.Hosting.Rpc.RuntimePlatform.Unknown) {
+      if (RuntimePlatform != global::WelvoTec.Foundation.Hosting.Rpc.RuntimePlatform.X86) {
         size += 1 + global::Google.Protobuf.CodedOutputStream.ComputeEnumSize((int) RuntimePlatform);
       }
       if (RuntimeType != global::WelvoTec.Foundation.Hosting.Rpc.RuntimeType.Unknown) {
@@ -448,7 +448,7 @@ internal sealed class RuntimeInfoMessage : IMessage<RuntimeInfoMessage>, IEquata
       if (other.ClrInstanceId != 0) {
         ClrInstanceId = other.ClrInstanceId;
       }
-      if (other.RuntimePlatform != global::WelvoTec.Foundation.Hosting.Rpc.RuntimePlatform.Unknown) {
+      if (other.RuntimePlatform != global::WelvoTec.Foundation.Hosting.Rpc.RuntimePlatform.X86) {
         RuntimePlatform = other.RuntimePlatform;
       }
       if (other.RuntimeType != global::WelvoTec.Foundation.Hosting.Rpc.RuntimeType.Unknown) {
@@ -523,8 +523,8 @@ internal sealed class RuntimeInfoMessage : IMessage<RuntimeInfoMessage>, IEquata
         }
         case 48: {
           // The enum is cast from the raw int without a range check. A value that this build's
-          // RuntimePlatform does not define is kept as a number, not rejected or turned into
-          // Unknown.
+          // RuntimePlatform does not define is kept as a number, not rejected or replaced by the
+          // default.
           RuntimePlatform = (global::WelvoTec.Foundation.Hosting.Rpc.RuntimePlatform) input.ReadEnum();
           break;
         }
