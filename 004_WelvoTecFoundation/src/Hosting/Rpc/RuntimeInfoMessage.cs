@@ -523,8 +523,8 @@ internal sealed class RuntimeInfoMessage : IMessage<RuntimeInfoMessage>, IEquata
         }
         case 48: {
           // The enum is cast from the raw int without a range check. A value that this build's
-          // RuntimePlatform does not define is kept as a number, not rejected or turned into
-          // Unknown.
+          // RuntimePlatform does not define is kept as a number, not rejected or replaced by the
+          // default.
           RuntimePlatform = (global::WelvoTec.Foundation.Hosting.Rpc.RuntimePlatform) input.ReadEnum();
           break;
         }

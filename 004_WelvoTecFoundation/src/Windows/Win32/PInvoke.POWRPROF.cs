@@ -1,4 +1,3 @@
-using System.CodeDom.Compiler;
 using System.Runtime.InteropServices;
 
 namespace Windows.Win32;
@@ -7,7 +6,6 @@ namespace Windows.Win32;
 /// The power scheme functions that the trigger service calls, declared as the CsWin32 generator
 /// declares them (a null root power key means the default). Each returns a Win32 error code.
 /// </summary>
-[GeneratedCode("Microsoft.Windows.CsWin32", "0.3.275+02bc0c298e.RR")]
 internal static partial class PInvoke
 {
     [DllImport("POWRPROF.dll", ExactSpelling = true)]
