@@ -66,7 +66,7 @@ internal class ActivationImportFlow : IActivationImportFlow
         catch (Exception exc)
         {
             logger.LogError(exc, "Importing the activation failed.");
-            await messageBoxService.ShowErrorAsync(Strings.Activation_ActivationImportFailedMessage);
+            await messageBoxService.ShowErrorAsync(Strings.Activation_LicenseFileReadErrorMessage);
             return false;
         }
 

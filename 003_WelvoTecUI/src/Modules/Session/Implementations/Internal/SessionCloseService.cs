@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Input;
 using WelvoTec.Shared;
 using WelvoTec.UI.Core.Helpers;
-using WelvoTec.UI.Core.Properties;
 using WelvoTec.UI.Core.Services.Interfaces;
 using WelvoTec.UI.Modules.Session.Interfaces;
 using WelvoTec.UI.Modules.Session.Interfaces.Internal;

@@ -102,7 +102,7 @@ internal class SessionSaveService : ISessionSaveService
             // Two specific HResult values get the disk-full message; every other failure gets the
             // generic save error.
             if (IsDiskFullException(ex))
-                await messageBoxService.ShowErrorAsync(Strings.FileSaveDiskFullErrorMessage);
+                await messageBoxService.ShowErrorAsync(Strings.DiskFullCannotSaveMessage);
             else
                 await messageBoxService.ShowErrorAsync(Strings.FileSaveErrorMessage);
             return SessionOperationResult.Failed;

@@ -19,7 +19,6 @@ using WelvoTec.UI.Core.Helpers;
 using WelvoTec.UI.Core.Mvvm;
 using WelvoTec.UI.Modules.SessionConfigurator.Interfaces;
 using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions;
-using WelvoTec.UI.Modules.SessionConfigurator.Properties;
 
 namespace WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions;
 

@@ -2,7 +2,6 @@ using FluentValidation;
 using WelvoTec.Foundation.Session.Filtering;
 using WelvoTec.UI.Core.Mvvm;
 using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions;
-using WelvoTec.UI.Modules.SessionConfigurator.Properties;
 
 namespace WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions;
 

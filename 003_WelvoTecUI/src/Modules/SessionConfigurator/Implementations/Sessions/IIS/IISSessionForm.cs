@@ -19,7 +19,7 @@ using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.Shared;
 using WelvoTec.UI.Modules.SessionConfigurator.Views;
 using BrowserUrlModel = WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions.Shared.BrowserUrlModel;
 using IISProfilableItem = WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.IIS.IIISProfilableItem;
-using Strings = WelvoTec.UI.Modules.SessionConfigurator.Properties.Strings;
+using Strings = WelvoTec.UI.Strings;
 
 namespace WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions.IIS;
 

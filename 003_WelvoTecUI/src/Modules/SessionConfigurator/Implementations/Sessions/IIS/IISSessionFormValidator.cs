@@ -2,7 +2,7 @@ using FluentValidation;
 using WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions.ServiceProcess;
 using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions;
 using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.IIS;
-using Strings = WelvoTec.UI.Modules.SessionConfigurator.Properties.Strings;
+using Strings = WelvoTec.UI.Strings;
 
 namespace WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions.IIS;
 
