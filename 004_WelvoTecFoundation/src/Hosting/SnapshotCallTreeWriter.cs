@@ -73,9 +73,11 @@ internal class SnapshotCallTreeWriter
         InsertExceptionStatistics(nodeId, node, !found);
 
         // For example, throws of 2 and 3 on an unprofiled node add 5 to
-        // UnprofiledExceptionThrowCount.
+        // UnprofiledExceptionThrowCount. The root node holds the time and throws outside any
+        // profiled call (SnapshotWriter counts its own time as unprofiled), so it is the
+        // unprofiled node.
         var exceptionThrowCount = node.ExceptionStatistics.Sum(s => s.ThrowCount);
-        if (node.CallType == CallType.Unprofiled)
+        if (node.CallType == CallType.Root)
         {
             UnprofiledExceptionThrowCount += exceptionThrowCount;
         }

@@ -50,7 +50,7 @@ public abstract class CallTreeVisitor : ICallTreeVisitor
         // an empty tree visits nothing but still calls BeginVisit and EndVisit.
         IEnumerable<CallTreeNodeRow> nodes = callTreeNodeId.HasValue
             ? [NodeReader.GetNode(callTreeNodeId.Value)]
-            : NodeReader.GetChildren();
+            : NodeReader.GetChildren(null);
 
         foreach (CallTreeNodeRow node in nodes)
         {

@@ -1,5 +1,3 @@
-global using SnapshotTree = WelvoTec.Shared.RedBlackTree<WelvoTec.Foundation.Data.Entities.SnapshotRow>;
-
 namespace WelvoTec.Foundation.Data.Reading;
 
 public interface ISnapshotReader : IProfilingReader

@@ -5,6 +5,8 @@ using System.Reflection;
 using System.Reflection.Metadata;
 using WelvoTec.Foundation.Data.Metadata;
 using WelvoTec.Foundation.Data.Metadata.Signatures;
+using MethodDefinition = WelvoTec.Foundation.Data.Metadata.MethodDefinition;
+using Parameter = WelvoTec.Foundation.Data.Metadata.Parameter;
 
 namespace WelvoTec.Foundation.Data.StringGeneration;
 

@@ -19,7 +19,7 @@ internal class PortableSymbolReader : SymbolReader, IPortableSymbolReader
         MetadataReader = metadataReader ?? throw new ArgumentNullException(nameof(metadataReader));
         // Only portable formats are accepted, because the metadata reader is expected to hold
         // portable debug tables.
-        if (symbolFormat != SymbolFormat.PortableStandalone && symbolFormat != SymbolFormat.PortableEmbedded)
+        if (symbolFormat != SymbolFormat.PortablePdb && symbolFormat != SymbolFormat.PortableEmbedded)
             throw new ArgumentException("Invalid symbol format.", nameof(symbolFormat));
         this.SymbolFormat = symbolFormat;
         this.disposeAction = disposeAction;

@@ -134,7 +134,7 @@ namespace WelvoTec.Foundation.Data.Metadata.Signatures.Serialization {
             // PrimitiveTypeCode from System.Reflection.Metadata is byte-based. The wire value is
             // narrowed to byte before the enum cast, so the cast happens in the unchecked default
             // context.
-            return new PrimitiveTypeElement((PrimitiveTypeCode)(byte)this.PrimitiveType.TypeCode);
+            return new PrimitiveTypeElement((System.Reflection.Metadata.PrimitiveTypeCode)(byte)this.PrimitiveType.TypeCode);
         }
 
         private PointerTypeElement ToPointerTypeElement()
