@@ -66,7 +66,7 @@ public class MetadataTable
                     select Data
                     from Metadata
                     where ModuleId = @ModuleId",
-                    new {this.Module.Id})
+                    new { ModuleId = this.Module.Id })
                 .Select(r => MetadataMessage.Parser.ParseFrom(r.Data))
                 .ToList();
             
