@@ -1,5 +1,6 @@
 using Microsoft.Extensions.Logging;
 using WelvoTec.Foundation.Common;
+using WelvoTec.Foundation.Data;
 using WelvoTec.Foundation.Trigger;
 using WelvoTec.Foundation.Trigger.Rpc;
 using WelvoTec.Shared;
