@@ -56,4 +56,31 @@ public class SymbolReaderTests
         // A stream that is no symbol file is refused.
         Assert.Throws<InvalidDataException>(() => new SymbolReaderFactory().CreateReader(new MemoryStream([1, 2, 3])));
     }
+
+    [Fact]
+    public void Locator_FindsEmbeddedSymbolsOrAMatchingSymbolFile()
+    {
+        var foundation = typeof(SymbolReaderFactory).Assembly.Location;
+        var directory = Directory.CreateTempSubdirectory("welvotec-symbols-").FullName;
+        try
+        {
+            var locator = new SymbolLocator(new SymbolReaderFactory(), [directory, Path.GetDirectoryName(foundation)!],
+                Microsoft.Extensions.Logging.Abstractions.NullLogger<SymbolLocator>.Instance);
+
+            var test = locator.LocateSymbols(typeof(SymbolReaderTests).Assembly.Location)!;
+            Assert.Equal((SymbolFormat.PortableEmbedded, typeof(SymbolReaderTests).Assembly.Location), (test.Format, test.FilePath));
+
+            // The symbol file of another build, beside a copy of the module, is passed over.
+            var copy = Path.Combine(directory, Path.GetFileName(foundation));
+            File.Copy(foundation, copy);
+            File.Copy(Path.ChangeExtension(typeof(WelvoTec.Shared.Range<int>).Assembly.Location, ".pdb"), Path.ChangeExtension(copy, ".pdb"));
+            var located = locator.LocateSymbols(copy)!;
+            Assert.Equal((SymbolFormat.PortablePdb, "WelvoTec.Foundation.pdb"), (located.Format, Path.GetFileName(located.FilePath)));
+            Assert.NotEqual(Path.ChangeExtension(copy, ".pdb"), located.FilePath);
+        }
+        finally
+        {
+            Directory.Delete(directory, recursive: true);
+        }
+    }
 }
