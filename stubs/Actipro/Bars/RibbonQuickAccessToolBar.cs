@@ -1,0 +1,8 @@
+// Stand-in for ActiproSoftware's quick access toolbar.
+using System.Windows.Controls;
+
+namespace ActiproSoftware.Windows.Controls.Bars;
+
+public class RibbonQuickAccessToolBar : ToolBar
+{
+}

@@ -1,0 +1,232 @@
+// Stand-in for ActiproSoftware's TreeListBox: shows the tree below RootItem as a flat list of
+// indented rows (an item's children follow it while it is expanded), read through ItemAdapter
+// and filtered by DataFilter.
+using System.Collections;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using ActiproSoftware.Windows.Data.Filtering;
+
+namespace ActiproSoftware.Windows.Controls.Grids;
+
+public class TreeListBox : ListBox
+{
+    public static readonly DependencyProperty RootItemProperty = DependencyProperty.Register(
+        nameof(RootItem), typeof(object), typeof(TreeListBox), new PropertyMetadata(null, OnTreeChanged));
+
+    public static readonly DependencyProperty IsRootItemVisibleProperty = DependencyProperty.Register(
+        nameof(IsRootItemVisible), typeof(bool), typeof(TreeListBox), new PropertyMetadata(true, OnTreeChanged));
+
+    public static readonly DependencyProperty ItemAdapterProperty = DependencyProperty.Register(
+        nameof(ItemAdapter), typeof(TreeListBoxItemAdapter), typeof(TreeListBox), new PropertyMetadata(null, OnTreeChanged));
+
+    public static readonly DependencyProperty DataFilterProperty = DependencyProperty.Register(
+        nameof(DataFilter), typeof(IDataFilter), typeof(TreeListBox), new PropertyMetadata(null, OnDataFilterChanged));
+
+    public static readonly DependencyProperty IndentIncrementProperty = DependencyProperty.Register(
+        nameof(IndentIncrement), typeof(double), typeof(TreeListBox), new PropertyMetadata(16.0, OnTreeChanged));
+
+    public static readonly RoutedEvent FilterAppliedEvent = EventManager.RegisterRoutedEvent(
+        nameof(FilterApplied), RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(TreeListBox));
+
+    private readonly List<INotifyCollectionChanged> observedCollections = [];
+    private readonly List<INotifyPropertyChanged> observedItems = [];
+    private bool isRefreshPending;
+
+    public event RoutedEventHandler FilterApplied
+    {
+        add => AddHandler(FilterAppliedEvent, value);
+        remove => RemoveHandler(FilterAppliedEvent, value);
+    }
+
+    public event EventHandler<TreeListBoxItemMenuEventArgs>? ItemMenuRequested;
+
+    public object? RootItem { get => GetValue(RootItemProperty); set => SetValue(RootItemProperty, value); }
+
+    public bool IsRootItemVisible { get => (bool)GetValue(IsRootItemVisibleProperty); set => SetValue(IsRootItemVisibleProperty, value); }
+
+    public TreeListBoxItemAdapter? ItemAdapter { get => (TreeListBoxItemAdapter?)GetValue(ItemAdapterProperty); set => SetValue(ItemAdapterProperty, value); }
+
+    public IDataFilter? DataFilter { get => (IDataFilter?)GetValue(DataFilterProperty); set => SetValue(DataFilterProperty, value); }
+
+    public double IndentIncrement { get => (double)GetValue(IndentIncrementProperty); set => SetValue(IndentIncrementProperty, value); }
+
+    /// <summary>Expands the ancestors of <paramref name="item"/>, selects it and scrolls to it; false when the item is not in the tree.</summary>
+    public bool BringItemIntoView(object item)
+    {
+        ArgumentNullException.ThrowIfNull(item);
+        if (ItemAdapter is not { } adapter || RootItem is null || FindPath(adapter, RootItem, item) is not { } path)
+        {
+            return false;
+        }
+        foreach (var ancestor in path.Take(path.Count - 1))
+        {
+            adapter.SetIsExpanded(this, ancestor, true);
+        }
+        Refresh();
+        var row = Items.Cast<Row>().FirstOrDefault(r => Equals(r.Item, item));
+        if (row is null)
+        {
+            return false;
+        }
+        SelectedItem = row;
+        ScrollIntoView(row);
+        return true;
+    }
+
+    protected override DependencyObject GetContainerForItemOverride() => new TreeListBoxItem();
+
+    protected override bool IsItemItsOwnContainerOverride(object item) => item is TreeListBoxItem;
+
+    protected override void PrepareContainerForItemOverride(DependencyObject element, object item)
+    {
+        base.PrepareContainerForItemOverride(element, item);
+        ((TreeListBoxItem)element).Prepare(this, (Row)item);
+    }
+
+    /// <summary>The content of a row; a tree list view returns its cells.</summary>
+    protected internal virtual object CreateRowContent(object item) => item;
+
+    internal void ToggleIsExpanded(object item)
+    {
+        if (ItemAdapter is { } adapter)
+        {
+            adapter.SetIsExpanded(this, item, !adapter.GetIsExpanded(this, item));
+            Refresh();
+        }
+    }
+
+    internal ContextMenu? RequestItemMenu(object item)
+    {
+        var args = new TreeListBoxItemMenuEventArgs(item);
+        ItemMenuRequested?.Invoke(this, args);
+        return args.Menu;
+    }
+
+    /// <summary>Rebuilds the rows from the tree.</summary>
+    public void Refresh()
+    {
+        isRefreshPending = false;
+        foreach (var collection in observedCollections)
+        {
+            collection.CollectionChanged -= Tree_CollectionChanged;
+        }
+        foreach (var observed in observedItems)
+        {
+            observed.PropertyChanged -= Item_PropertyChanged;
+        }
+        observedCollections.Clear();
+        observedItems.Clear();
+
+        var rows = new List<Row>();
+        if (ItemAdapter is { } adapter && RootItem is { } root)
+        {
+            if (IsRootItemVisible)
+            {
+                AddRows(adapter, root, 0, rows);
+            }
+            else
+            {
+                AddChildRows(adapter, root, 0, rows);
+            }
+        }
+        ItemsSource = rows;
+    }
+
+    private void AddRows(TreeListBoxItemAdapter adapter, object item, int level, List<Row> rows)
+    {
+        if (DataFilter?.Filter(item, null) is DataFilterResult.Excluded)
+        {
+            return;
+        }
+        rows.Add(new Row(item, level));
+        if (item is INotifyPropertyChanged observed)
+        {
+            observed.PropertyChanged += Item_PropertyChanged;
+            observedItems.Add(observed);
+        }
+        if (adapter.GetIsExpanded(this, item))
+        {
+            AddChildRows(adapter, item, level + 1, rows);
+        }
+    }
+
+    private void AddChildRows(TreeListBoxItemAdapter adapter, object item, int level, List<Row> rows)
+    {
+        var children = adapter.GetChildren(this, item);
+        if (children is INotifyCollectionChanged collection)
+        {
+            collection.CollectionChanged += Tree_CollectionChanged;
+            observedCollections.Add(collection);
+        }
+        foreach (var child in children?.Cast<object>().ToList() ?? [])
+        {
+            AddRows(adapter, child, level, rows);
+        }
+    }
+
+    private List<object>? FindPath(TreeListBoxItemAdapter adapter, object current, object item)
+    {
+        if (Equals(current, item))
+        {
+            return [current];
+        }
+        foreach (var child in adapter.GetChildren(this, current)?.Cast<object>().ToList() ?? [])
+        {
+            if (FindPath(adapter, child, item) is { } path)
+            {
+                path.Insert(0, current);
+                return path;
+            }
+        }
+        return null;
+    }
+
+    private void Tree_CollectionChanged(object? sender, NotifyCollectionChangedEventArgs e) => InvalidateRows();
+
+    private void Item_PropertyChanged(object? sender, PropertyChangedEventArgs e)
+    {
+        if (e.PropertyName == ItemAdapter?.IsExpandedPath)
+        {
+            InvalidateRows();
+        }
+    }
+
+    private void InvalidateRows()
+    {
+        if (!isRefreshPending)
+        {
+            isRefreshPending = true;
+            Dispatcher.BeginInvoke(Refresh, DispatcherPriority.Background);
+        }
+    }
+
+    private static void OnTreeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e) => ((TreeListBox)d).Refresh();
+
+    private static void OnDataFilterChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+        var control = (TreeListBox)d;
+        if (e.OldValue is IDataFilter oldFilter)
+        {
+            oldFilter.FilterChanged -= control.DataFilter_FilterChanged;
+        }
+        if (e.NewValue is IDataFilter newFilter)
+        {
+            newFilter.FilterChanged += control.DataFilter_FilterChanged;
+        }
+        control.ApplyFilter();
+    }
+
+    private void DataFilter_FilterChanged(object? sender, EventArgs e) => ApplyFilter();
+
+    private void ApplyFilter()
+    {
+        Refresh();
+        RaiseEvent(new RoutedEventArgs(FilterAppliedEvent, this));
+    }
+
+    /// <summary>One row: a tree item and its depth.</summary>
+    internal sealed record Row(object Item, int Level);
+}

@@ -1,0 +1,79 @@
+// Stand-in for ActiproSoftware's TreeListBoxItem: the row of one tree item, indented by its level,
+// with an expander when the item can have children.
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+
+namespace ActiproSoftware.Windows.Controls.Grids;
+
+public class TreeListBoxItem : ListBoxItem
+{
+    private readonly ToggleButton expander = new() { Width = 16, Height = 16, Focusable = false, VerticalAlignment = VerticalAlignment.Center };
+    private readonly ContentPresenter presenter = new();
+    private readonly DockPanel panel = new();
+
+    public TreeListBoxItem()
+    {
+        DockPanel.SetDock(expander, Dock.Left);
+        panel.Children.Add(expander);
+        panel.Children.Add(presenter);
+        expander.Click += (s, e) => Owner?.ToggleIsExpanded(Item!);
+    }
+
+    internal TreeListBox? Owner { get; private set; }
+
+    internal object? Item { get; private set; }
+
+    internal void Prepare(TreeListBox owner, TreeListBox.Row row)
+    {
+        Owner = owner;
+        Item = row.Item;
+        expander.Visibility = owner.ItemAdapter?.CanHaveChildren(owner, row.Item) == true ? Visibility.Visible : Visibility.Hidden;
+        expander.IsChecked = owner.ItemAdapter?.GetIsExpanded(owner, row.Item) == true;
+        expander.Content = expander.IsChecked == true ? "\u2212" : "+";
+        presenter.Content = owner.CreateRowContent(row.Item);
+        presenter.ContentTemplate = owner.ItemTemplate;
+        panel.Margin = new Thickness(row.Level * owner.IndentIncrement, 0, 0, 0);
+        IsSelected = owner.ItemAdapter?.GetIsSelected(owner, row.Item) == true;
+        Content = panel;
+    }
+
+    protected override void OnSelected(RoutedEventArgs e)
+    {
+        base.OnSelected(e);
+        if (Owner is not null && Item is not null)
+        {
+            Owner.ItemAdapter?.SetIsSelected(Owner, Item, true);
+        }
+    }
+
+    protected override void OnUnselected(RoutedEventArgs e)
+    {
+        base.OnUnselected(e);
+        if (Owner is not null && Item is not null)
+        {
+            Owner.ItemAdapter?.SetIsSelected(Owner, Item, false);
+        }
+    }
+
+    protected override void OnMouseDoubleClick(MouseButtonEventArgs e)
+    {
+        base.OnMouseDoubleClick(e);
+        if (Owner?.ItemAdapter?.GetDefaultActionCommand(Owner, Item!) is { } command && command.CanExecute(null))
+        {
+            command.Execute(null);
+        }
+    }
+
+    protected override void OnContextMenuOpening(ContextMenuEventArgs e)
+    {
+        base.OnContextMenuOpening(e);
+        if (Owner is not null && Item is not null && Owner.RequestItemMenu(Item) is { } menu)
+        {
+            menu.PlacementTarget = this;
+            menu.IsOpen = true;
+            e.Handled = true;
+        }
+    }
+}

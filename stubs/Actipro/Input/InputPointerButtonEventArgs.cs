@@ -1,0 +1,9 @@
+// Stand-in for ActiproSoftware's pointer button event arguments.
+using System.Windows.Input;
+
+namespace ActiproSoftware.Windows.Input;
+
+public class InputPointerButtonEventArgs(MouseButtonEventArgs mouseButtonEventArgs) : InputPointerEventArgs(mouseButtonEventArgs)
+{
+    public MouseButton ChangedButton => ((MouseButtonEventArgs)MouseEventArgs).ChangedButton;
+}

@@ -1,0 +1,9 @@
+// Stand-in for ActiproSoftware's pointer wheel event arguments.
+using System.Windows.Input;
+
+namespace ActiproSoftware.Windows.Input;
+
+public class InputPointerWheelEventArgs(MouseWheelEventArgs mouseWheelEventArgs) : InputPointerEventArgs(mouseWheelEventArgs)
+{
+    public int Delta => ((MouseWheelEventArgs)MouseEventArgs).Delta;
+}

@@ -1,0 +1,15 @@
+// Stand-in for ActiproSoftware's user prompt standard buttons.
+namespace ActiproSoftware.Windows.Controls;
+
+[Flags]
+public enum UserPromptStandardButtons
+{
+    None = 0,
+    OK = 1,
+    Yes = 2,
+    No = 4,
+    Cancel = 8,
+    OKCancel = OK | Cancel,
+    YesNo = Yes | No,
+    YesNoCancel = Yes | No | Cancel
+}

@@ -1,0 +1,11 @@
+// Stand-in for ActiproSoftware's user prompt status image.
+namespace ActiproSoftware.Windows.Controls;
+
+public enum UserPromptStandardImage
+{
+    None,
+    Information,
+    Question,
+    Warning,
+    Error
+}

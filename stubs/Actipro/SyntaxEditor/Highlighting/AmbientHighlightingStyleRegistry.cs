@@ -1,0 +1,23 @@
+// Stand-in for ActiproSoftware's application-wide registry of highlighting styles by classification type.
+using ActiproSoftware.Text;
+
+namespace ActiproSoftware.Windows.Controls.SyntaxEditor.Highlighting;
+
+public class AmbientHighlightingStyleRegistry
+{
+    private readonly Dictionary<string, (IClassificationType Type, IHighlightingStyle Style)> styles = [];
+
+    public static AmbientHighlightingStyleRegistry Instance { get; } = new();
+
+    public ColorPalette DarkColorPalette { get; } = new();
+
+    public void Register(IClassificationType classificationType, IHighlightingStyle style)
+    {
+        ArgumentNullException.ThrowIfNull(classificationType);
+        ArgumentNullException.ThrowIfNull(style);
+        styles[classificationType.Key] = (classificationType, style);
+    }
+
+    public IHighlightingStyle? this[IClassificationType classificationType]
+        => styles.TryGetValue(classificationType.Key, out var entry) ? entry.Style : null;
+}

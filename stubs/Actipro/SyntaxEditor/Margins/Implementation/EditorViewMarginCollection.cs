@@ -1,0 +1,8 @@
+// Stand-in for ActiproSoftware's collection of margins.
+using System.Collections.ObjectModel;
+
+namespace ActiproSoftware.Windows.Controls.SyntaxEditor.Margins.Implementation;
+
+public class EditorViewMarginCollection : Collection<IEditorViewMargin>, IEditorViewMarginCollection
+{
+}

@@ -1,0 +1,9 @@
+// Stand-in for ActiproSoftware's vertical placement of a scroll anchor.
+namespace ActiproSoftware.Windows.Controls.SyntaxEditor;
+
+public enum TextViewVerticalAnchorPlacement
+{
+    Top,
+    Center,
+    Bottom
+}

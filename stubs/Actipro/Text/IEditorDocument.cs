@@ -1,0 +1,6 @@
+// Stand-in for ActiproSoftware's document shown by a SyntaxEditor.
+namespace ActiproSoftware.Text;
+
+public interface IEditorDocument : ICodeDocument
+{
+}

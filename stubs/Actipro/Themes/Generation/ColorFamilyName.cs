@@ -1,0 +1,10 @@
+// Stand-in for ActiproSoftware's colour family names.
+namespace ActiproSoftware.Windows.Themes.Generation;
+
+public enum ColorFamilyName
+{
+    Gray,
+    Blue,
+    Green,
+    Red
+}
