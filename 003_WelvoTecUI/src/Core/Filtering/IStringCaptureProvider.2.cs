@@ -6,10 +6,8 @@ namespace WelvoTec.UI.Core.Filtering;
 /// <summary>
 /// Provides a method to resolve sub-match strings.
 /// </summary>
-internal interface IStringCaptureProvider
-{
-    /// <summary>
-    /// Returns the capture associated with a group or results within a string.
-    /// </summary>
-    IEnumerable<StringFilterCapture> GetCaptures(string source);
-}
+/// <remarks>
+/// <see cref="GetCaptures"/>, which returns the capture associated with a group or results within a
+/// string, is declared in the other part.
+/// </remarks>
+internal partial interface IStringCaptureProvider;

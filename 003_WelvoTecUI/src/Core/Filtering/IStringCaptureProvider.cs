@@ -10,7 +10,7 @@ namespace WelvoTec.UI.Core.Filtering;
 /// <summary>
 /// This interface should be implemented by most <see cref="IStringFilter"/> implementations.
 /// </summary>
-internal interface IStringCaptureProvider
+internal partial interface IStringCaptureProvider
 {
     /// <summary>
     /// Gets the set of captures from the last filtering operation.

@@ -2,7 +2,6 @@ using System.CommandLine;
 using System.IO;
 using System.Windows;
 using ActiproSoftware.Windows.Controls;
-using WelvoTec.UI.Properties;
 
 namespace WelvoTec.UI.Core.Infrastructure;
 

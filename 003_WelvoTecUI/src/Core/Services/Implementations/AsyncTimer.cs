@@ -1,6 +1,7 @@
 using JetBrains.Annotations;
 using static WelvoTec.Shared.Exceptions;
 using WelvoTec.UI.Core.Services.Interfaces;
+using ITimer = WelvoTec.UI.Core.Services.Interfaces.ITimer;
 
 namespace WelvoTec.UI.Core.Services.Implementations;
 

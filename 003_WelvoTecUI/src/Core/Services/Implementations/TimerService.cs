@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using WelvoTec.UI.Core.Services.Interfaces;
+using ITimer = WelvoTec.UI.Core.Services.Interfaces.ITimer;
 
 namespace WelvoTec.UI.Core.Services.Implementations
 {

@@ -1,0 +1,28 @@
+// Hand-written in place of the Microsoft.Windows.CsWin32 source generator's output (not served).
+using System.CodeDom.Compiler;
+
+namespace Windows.Win32;
+
+[GeneratedCode("Microsoft.Windows.CsWin32", "0.3.296+7db75b4971.RR")]
+internal unsafe struct __char_80
+{
+    internal const int Length = 80;
+
+    internal fixed char Value[80];
+
+    internal readonly string ToString(int length)
+    {
+        fixed (char* p = Value)
+        {
+            return new string(p, 0, length);
+        }
+    }
+
+    public override readonly string ToString()
+    {
+        fixed (char* p = Value)
+        {
+            return new string(p, 0, new ReadOnlySpan<char>(p, Length).IndexOf('\0') is int i and >= 0 ? i : Length);
+        }
+    }
+}
