@@ -12,7 +12,7 @@ internal static class CoerceHelper
     /// <returns>The constrained value.</returns>
     /// <exception cref="ArgumentNullException">Thrown when any of the parameters is null.</exception>
     /// <exception cref="ArgumentException">Thrown when the minimum value is greater than the maximum value.</exception>
-    public static T Constrain<T>(T value, T minimum, T maximum) where T : IComparable<T>
+    public static T Constrain<T>(this T value, T minimum, T maximum) where T : IComparable<T>
     {
         // Null checks matter only for reference types; for value types these comparisons are
         // always false.

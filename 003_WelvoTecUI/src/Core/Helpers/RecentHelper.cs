@@ -8,7 +8,7 @@ internal static class RecentHelper
     /// Moves or inserts the item to the front, then trims the oldest entries past maxCount. A
     /// maxCount of zero empties the list.
     /// </summary>
-    public static void AddRecent<T>(IList<T> items, T item, int maxCount)
+    public static void AddRecent<T>(this IList<T> items, T item, int maxCount)
     {
         ArgumentNullException.ThrowIfNull(items, nameof(items));
         ArgumentOutOfRangeException.ThrowIfNegative(maxCount, nameof(maxCount));

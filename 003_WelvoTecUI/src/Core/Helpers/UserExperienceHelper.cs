@@ -11,7 +11,7 @@ internal static class UserExperienceHelper
     /// </summary>
     public static TimeSpan LoadingIndicatorDelay { get; } = TimeSpan.FromMilliseconds(100);
 
-    public static IObservable<bool> DelayLoadingIndicator(Scope isLoadingScope)
+    public static IObservable<bool> DelayLoadingIndicator(this Scope isLoadingScope)
     {
         ArgumentNullException.ThrowIfNull(isLoadingScope, nameof(isLoadingScope));
 
