@@ -1,4 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
+using System.Windows.Threading;
 using JetBrains.Annotations;
 using NotNullAttribute = JetBrains.Annotations.NotNullAttribute;
 
@@ -23,5 +24,16 @@ internal static class ApplicationExtensions
 
 		resource = default;
 		return false;
+	}
+
+	/// <summary>
+	/// Completes once the UI thread has worked off everything queued above application-idle
+	/// priority (such as a window's first layout and render); cancelling withdraws the wait.
+	/// </summary>
+	public static async Task RunWhenIdleAsync([NotNull] this IApplication application, CancellationToken cancellationToken = default)
+	{
+		ArgumentNullException.ThrowIfNull(application);
+
+		await application.Dispatcher.InvokeAsync(static () => { }, DispatcherPriority.ApplicationIdle, cancellationToken);
 	}
 }

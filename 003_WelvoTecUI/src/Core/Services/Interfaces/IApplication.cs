@@ -1,4 +1,5 @@
 using System.Windows;
+using System.Windows.Threading;
 
 namespace WelvoTec.UI.Core.Services.Interfaces;
 
@@ -17,6 +18,11 @@ internal interface IApplication
     /// returns the associated resource; otherwise, returns <c>null</c>.
     /// </summary>
     object? TryFindResource(object resourceKey);
+
+    /// <summary>
+    /// Gets the dispatcher of the application's UI thread.
+    /// </summary>
+    Dispatcher Dispatcher { get; }
 
     /// <summary>
     /// Shuts down the application.
