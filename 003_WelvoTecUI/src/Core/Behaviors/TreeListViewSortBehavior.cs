@@ -16,11 +16,11 @@ internal class TreeListViewSortBehavior : Behavior<TreeListView>
             new PropertyMetadata(null, SortDescriptionsChanged));
 
     public static readonly DependencyProperty PrimarySortDirectionProperty =
-        DependencyProperty.RegisterAttached(nameof(PrimarySortDirection), typeof(ListSortDirection), typeof(TreeListViewSortBehavior),
+        DependencyProperty.RegisterAttached("PrimarySortDirection", typeof(ListSortDirection), typeof(TreeListViewSortBehavior),
             new PropertyMetadata(ListSortDirection.Ascending));
 
     public static readonly DependencyProperty SortMemberPathProperty =
-        DependencyProperty.RegisterAttached(nameof(SortMemberPath), typeof(string), typeof(TreeListViewSortBehavior));
+        DependencyProperty.RegisterAttached("SortMemberPath", typeof(string), typeof(TreeListViewSortBehavior));
 
     protected override void OnAttached()
     {
