@@ -5,6 +5,7 @@ using WelvoTec.Foundation.Trigger;
 using WelvoTec.Foundation.Trigger.Rpc;
 using Microsoft.Extensions.Logging;
 using Nito.Disposables.Internals;
+using WelvoTec.Shared;
 
 namespace WelvoTec.Foundation.Session;
 
