@@ -1,4 +1,5 @@
 using System.Configuration;
+using System.Runtime.CompilerServices;
 using JetBrains.Annotations;
 using Microsoft.Extensions.Logging;
 using WelvoTec.Shared;
@@ -104,7 +105,7 @@ internal abstract class ApplicationSettings : ApplicationSettingsBase
 	/// <typeparam name="T">The type of the object.</typeparam>
 	/// <param name="propertyName">The property name.</param>
 	/// <returns>The property value.</returns>
-	public T GetOrCreateValue<T>(string propertyName)
+	public T GetOrCreateValue<T>([CallerMemberName] string propertyName = "")
 		where T : class, new()
 	{
 		ArgumentNullException.ThrowIfNull(propertyName);
