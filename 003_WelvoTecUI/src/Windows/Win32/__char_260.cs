@@ -9,20 +9,4 @@ internal unsafe struct __char_260
     internal const int Length = 260;
 
     internal fixed char Value[260];
-
-    internal readonly string ToString(int length)
-    {
-        fixed (char* p = Value)
-        {
-            return new string(p, 0, length);
-        }
-    }
-
-    public override readonly string ToString()
-    {
-        fixed (char* p = Value)
-        {
-            return new string(p, 0, new ReadOnlySpan<char>(p, Length).IndexOf('\0') is int i and >= 0 ? i : Length);
-        }
-    }
 }

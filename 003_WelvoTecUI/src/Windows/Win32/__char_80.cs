@@ -9,20 +9,4 @@ internal unsafe struct __char_80
     internal const int Length = 80;
 
     internal fixed char Value[80];
-
-    internal readonly string ToString(int length)
-    {
-        fixed (char* p = Value)
-        {
-            return new string(p, 0, length);
-        }
-    }
-
-    public override readonly string ToString()
-    {
-        fixed (char* p = Value)
-        {
-            return new string(p, 0, new ReadOnlySpan<char>(p, Length).IndexOf('\0') is int i and >= 0 ? i : Length);
-        }
-    }
 }
