@@ -1,4 +1,5 @@
 using WelvoTec.UI.Core.Common;
+using WelvoTec.UI.Core.Settings;
 using WelvoTec.UI.Modules.ExceptionContext.Implementations;
 using WelvoTec.UI.Modules.ExceptionContext.Interfaces;
 using WelvoTec.UI.Modules.ExceptionGrid.Implementations;

@@ -55,7 +55,7 @@ internal class ExceptionContextTreeSource : TreeListTreeSource
         // The thread filter table is temporary and exists only on this connection, so the query
         // must run inside these scopes.
         await using (var connection = await dataState.Database.OpenConnectionAsync(cancellationToken))
-        await using (var transaction = await connection.BeginTransactionAsync(LockMode.None, cancellationToken))
+        await using (var transaction = await connection.BeginTransactionAsync(LockMode.Read, cancellationToken))
         await using (var threadFilterTable = await dataState.ThreadFilter.CreateTableAsync(connection, cancellationToken))
         {
             var threadFilterTableName = threadFilterTable.TableName;

@@ -14,7 +14,7 @@ abstract partial class ExceptionGridItem : TreeListItem, IExceptionGridItem
     /// Base for exception grid rows. Subclasses supply Name and Namespace, and Name also serves as
     /// search text.
     /// </summary>
-    protected ExceptionGridItem(IExceptionGridTree tree, TreeListItemOptions? options)
+    protected ExceptionGridItem(IExceptionGridTree tree, TreeListItemOptions options)
         : base(tree, options)
     {
     }

@@ -56,7 +56,7 @@ namespace WelvoTec.UI.Modules.ExceptionList.Implementations
             var exceptionGrid = CreateGridViewModel(serviceKey);
 
             // Throw count, highest first, is the default order for both lists.
-            exceptionGrid.SortDescriptions.AddDescending(nameof(ExceptionGridItemViewModel.ThrowCount));
+            exceptionGrid.SortDescriptions.AddDescending(nameof(ExceptionGridItem.ThrowCount));
 
             // ActivatorUtilities fills the constructor's toolbar and grid parameters from the
             // passed values and the rest from the container.

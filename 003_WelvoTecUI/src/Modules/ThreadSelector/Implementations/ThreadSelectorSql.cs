@@ -19,12 +19,12 @@ internal static class ThreadSelectorSql
         string selectedEndTime = "@SelectedEndTime",
         string maxSnapshotId = "@MaxSnapshotId")
     {
-        // Builds the time expression for one snapshot alias; All adds CPU and blocking time, and
+        // Builds the time expression for one snapshot alias; Total adds CPU and blocking time, and
         // any other enum value throws while the SQL is being built.
         string TimeType(string snapshotTable) =>
             timeType switch
             {
-                ProfilerTimeType.All => $"{snapshotTable}.ProfiledCpuTime + {snapshotTable}.ProfiledBlockingTime",
+                ProfilerTimeType.Total => $"{snapshotTable}.ProfiledCpuTime + {snapshotTable}.ProfiledBlockingTime",
                 ProfilerTimeType.Cpu => $"{snapshotTable}.ProfiledCpuTime",
                 ProfilerTimeType.Blocking => $"{snapshotTable}.ProfiledBlockingTime",
 
@@ -90,11 +90,10 @@ internal static class ThreadSelectorSql
                 _ => throw new NotImplementedException($"Invalid sort property '{sortDescription.PropertyName}'."),
             };
 
-            // Names sort naturally, so "Thread 2" comes before "Thread 10"; the other columns use
-            // plain ordering.
+            // Names sort by the rules of the current culture; the other columns use plain ordering.
             OrderByOptions options = sortDescription.PropertyName switch
             {
-                nameof(ThreadSelectorItem.Name) => OrderByOptions.Natural,
+                nameof(ThreadSelectorItem.Name) => OrderByOptions.UseCurrentCultureCollation,
 
                 _ => OrderByOptions.None,
             };

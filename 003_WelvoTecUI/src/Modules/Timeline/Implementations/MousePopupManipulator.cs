@@ -102,7 +102,7 @@ namespace WelvoTec.UI.Modules.Timeline.Implementations
             }
             else
             {
-                View.SetCursorType(CursorType.Default);
+                View.SetCursorType(OxyPlot.CursorType.Default);
                 popupModel.IsCursorLineVisible = false;
                 popupModel.IsPopupOpen = false;
             }

@@ -10,7 +10,7 @@ internal static class TimelineFormatter
     {
         ArgumentNullException.ThrowIfNull(axis);
 
-        if (format == ProfilerTimeFormat.Percentage)
+        if (format == ProfilerTimeFormat.Percent)
         {
             return value =>
             {

@@ -149,7 +149,7 @@ internal abstract class ThreadTimelineDataSource<TData> : TimelineDataSource<TDa
 		/// <summary>
 		///   Gets a mutex for serializing aggregation operations.
 		/// </summary>
-		public AsyncLock Mutex { get; } = new();
+		public Nito.AsyncEx.AsyncLock Mutex { get; } = new();
 
 		/// <summary>
 		///   Gets a cancellation token source for cancelling aggregation operations.

@@ -121,11 +121,11 @@ internal class CallItemFactory : ICallItemFactory
         string color = visualization.TimeType switch
         {
             // Purple
-            ProfilerTimeType.CpuTime => "#6A1B9A", 
+            ProfilerTimeType.Cpu => "#6A1B9A", 
             // Blue
-            ProfilerTimeType.WallClockTime => "#1565C0",
+            ProfilerTimeType.Total => "#1565C0",
             // Orange
-            ProfilerTimeType.BlockingTime => "#EF6C00",
+            ProfilerTimeType.Blocking => "#EF6C00",
             _ => throw new ArgumentOutOfRangeException(nameof(visualization))
         };
 

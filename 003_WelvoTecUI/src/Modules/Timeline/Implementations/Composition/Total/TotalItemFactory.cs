@@ -49,7 +49,7 @@ internal class TotalItemFactory : ITotalItemFactory
                     LegendName = TimelineCompositionHelper.FormatLegendName(ItemNames.Total, ItemNames.Profiled, ItemNames.ElapsedTime),
                     Description = Strings.TotalElapsedTimeTimelineItemDescription,
                     SettingsProvider = settingsProvider,
-                    DataSourceFactory = timeType => snapshotDataSourceFactory.CreateElapsedTimeDataSource(database, timeType, isProfiled: true),
+                    DataSourceFactory = timeType => snapshotDataSourceFactory.CreateElapsedTimeDataSource(database, timeType, profiled: true),
                     OnSeriesCreated = (visualization, args) => InitializeElapsedTimeSeries(visualization, args, profiled: true),
                     SelectedTimeType = selectedTimeType,
                     IsBlockingTimeAvailable = isBlockingTimeAvailable
@@ -61,7 +61,7 @@ internal class TotalItemFactory : ITotalItemFactory
                     LegendName = TimelineCompositionHelper.FormatLegendName(ItemNames.Total, ItemNames.Profiled, ItemNames.ExceptionThrowCount),
                     Description = Strings.ExceptionThrowCountTimelineItemDescription,
                     Settings = settingsProvider.GetVisualizationSettings(TimelineItemKeys.Total.Profiled.ExceptionThrowCount),
-                    DataSource = snapshotDataSourceFactory.CreateExceptionThrowCountDataSource(database, isProfiled: true),
+                    DataSource = snapshotDataSourceFactory.CreateExceptionThrowCountDataSource(database, profiled: true),
                     OnSeriesCreated = (visualization, args) => InitializeExceptionThrowCountSeries(visualization, args, profiled: true)
                 },
             },
@@ -78,7 +78,7 @@ internal class TotalItemFactory : ITotalItemFactory
                     LegendName = TimelineCompositionHelper.FormatLegendName(ItemNames.Total, ItemNames.Unprofiled, ItemNames.ElapsedTime),
                     Description = Strings.TotalElapsedTimeTimelineItemDescription,
                     SettingsProvider = settingsProvider,
-                    DataSourceFactory = timeType => snapshotDataSourceFactory.CreateElapsedTimeDataSource(database, timeType, isProfiled: false),
+                    DataSourceFactory = timeType => snapshotDataSourceFactory.CreateElapsedTimeDataSource(database, timeType, profiled: false),
                     OnSeriesCreated = (visualization, args) => InitializeElapsedTimeSeries(visualization, args, profiled: false),
                     SelectedTimeType = selectedTimeType,
                     IsBlockingTimeAvailable = isBlockingTimeAvailable
@@ -90,7 +90,7 @@ internal class TotalItemFactory : ITotalItemFactory
                     LegendName = TimelineCompositionHelper.FormatLegendName(ItemNames.Total, ItemNames.Unprofiled, ItemNames.ExceptionThrowCount),
                     Description = Strings.ExceptionThrowCountTimelineItemDescription,
                     Settings = settingsProvider.GetVisualizationSettings(TimelineItemKeys.Total.Unprofiled.ExceptionThrowCount),
-                    DataSource = snapshotDataSourceFactory.CreateExceptionThrowCountDataSource(database, isProfiled: false),
+                    DataSource = snapshotDataSourceFactory.CreateExceptionThrowCountDataSource(database, profiled: false),
                     OnSeriesCreated = (visualization, args) => InitializeExceptionThrowCountSeries(visualization, args, profiled: false)
                 },
             },
@@ -118,7 +118,7 @@ internal class TotalItemFactory : ITotalItemFactory
 
     /// <summary>
     /// Profiled series are solid with 500 shades and unprofiled series are dashed with 200 shades
-    /// of the same hue, so the pair stays visually linked. A time type outside Standard, CPU and
+    /// of the same hue, so the pair stays visually linked. A time type outside Total, Cpu and
     /// Blocking throws NotImplementedException when the series is created.
     /// </summary>
     private void InitializeElapsedTimeSeries(TimeTypeVisualization visualization, TimelineSeriesEventArgs<LineSeries> args, bool profiled)
@@ -132,8 +132,8 @@ internal class TotalItemFactory : ITotalItemFactory
             series.LineStyle = LineStyle.Solid;
             color = visualization.TimeType switch
             {
-                ProfilerTimeType.Standard => "#9C27B0",     // Purple 500
-                ProfilerTimeType.CPU => "#2196F3",          // Blue 500
+                ProfilerTimeType.Total => "#9C27B0",     // Purple 500
+                ProfilerTimeType.Cpu => "#2196F3",          // Blue 500
                 ProfilerTimeType.Blocking => "#FF9800",     // Orange 500
                 _ => throw new NotImplementedException(),
             };
@@ -143,8 +143,8 @@ internal class TotalItemFactory : ITotalItemFactory
             series.LineStyle = LineStyle.Dash;
             color = visualization.TimeType switch
             {
-                ProfilerTimeType.Standard => "#CE93D8",     // Purple 200
-                ProfilerTimeType.CPU => "#90CAF9",          // Blue 200
+                ProfilerTimeType.Total => "#CE93D8",     // Purple 200
+                ProfilerTimeType.Cpu => "#90CAF9",          // Blue 200
                 ProfilerTimeType.Blocking => "#FFCC80",     // Orange 200
                 _ => throw new NotImplementedException(),
             };

@@ -9,6 +9,7 @@ using WelvoTec.UI.Modules.Data.Interfaces;
 using WelvoTec.UI.Modules.Session.Interfaces;
 using WelvoTec.UI.Modules.Timeline.Implementations.Data.Snapshots;
 using WelvoTec.Foundation.Common;
+using WelvoTec.Foundation.Data;
 using static WelvoTec.Shared.Exceptions;
 
 namespace WelvoTec.UI.Modules.Timeline.Implementations.Data.Calls;
@@ -59,7 +60,7 @@ internal class CallTimelineDataSource : ThreadTimelineDataSource<SnapshotTimelin
         if (context.ThreadFilter is { } threadFilter)
         {
             await using (var databaseConnection = await threadFilter.Database.OpenConnectionAsync (cancellationToken))
-            await using (var databaseTransaction = await databaseConnection.BeginTransactionAsync (cancellationToken: cancellationToken))
+            await using (var databaseTransaction = await databaseConnection.BeginTransactionAsync(LockMode.Read, cancellationToken))
             await using (var threadFilterTable = await threadFilter.CreateTableAsync (databaseConnection, cancellationToken))
                 maxProcessedSnapshotId = await databaseConnection.InvokeAsync (databaseContext => Aggregate (databaseContext, threadFilterTable.TableName, intervalValues, intervalLength, maxProcessedSnapshotId,
                     CallTreeNodeIds, TimeType, WithChildren), cancellationToken);
@@ -74,7 +75,7 @@ internal class CallTimelineDataSource : ThreadTimelineDataSource<SnapshotTimelin
         // The temporary table is scoped to both passes, so both join the same selected ids.
         using (databaseContext.CreateTemporaryIdTable ("SelectedCallTreeNodes", callTreeNodeIds))
         {
-            var aggregator = new IntervalAggregator (intervalValues, intervalLength);
+            var aggregator = new IntervalAggregator (intervalValues, (PreciseTimeSpan)intervalLength);
 
             List<long?> maxProcessedSnapshotIds =
             [
@@ -99,7 +100,7 @@ internal class CallTimelineDataSource : ThreadTimelineDataSource<SnapshotTimelin
         {
             ProfilerTimeType.Cpu => AmountExpression (nameof (ICallTreeNodeStatistics.ElapsedCpuTime)),
             ProfilerTimeType.Blocking => AmountExpression (nameof (ICallTreeNodeStatistics.ElapsedBlockingTime)),
-            ProfilerTimeType.CpuOrBlocking => AmountExpression (nameof (ICallTreeNodeStatistics.ElapsedCpuTime), nameof (ICallTreeNodeStatistics.ElapsedBlockingTime)),
+            ProfilerTimeType.Total => AmountExpression (nameof (ICallTreeNodeStatistics.ElapsedCpuTime), nameof (ICallTreeNodeStatistics.ElapsedBlockingTime)),
             _ => throw Argument.InvalidEnumValue (timeType)
         };
 

@@ -1,5 +1,6 @@
 using System.Collections.Immutable;
 using WelvoTec.Foundation.Common;
+using WelvoTec.Foundation.Data;
 using WelvoTec.UI.Modules.Data.Interfaces;
 using WelvoTec.UI.Modules.Session.Interfaces;
 using WelvoTec.UI.Modules.Timeline.Implementations.Data.Snapshots;
@@ -49,7 +50,7 @@ internal class ExceptionTimelineDataSource(
 		if (context.ThreadFilter != null)
 		{
 			await using var databaseConnection = await context.ThreadFilter.Database.OpenConnectionAsync(cancellationToken);
-			await using var databaseTransaction = await databaseConnection.BeginTransactionAsync(cancellationToken: cancellationToken);
+			await using var databaseTransaction = await databaseConnection.BeginTransactionAsync(LockMode.Read, cancellationToken);
 			await using var threadFilterTable = await context.ThreadFilter.CreateTableAsync(databaseConnection, cancellationToken);
 
 			// The temporary filter table is created on this connection, so the query must run on
@@ -110,7 +111,7 @@ internal class ExceptionTimelineDataSource(
 			new { MaxProcessedSnapshotId = maxProcessedSnapshotId }
 		);
 
-		var intervalAggregator = new IntervalAggregator(intervalValues, intervalLength);
+		var intervalAggregator = new IntervalAggregator(intervalValues, (PreciseTimeSpan)intervalLength);
 		// If no new snapshot was aggregated, the old marker is kept so the next refresh does not
 		// go back over processed snapshots.
 		return intervalAggregator.Add(intervalActivities, databaseContext.CancellationToken) ?? maxProcessedSnapshotId;

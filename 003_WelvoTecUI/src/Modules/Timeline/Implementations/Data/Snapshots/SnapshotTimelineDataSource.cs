@@ -1,4 +1,5 @@
 using Nito.AsyncEx;
+using WelvoTec.Foundation.Common;
 using WelvoTec.Foundation.Data;
 using WelvoTec.UI.Modules.Data.Interfaces;
 using WelvoTec.UI.Modules.Session.Interfaces;
@@ -43,7 +44,7 @@ internal class SnapshotTimelineDataSource : ThreadTimelineDataSource<SnapshotTim
         if (context.ThreadFilter != null) {
             await using var databaseConnection = await context.ThreadFilter.Database.OpenConnectionAsync(cancellationToken);
 
-            await using (await databaseConnection.BeginTransactionAsync(LockMode.None, cancellationToken)) {
+            await using (await databaseConnection.BeginTransactionAsync(LockMode.Read, cancellationToken)) {
                 IThreadFilterTable? threadFilterTable = null;
 
                 try {
@@ -98,7 +99,7 @@ internal class SnapshotTimelineDataSource : ThreadTimelineDataSource<SnapshotTim
                 """,
             new { MaxProcessedSnapshotId = maxProcessedSnapshotId });
 
-        IntervalAggregator aggregator = new(intervalValues, intervalLength);
+        IntervalAggregator aggregator = new(intervalValues, (PreciseTimeSpan)intervalLength);
 
         // When no new snapshots arrive, the aggregator gives null, so the last processed id is
         // kept and the next query resumes from the same point.

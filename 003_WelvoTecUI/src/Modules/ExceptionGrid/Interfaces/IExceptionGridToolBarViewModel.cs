@@ -1,0 +1,7 @@
+using WelvoTec.UI.Modules.TreeList.Interfaces;
+
+namespace WelvoTec.UI.Modules.ExceptionGrid.Interfaces;
+
+interface IExceptionGridToolBarViewModel : ITreeListToolBarViewModel
+{
+}

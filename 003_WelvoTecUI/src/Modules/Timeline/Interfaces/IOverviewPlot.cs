@@ -1,0 +1,5 @@
+namespace WelvoTec.UI.Modules.Timeline.Interfaces;
+
+internal interface IOverviewPlot : ITimelinePlot
+{
+}
