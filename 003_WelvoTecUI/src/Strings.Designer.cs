@@ -2715,6 +2715,30 @@ namespace WelvoTec.UI
             }
         }
 
+        public static string TimelineMousePopup_AndMove {
+            get {
+                return ResourceManager.GetString("TimelineMousePopup_AndMove", resourceCulture);
+            }
+        }
+
+        public static string TimelineMousePopup_At {
+            get {
+                return ResourceManager.GetString("TimelineMousePopup_At", resourceCulture);
+            }
+        }
+
+        public static string TimelineMousePopup_MiddleMouseButton {
+            get {
+                return ResourceManager.GetString("TimelineMousePopup_MiddleMouseButton", resourceCulture);
+            }
+        }
+
+        public static string TimelineMousePopup_Press {
+            get {
+                return ResourceManager.GetString("TimelineMousePopup_Press", resourceCulture);
+            }
+        }
+
         public static string Timeout {
             get {
                 return ResourceManager.GetString("Timeout", resourceCulture);
