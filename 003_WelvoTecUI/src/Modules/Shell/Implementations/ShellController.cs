@@ -1,11 +1,13 @@
 using System.Runtime.CompilerServices;
 using System.Windows;
+using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 using WelvoTec.UI.Core.Services.Interfaces;
 using WelvoTec.UI.Core.Infrastructure;
 using WelvoTec.UI.Modules.Activation.Interfaces;
 using WelvoTec.UI.Modules.Session.Interfaces;
 using WelvoTec.UI.Modules.Shell.Interfaces;
+using WelvoTec.UI.Modules.Shell.Messages;
 using WelvoTec.UI.Modules.Shell.Views;
 
 namespace WelvoTec.UI.Modules.Shell.Implementations;
@@ -41,13 +43,17 @@ class ShellController : IShellController
 
 		try
 		{
-			windowService.Show(shellWindow);
+			await windowService.ShowMainWindowAsync(shellWindow, cancellationToken);
 		}
 		catch
 		{
 			shellWindow.ContentRendered -= ShellWindow_ContentRendered;
 			throw;
 		}
+
+		globalCommands.ExitApplication.RegisterCommand(new RelayCommand(shellWindow.Close));
+
+		messenger.Send(new ShellOpenedMessage());
 
 		// Completes only when the application runs idle or the token is cancelled.
 		await application.RunWhenIdleAsync(cancellationToken);

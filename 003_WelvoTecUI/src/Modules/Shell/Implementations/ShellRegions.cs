@@ -11,7 +11,7 @@ partial class ShellRegions : ObservableObject, IShellRegions
 	/// Filled in by other modules so the shell can host their ribbon and thread selector.
 	/// </summary>
 	[ObservableProperty]
-	private Ribbon? ribbon;
+	private ActiproSoftware.Windows.Controls.Bars.Ribbon? ribbon;
 
 	[ObservableProperty]
 	private Control? threadSelector;

@@ -3,15 +3,12 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using WelvoTec.UI.Core.Services.Interfaces;
 using WelvoTec.UI.Core.Infrastructure;
-using WelvoTec.UI.Core.Extensions;
 using WelvoTec.UI.Core.Helpers;
 using WelvoTec.UI.Core.Messages;
 using WelvoTec.UI.Core.Mvvm;
-using WelvoTec.UI.Modules.Diagnostics.Interfaces;
 using WelvoTec.UI.Modules.Activation.Interfaces;
 using WelvoTec.UI.Modules.Session.Interfaces;
 using WelvoTec.UI.Modules.Shell.Interfaces;
-using WelvoTec.UI.Modules.Shell.Validatables;
 using WelvoTec.Web.Client.Licensing;
 
 namespace WelvoTec.UI.Modules.Shell.Implementations;

@@ -5,6 +5,6 @@ namespace WelvoTec.UI.Modules.Shell.Interfaces;
 
 internal interface IShellRegions
 {
-  Ribbon Ribbon { get; set; }
-  Control ThreadSelector { get; set; }
+  ActiproSoftware.Windows.Controls.Bars.Ribbon? Ribbon { get; set; }
+  Control? ThreadSelector { get; set; }
 }
