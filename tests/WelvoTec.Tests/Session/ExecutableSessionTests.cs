@@ -1,0 +1,120 @@
+using Microsoft.Extensions.Logging.Abstractions;
+using WelvoTec.Foundation.Common;
+using WelvoTec.Foundation.Data;
+using WelvoTec.Foundation.Data.Calls;
+using WelvoTec.Foundation.Data.Reading;
+using WelvoTec.Foundation.Data.StringGeneration;
+using WelvoTec.Foundation.Session;
+using WelvoTec.Foundation.Trigger;
+using WelvoTec.Shared;
+
+namespace WelvoTec.Tests.Session;
+
+/// <summary>
+/// Executable sessions on the stand-in of the native profiler core (stubs/ProfilerCore), whose
+/// program the test project's reference puts next to the test output.
+/// </summary>
+public sealed class ExecutableSessionTests : IDisposable
+{
+    private readonly string directory = Directory.CreateTempSubdirectory("welvotec-session-").FullName;
+    private readonly List<NotificationEventArgs> notifications = [];
+
+    public void Dispose() => Directory.Delete(directory, recursive: true);
+
+    private ProfilerSession CreateSession(string arguments)
+    {
+        var options = new ExecutableSessionOptions
+        {
+            ExecutablePath = Path.Combine(AppContext.BaseDirectory, OperatingSystem.IsWindows() ? "WelvoTec.ProfilerCore.exe" : "WelvoTec.ProfilerCore"),
+            Arguments = arguments,
+            SnapshotInterval = PreciseTimeSpan.FromMilliseconds(100),
+            DetachTimeout = TimeSpan.FromSeconds(20),
+            Database = ProfilerDatabase.Create(Path.Combine(directory, "session.welvotec")),
+            TriggerManager = new TriggerManager(NullLoggerFactory.Instance, () => false),
+            LoggerFactory = NullLoggerFactory.Instance,
+        };
+        var session = options.CreateSession();
+        session.Notification += (_, e) => notifications.Add(e);
+        return session;
+    }
+
+    /// <summary>
+    /// Reads the saved file's call tree below the thread's ROOT node as "method name: hits" per node.
+    /// </summary>
+    private Dictionary<string, double> ReadCallTree()
+    {
+        var database = ProfilerDatabase.Open(Path.Combine(directory, "session.welvotec"));
+        using var connection = database.OpenConnection();
+        var range = new Range<PreciseTimeSpan>(connection.Headers.PreciseSessionStartTime!.Value, connection.Headers.PreciseSessionStopTime!.Value);
+        using var threads = connection.CreateTemporaryIdTable("SessionThreads", [1]);
+        var nodes = new CallTreeNodeReader(connection);
+        var statistics = new CallTreeStatisticReader(connection, "SessionThreads", new SnapshotReader(connection).GetMaxSnapshotId());
+        var names = new CSharpStringGenerator();
+        var tree = new Dictionary<string, double>();
+        void Read(long parentId, string path)
+        {
+            foreach (var node in nodes.GetChildren(parentId))
+            {
+                Assert.Equal(CallType.Method, node.CallType);
+                string name = path + "/" + names.FormatMethodDefinition(database.Objects.Methods[node.CallData].MethodDefinition, writeDeclaringType: false);
+                tree[name] = statistics.GetNodeStatistic(node.Id, range).HitCount;
+                Read(node.Id, name);
+            }
+        }
+
+        var root = Assert.Single(nodes.GetChildren(null));
+        Assert.Equal(CallType.Root, root.CallType);
+        Read(root.Id, "");
+        return tree;
+    }
+
+    [Fact]
+    public async Task SessionOnTheCoreStandIn_RecordsItsCallTree_AndCompletesWhenTheProgramEnds()
+    {
+        var session = CreateSession("3");
+        var completed = new TaskCompletionSource();
+        session.StatusChanged += (_, _) =>
+        {
+            if (session.Status == ProfilerSessionStatus.Completed)
+            {
+                completed.TrySetResult();
+            }
+        };
+
+        await session.StartAsync();
+        await completed.Task.WaitAsync(TimeSpan.FromSeconds(30));
+
+        var tree = ReadCallTree();
+        Assert.Equal(1, tree["/Run(int rounds, CancellationToken stop)"]);
+        Assert.Equal(3, tree["/Run(int rounds, CancellationToken stop)/Pause()"]);
+        Assert.Equal(3, tree["/Run(int rounds, CancellationToken stop)/Fibonacci(int n)"]);
+        // Fibonacci(10) calls itself 176 times a round.
+        Assert.Equal(3 * 177, tree.Where(node => node.Key.Contains("/Fibonacci")).Sum(node => node.Value));
+        Assert.Empty(notifications);
+    }
+
+    [Fact]
+    public async Task SessionStoppedByHand_DetachesTheCoreStandIn_AndCompletes()
+    {
+        var session = CreateSession("0");
+        await session.StartAsync();
+        var database = ProfilerDatabase.Open(Path.Combine(directory, "session.welvotec"));
+        using (var connection = database.OpenConnection())
+        {
+            // Snapshots arrive once the program waits for its detach.
+            while (connection.ExecuteScalar<long>("select count(*) from Snapshots") == 0)
+            {
+                await Task.Delay(50);
+            }
+        }
+
+        await session.StopAsync().WaitAsync(TimeSpan.FromSeconds(15));
+
+        Assert.Equal(ProfilerSessionStatus.Completed, session.Status);
+        // Without NotifyDetached the stop would have waited for the detach timeout and said so.
+        Assert.Empty(notifications);
+        var tree = ReadCallTree();
+        Assert.Equal(1, tree["/Run(int rounds, CancellationToken stop)"]);
+        Assert.True(tree["/Run(int rounds, CancellationToken stop)/Pause()"] >= 1);
+    }
+}
