@@ -19,9 +19,6 @@ public abstract class DockingWindow : TabItem
     public static readonly DependencyProperty SerializationIdProperty = DependencyProperty.Register(
         nameof(SerializationId), typeof(string), typeof(DockingWindow), new PropertyMetadata(null));
 
-    public static readonly DependencyProperty CanCloseProperty = DependencyProperty.Register(
-        nameof(CanClose), typeof(bool), typeof(DockingWindow), new PropertyMetadata(true));
-
     public string? Title
     {
         get => (string?)GetValue(TitleProperty);
@@ -46,18 +43,8 @@ public abstract class DockingWindow : TabItem
         set => SetValue(SerializationIdProperty, value);
     }
 
-    public bool CanClose
-    {
-        get => (bool)GetValue(CanCloseProperty);
-        set => SetValue(CanCloseProperty, value);
-    }
-
     /// <summary>The dock site the window is registered with, or null.</summary>
     public DockSite? DockSite { get; internal set; }
-
-    public void Open() => IsOpen = true;
-
-    public void Close() => IsOpen = false;
 
     /// <summary>Closes the window and removes it from its dock site.</summary>
     public void Destroy()

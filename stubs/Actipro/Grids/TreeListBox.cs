@@ -1,6 +1,6 @@
 // Stand-in for ActiproSoftware's TreeListBox: shows the tree below RootItem as a flat list of
-// indented rows (an item's children follow it while it is expanded), read through ItemAdapter
-// and filtered by DataFilter.
+// indented rows (an item's children follow it while it is expanded), read through ItemAdapter;
+// with a DataFilter an item shows while it or a descendant it already has is included.
 using System.Collections;
 using System.Collections.Specialized;
 using System.ComponentModel;
@@ -106,7 +106,7 @@ public class TreeListBox : ListBox
     }
 
     /// <summary>Rebuilds the rows from the tree.</summary>
-    public void Refresh()
+    internal void Refresh()
     {
         isRefreshPending = false;
         foreach (var collection in observedCollections)
@@ -123,37 +123,75 @@ public class TreeListBox : ListBox
         var rows = new List<Row>();
         if (ItemAdapter is { } adapter && RootItem is { } root)
         {
-            if (IsRootItemVisible)
-            {
-                AddRows(adapter, root, 0, rows);
-            }
-            else
-            {
-                AddChildRows(adapter, root, 0, rows);
-            }
+            AddRows(adapter, IsRootItemVisible ? [root] : GetObservedChildren(adapter, root), 0, rows);
         }
         ItemsSource = rows;
     }
 
-    private void AddRows(TreeListBoxItemAdapter adapter, object item, int level, List<Row> rows)
+    /// <summary>Adds the rows of <paramref name="items"/> and, below each expanded one, of its children (depth first, without recursion).</summary>
+    private void AddRows(TreeListBoxItemAdapter adapter, IEnumerable<object> items, int level, List<Row> rows)
     {
-        if (DataFilter?.Filter(item, null) is DataFilterResult.Excluded)
+        var included = new Dictionary<object, bool>(ReferenceEqualityComparer.Instance);
+        var stack = new Stack<(object Item, int Level)>(items.Reverse().Select(i => (i, level)));
+        while (stack.Count > 0)
         {
-            return;
-        }
-        rows.Add(new Row(item, level));
-        if (item is INotifyPropertyChanged observed)
-        {
-            observed.PropertyChanged += Item_PropertyChanged;
-            observedItems.Add(observed);
-        }
-        if (adapter.GetIsExpanded(this, item))
-        {
-            AddChildRows(adapter, item, level + 1, rows);
+            var (item, itemLevel) = stack.Pop();
+            if (DataFilter is { } filter && !IsIncluded(adapter, filter, item, included))
+            {
+                continue;
+            }
+            rows.Add(new Row(item, itemLevel));
+            if (item is INotifyPropertyChanged observed)
+            {
+                observed.PropertyChanged += Item_PropertyChanged;
+                observedItems.Add(observed);
+            }
+            if (adapter.GetIsExpanded(this, item))
+            {
+                foreach (var child in GetObservedChildren(adapter, item).Reverse())
+                {
+                    stack.Push((child, itemLevel + 1));
+                }
+            }
         }
     }
 
-    private void AddChildRows(TreeListBoxItemAdapter adapter, object item, int level, List<Row> rows)
+    /// <summary>
+    /// True when the filter includes <paramref name="item"/> or one of the descendants it already
+    /// has, so that the path to every match stays shown (results are kept in <paramref name="included"/>).
+    /// </summary>
+    private bool IsIncluded(TreeListBoxItemAdapter adapter, IDataFilter filter, object item, Dictionary<object, bool> included)
+    {
+        var stack = new Stack<(object Item, bool ChildrenDone)>([(item, false)]);
+        while (stack.Count > 0)
+        {
+            var (current, childrenDone) = stack.Pop();
+            if (included.ContainsKey(current))
+            {
+                continue;
+            }
+            var children = adapter.GetExistingChildren(this, current)?.Cast<object>().ToList() ?? [];
+            if (filter.Filter(current, null) is not DataFilterResult.Excluded)
+            {
+                included[current] = true;
+            }
+            else if (childrenDone)
+            {
+                included[current] = children.Any(c => included.GetValueOrDefault(c));
+            }
+            else
+            {
+                stack.Push((current, true));
+                foreach (var child in children)
+                {
+                    stack.Push((child, false));
+                }
+            }
+        }
+        return included[item];
+    }
+
+    private IEnumerable<object> GetObservedChildren(TreeListBoxItemAdapter adapter, object item)
     {
         var children = adapter.GetChildren(this, item);
         if (children is INotifyCollectionChanged collection)
@@ -161,24 +199,32 @@ public class TreeListBox : ListBox
             collection.CollectionChanged += Tree_CollectionChanged;
             observedCollections.Add(collection);
         }
-        foreach (var child in children?.Cast<object>().ToList() ?? [])
-        {
-            AddRows(adapter, child, level, rows);
-        }
+        return children?.Cast<object>().ToList() ?? [];
     }
 
-    private List<object>? FindPath(TreeListBoxItemAdapter adapter, object current, object item)
+    /// <summary>The items from <paramref name="root"/> down to <paramref name="item"/> (breadth first, without recursion), or null.</summary>
+    private List<object>? FindPath(TreeListBoxItemAdapter adapter, object root, object item)
     {
-        if (Equals(current, item))
+        var parents = new Dictionary<object, object?>(ReferenceEqualityComparer.Instance) { [root] = null };
+        var queue = new Queue<object>([root]);
+        while (queue.Count > 0)
         {
-            return [current];
-        }
-        foreach (var child in adapter.GetChildren(this, current)?.Cast<object>().ToList() ?? [])
-        {
-            if (FindPath(adapter, child, item) is { } path)
+            var current = queue.Dequeue();
+            if (Equals(current, item))
             {
-                path.Insert(0, current);
+                var path = new List<object>();
+                for (object? node = current; node is not null; node = parents[node])
+                {
+                    path.Insert(0, node);
+                }
                 return path;
+            }
+            foreach (var child in adapter.GetExistingChildren(this, current)?.Cast<object>() ?? [])
+            {
+                if (parents.TryAdd(child, current))
+                {
+                    queue.Enqueue(child);
+                }
             }
         }
         return null;

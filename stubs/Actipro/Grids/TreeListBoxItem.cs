@@ -29,6 +29,9 @@ public class TreeListBoxItem : ListBoxItem
     {
         Owner = owner;
         Item = row.Item;
+        DataContext = row.Item;
+        ContentTemplate = null;
+        ContentTemplateSelector = null;
         expander.Visibility = owner.ItemAdapter?.CanHaveChildren(owner, row.Item) == true ? Visibility.Visible : Visibility.Hidden;
         expander.IsChecked = owner.ItemAdapter?.GetIsExpanded(owner, row.Item) == true;
         expander.Content = expander.IsChecked == true ? "\u2212" : "+";

@@ -31,6 +31,10 @@ public class TreeListBoxItemAdapter
 
     public virtual ICommand? GetDefaultActionCommand(TreeListBox ownerControl, object item) => null;
 
+    /// <summary>The children that the item already has, read through ChildrenPath when set (so that no loading starts).</summary>
+    internal IEnumerable? GetExistingChildren(TreeListBox ownerControl, object item)
+        => ChildrenPath is null ? GetChildren(ownerControl, item) : GetPathValue(item, ChildrenPath) as IEnumerable;
+
     private static object? GetPathValue(object item, string? path)
         => path is null ? null : item.GetType().GetProperty(path)?.GetValue(item);
 

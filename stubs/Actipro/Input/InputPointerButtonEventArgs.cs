@@ -3,7 +3,4 @@ using System.Windows.Input;
 
 namespace ActiproSoftware.Windows.Input;
 
-public class InputPointerButtonEventArgs(MouseButtonEventArgs mouseButtonEventArgs) : InputPointerEventArgs(mouseButtonEventArgs)
-{
-    public MouseButton ChangedButton => ((MouseButtonEventArgs)MouseEventArgs).ChangedButton;
-}
+public class InputPointerButtonEventArgs(MouseButtonEventArgs mouseButtonEventArgs) : InputPointerEventArgs(mouseButtonEventArgs);

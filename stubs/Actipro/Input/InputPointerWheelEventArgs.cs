@@ -3,7 +3,4 @@ using System.Windows.Input;
 
 namespace ActiproSoftware.Windows.Input;
 
-public class InputPointerWheelEventArgs(MouseWheelEventArgs mouseWheelEventArgs) : InputPointerEventArgs(mouseWheelEventArgs)
-{
-    public int Delta => ((MouseWheelEventArgs)MouseEventArgs).Delta;
-}
+public class InputPointerWheelEventArgs(MouseWheelEventArgs mouseWheelEventArgs) : InputPointerEventArgs(mouseWheelEventArgs);

@@ -6,6 +6,4 @@ public interface ITextView
     event EventHandler<TextViewTextAreaLayoutEventArgs>? TextAreaLayout;
 
     SyntaxEditor SyntaxEditor { get; }
-
-    IReadOnlyList<ITextViewLine> VisibleViewLines { get; }
 }

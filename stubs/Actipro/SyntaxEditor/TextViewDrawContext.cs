@@ -1,9 +1,7 @@
-// Stand-in for ActiproSoftware's drawing context of a text view (margins draw with WPF instead).
-using System.Windows.Media;
-
+// Stand-in for ActiproSoftware's drawing context of a text view (the stand-in editor draws with
+// WPF elements and never calls a margin's Draw).
 namespace ActiproSoftware.Windows.Controls.SyntaxEditor;
 
-public class TextViewDrawContext(DrawingContext drawingContext)
+public class TextViewDrawContext
 {
-    public DrawingContext DrawingContext { get; } = drawingContext;
 }

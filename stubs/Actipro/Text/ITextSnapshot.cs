@@ -3,8 +3,6 @@ namespace ActiproSoftware.Text;
 
 public interface ITextSnapshot
 {
-    ITextDocument Document { get; }
-
     string Text { get; }
 
     int Length { get; }

@@ -9,6 +9,4 @@ public interface ITextSnapshotLine
 
     /// <summary>The offset after the line's last character, before its line break.</summary>
     int EndOffset { get; }
-
-    string Text { get; }
 }

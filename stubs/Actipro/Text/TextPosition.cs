@@ -5,6 +5,4 @@ public readonly record struct TextPosition(int Line, int Character)
 {
     /// <summary>The one-based line number shown to the user.</summary>
     public int DisplayLine => Line + 1;
-
-    public int DisplayCharacter => Character + 1;
 }

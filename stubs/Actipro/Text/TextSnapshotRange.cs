@@ -10,6 +10,4 @@ public readonly record struct TextSnapshotRange(ITextSnapshot Snapshot, TextRang
     public int StartOffset => TextRange.StartOffset;
 
     public int EndOffset => TextRange.EndOffset;
-
-    public string Text => Snapshot.Text.Substring(StartOffset, TextRange.Length);
 }

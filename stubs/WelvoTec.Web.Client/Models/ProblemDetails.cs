@@ -5,8 +5,6 @@ namespace WelvoTec.Web.Client.Models;
 
 public class ProblemDetails : ApiException
 {
-    public string? Type { get; set; }
-
     public string? Title { get; set; }
 
     public int? Status { get; set; }

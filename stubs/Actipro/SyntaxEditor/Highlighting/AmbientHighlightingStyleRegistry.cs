@@ -1,4 +1,5 @@
-// Stand-in for ActiproSoftware's application-wide registry of highlighting styles by classification type.
+// Stand-in for ActiproSoftware's application-wide registry of highlighting styles by classification
+// type (the stand-in editor records them and highlights nothing).
 using ActiproSoftware.Text;
 
 namespace ActiproSoftware.Windows.Controls.SyntaxEditor.Highlighting;
@@ -17,7 +18,4 @@ public class AmbientHighlightingStyleRegistry
         ArgumentNullException.ThrowIfNull(style);
         styles[classificationType.Key] = (classificationType, style);
     }
-
-    public IHighlightingStyle? this[IClassificationType classificationType]
-        => styles.TryGetValue(classificationType.Key, out var entry) ? entry.Style : null;
 }

@@ -1,4 +1,5 @@
-// Stand-in for ActiproSoftware's colour palette: per classification key colours that replace a style's colours in a theme.
+// Stand-in for ActiproSoftware's colour palette: per classification key colours for a theme (the
+// stand-in editor records them and highlights nothing).
 using System.Windows.Media;
 
 namespace ActiproSoftware.Windows.Controls.SyntaxEditor.Highlighting;
@@ -12,6 +13,4 @@ public class ColorPalette
         ArgumentNullException.ThrowIfNull(key);
         foregrounds[key] = color;
     }
-
-    public Color? GetForeground(string key) => foregrounds.TryGetValue(key, out var color) ? color : null;
 }

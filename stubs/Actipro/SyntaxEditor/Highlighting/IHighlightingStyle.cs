@@ -5,7 +5,5 @@ namespace ActiproSoftware.Windows.Controls.SyntaxEditor.Highlighting;
 
 public interface IHighlightingStyle
 {
-    Color? Foreground { get; }
-
     Color? Background { get; }
 }

@@ -38,8 +38,6 @@ public class EditorView : IEditorView, ITextViewSelection, ITextViewScroller
 
     public TextBox TextBox { get; }
 
-    public IReadOnlyList<ITextViewLine> VisibleViewLines => [.. viewLines.Values.OrderBy(l => l.StartPosition.Line)];
-
     public ITextViewSelection Selection => this;
 
     public ITextViewScroller Scroller => this;

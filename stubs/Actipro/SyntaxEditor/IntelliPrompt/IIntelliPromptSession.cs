@@ -5,7 +5,5 @@ public interface IIntelliPromptSession
 {
     IntelliPromptSessionTypes SessionType { get; }
 
-    bool IsOpen { get; }
-
     void Close(bool cancelled);
 }

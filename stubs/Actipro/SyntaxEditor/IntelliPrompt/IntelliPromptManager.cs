@@ -5,8 +5,6 @@ public class IntelliPromptManager
 {
     private readonly List<IIntelliPromptSession> sessions = [];
 
-    public IReadOnlyList<IIntelliPromptSession> Sessions => sessions;
-
     public void CloseSessions(IntelliPromptSessionTypes sessionTypes)
     {
         foreach (var session in sessions.Where(s => (s.SessionType & sessionTypes) != 0).ToList())

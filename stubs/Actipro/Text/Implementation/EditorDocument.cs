@@ -7,7 +7,7 @@ public class EditorDocument : IEditorDocument
 
     public EditorDocument()
     {
-        currentSnapshot = new TextSnapshot(this, string.Empty);
+        currentSnapshot = new TextSnapshot(string.Empty);
         Language = new SyntaxLanguage("PlainText");
     }
 
@@ -23,7 +23,7 @@ public class EditorDocument : IEditorDocument
     public void SetText(string text)
     {
         ArgumentNullException.ThrowIfNull(text);
-        currentSnapshot = new TextSnapshot(this, text);
+        currentSnapshot = new TextSnapshot(text);
         TextChanged?.Invoke(this, EventArgs.Empty);
     }
 }

@@ -3,9 +3,8 @@ namespace ActiproSoftware.Text.Implementation;
 
 public class TextSnapshot : ITextSnapshot
 {
-    public TextSnapshot(ITextDocument document, string text)
+    public TextSnapshot(string text)
     {
-        Document = document ?? throw new ArgumentNullException(nameof(document));
         Text = text ?? throw new ArgumentNullException(nameof(text));
         var lines = new List<ITextSnapshotLine>();
         var start = 0;
@@ -13,7 +12,7 @@ public class TextSnapshot : ITextSnapshot
         {
             if (i == text.Length || text[i] is '\n' or '\r')
             {
-                lines.Add(new Line(lines.Count, start, i, text[start..i]));
+                lines.Add(new Line(lines.Count, start, i));
                 if (i < text.Length - 1 && text[i] == '\r' && text[i + 1] == '\n')
                 {
                     i++;
@@ -23,8 +22,6 @@ public class TextSnapshot : ITextSnapshot
         }
         Lines = lines;
     }
-
-    public ITextDocument Document { get; }
 
     public string Text { get; }
 
@@ -48,5 +45,5 @@ public class TextSnapshot : ITextSnapshot
     public TextRange PositionRangeToTextRange(TextPositionRange positionRange)
         => new(PositionToOffset(positionRange.StartPosition), PositionToOffset(positionRange.EndPosition));
 
-    private sealed record Line(int Index, int StartOffset, int EndOffset, string Text) : ITextSnapshotLine;
+    private sealed record Line(int Index, int StartOffset, int EndOffset) : ITextSnapshotLine;
 }

@@ -5,7 +5,5 @@ namespace ActiproSoftware.Windows.Controls.SyntaxEditor.Highlighting.Implementat
 
 public class HighlightingStyle : IHighlightingStyle
 {
-    public Color? Foreground { get; set; }
-
     public Color? Background { get; set; }
 }

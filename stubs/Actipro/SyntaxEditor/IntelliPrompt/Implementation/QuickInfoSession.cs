@@ -16,15 +16,10 @@ public class QuickInfoSession : IIntelliPromptSession
 
     public IntelliPromptSessionTypes SessionType => IntelliPromptSessionTypes.QuickInfo;
 
-    public bool IsOpen => popup?.IsOpen == true;
-
-    public TextRange SnapshotRange { get; private set; }
-
     public void Open(IEditorView view, TextRange range)
     {
         ArgumentNullException.ThrowIfNull(view);
         this.view = view;
-        SnapshotRange = range;
         popup = new Popup
         {
             Child = new Border { Child = new ContentPresenter { Content = Content }, Background = System.Windows.SystemColors.InfoBrush, BorderBrush = System.Windows.SystemColors.ActiveBorderBrush, BorderThickness = new System.Windows.Thickness(1) },
