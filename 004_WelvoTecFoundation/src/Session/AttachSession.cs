@@ -1,5 +1,6 @@
 using Microsoft.Extensions.Logging;
 using WelvoTec.Foundation.Common;
+using WelvoTec.Foundation.Data;
 using WelvoTec.Foundation.Trigger;
 using WelvoTec.Foundation.Trigger.Rpc;
 using WelvoTec.Shared;
@@ -151,7 +152,7 @@ public abstract class AttachSession : ProfilerSession
         {
             attachResults = await triggerClient.AttachToProcessAsync(
                 processId: processId,
-                callbackGuid: ProfilerCore.SamplingCallbackGuid,
+                profilerCallback: ProfilerCore.SamplingCallbackGuid,
                 clientData: attachClientData,
                 timeout: AttachTimeout,
                 cancellationToken: cancellationToken).ConfigureAwait(false);
