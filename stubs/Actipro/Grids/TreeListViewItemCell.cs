@@ -17,10 +17,7 @@ public class TreeListViewItemCell : ContentControl
         {
             Style = style;
         }
-        if (column.Width.IsAbsolute)
-        {
-            Width = column.Width.Value;
-        }
+        SetBinding(WidthProperty, new System.Windows.Data.Binding(nameof(TreeListViewColumn.Width)) { Source = column, Converter = GridLengthToWidthConverter.Instance });
     }
 
     public TreeListViewColumn Column { get; }

@@ -1,7 +1,7 @@
 // Stand-in for ActiproSoftware's SyntaxEditor: shows the document's text in a read-only
-// monospace text box (no highlighting), with the margins made by ViewMarginFactories at its
-// sides, a find pane (Ctrl+F) and quick info popups; language services see the view's lifecycle
-// and pointer input.
+// monospace text box (no highlighting), with the margins made by ViewMarginFactories (and the
+// line numbers when IsLineNumberMarginVisible) at its sides in their order, a find pane (Ctrl+F)
+// and quick info popups; language services see the view's lifecycle and pointer input.
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -20,6 +20,9 @@ public class SyntaxEditor : Control
 {
     public static readonly DependencyProperty DocumentProperty = DependencyProperty.Register(
         nameof(Document), typeof(IEditorDocument), typeof(SyntaxEditor), new PropertyMetadata(null, OnDocumentChanged));
+
+    public static readonly DependencyProperty IsLineNumberMarginVisibleProperty = DependencyProperty.Register(
+        nameof(IsLineNumberMarginVisible), typeof(bool), typeof(SyntaxEditor), new PropertyMetadata(false, OnIsLineNumberMarginVisibleChanged));
 
     private readonly TextBox textBox = new()
     {
@@ -61,6 +64,12 @@ public class SyntaxEditor : Control
     {
         get => (IEditorDocument?)GetValue(DocumentProperty);
         set => SetValue(DocumentProperty, value);
+    }
+
+    public bool IsLineNumberMarginVisible
+    {
+        get => (bool)GetValue(IsLineNumberMarginVisibleProperty);
+        set => SetValue(IsLineNumberMarginVisibleProperty, value);
     }
 
     public IEditorView ActiveView => view;
@@ -140,12 +149,18 @@ public class SyntaxEditor : Control
     private void CreateMargins()
     {
         DestroyMargins();
-        margins.AddRange(OrderableHelper.Sort(ViewMarginFactories.SelectMany(f => f.CreateMargins(view))));
+        var created = ViewMarginFactories.SelectMany(f => f.CreateMargins(view)).ToList();
+        if (IsLineNumberMarginVisible)
+        {
+            created.Add(new Margins.Implementation.LineNumberMargin(view));
+        }
+        margins.AddRange(OrderableHelper.Sort(created));
         foreach (var margin in margins)
         {
             (margin.Placement == EditorViewMarginPlacement.Left ? leftMargins : rightMargins).Children.Add(margin.VisualElement);
         }
-        view.InvalidateRender();
+        // New margins learn of every visible line.
+        view.ResetLines();
     }
 
     private void DestroyMargins()
@@ -168,6 +183,15 @@ public class SyntaxEditor : Control
         textBox.Text = Document?.CurrentSnapshot.Text ?? string.Empty;
         textBox.IsReadOnly = true;
         view.ResetLines();
+    }
+
+    private static void OnIsLineNumberMarginVisibleChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+        var editor = (SyntaxEditor)d;
+        if (editor.IsLoaded)
+        {
+            editor.CreateMargins();
+        }
     }
 
     private static void OnDocumentChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

@@ -73,7 +73,7 @@ public class EditorView : IEditorView, ITextViewSelection, ITextViewScroller
         }
     }
 
-    /// <summary>Drops all view lines, as after a document change, and lays out again.</summary>
+    /// <summary>Drops all view lines (after a document or margin change) and lays out again.</summary>
     internal void ResetLines()
     {
         var removed = viewLines.Values.ToList<ITextViewLine>();
