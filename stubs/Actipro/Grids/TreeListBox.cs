@@ -2,6 +2,7 @@
 // indented rows (an item's children follow it while it is expanded), read through ItemAdapter;
 // with a DataFilter an item shows while it or a descendant it already has is included.
 using System.Collections;
+using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Windows;
@@ -31,9 +32,16 @@ public class TreeListBox : ListBox
     public static readonly RoutedEvent FilterAppliedEvent = EventManager.RegisterRoutedEvent(
         nameof(FilterApplied), RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(TreeListBox));
 
+    private readonly ObservableCollection<Row> rows = [];
+    private readonly HashSet<TreeListBoxItem> containers = [];
     private readonly List<INotifyCollectionChanged> observedCollections = [];
     private readonly List<INotifyPropertyChanged> observedItems = [];
     private bool isRefreshPending;
+
+    public TreeListBox()
+    {
+        ItemsSource = rows;
+    }
 
     public event RoutedEventHandler FilterApplied
     {
@@ -84,6 +92,13 @@ public class TreeListBox : ListBox
     {
         base.PrepareContainerForItemOverride(element, item);
         ((TreeListBoxItem)element).Prepare(this, (Row)item);
+        containers.Add((TreeListBoxItem)element);
+    }
+
+    protected override void ClearContainerForItemOverride(DependencyObject element, object item)
+    {
+        containers.Remove((TreeListBoxItem)element);
+        base.ClearContainerForItemOverride(element, item);
     }
 
     /// <summary>The content of a row; a tree list view returns its cells.</summary>
@@ -120,12 +135,36 @@ public class TreeListBox : ListBox
         observedCollections.Clear();
         observedItems.Clear();
 
-        var rows = new List<Row>();
+        var newRows = new List<Row>();
         if (ItemAdapter is { } adapter && RootItem is { } root)
         {
-            AddRows(adapter, IsRootItemVisible ? [root] : GetObservedChildren(adapter, root), 0, rows);
+            AddRows(adapter, IsRootItemVisible ? [root] : GetObservedChildren(adapter, root), 0, newRows);
         }
-        ItemsSource = rows;
+
+        // Only the rows between the unchanged start and end are replaced, so that rows keep their
+        // containers, selection and scroll position.
+        var start = 0;
+        while (start < rows.Count && start < newRows.Count && rows[start] == newRows[start])
+        {
+            start++;
+        }
+        var end = 0;
+        while (end < rows.Count - start && end < newRows.Count - start && rows[^(end + 1)] == newRows[^(end + 1)])
+        {
+            end++;
+        }
+        for (var i = rows.Count - end - 1; i >= start; i--)
+        {
+            rows.RemoveAt(i);
+        }
+        for (var i = start; i < newRows.Count - end; i++)
+        {
+            rows.Insert(i, newRows[i]);
+        }
+        foreach (var container in containers)
+        {
+            container.UpdateState();
+        }
     }
 
     /// <summary>Adds the rows of <paramref name="items"/> and, below each expanded one, of its children (depth first, without recursion).</summary>

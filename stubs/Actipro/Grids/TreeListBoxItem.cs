@@ -19,6 +19,8 @@ public class TreeListBoxItem : ListBoxItem
         panel.Children.Add(expander);
         panel.Children.Add(presenter);
         expander.Click += (s, e) => Owner?.ToggleIsExpanded(Item!);
+        expander.Checked += (s, e) => expander.Content = "\u2212";
+        expander.Unchecked += (s, e) => expander.Content = "+";
     }
 
     internal TreeListBox? Owner { get; private set; }
@@ -32,14 +34,24 @@ public class TreeListBoxItem : ListBoxItem
         DataContext = row.Item;
         ContentTemplate = null;
         ContentTemplateSelector = null;
-        expander.Visibility = owner.ItemAdapter?.CanHaveChildren(owner, row.Item) == true ? Visibility.Visible : Visibility.Hidden;
-        expander.IsChecked = owner.ItemAdapter?.GetIsExpanded(owner, row.Item) == true;
-        expander.Content = expander.IsChecked == true ? "\u2212" : "+";
         presenter.Content = owner.CreateRowContent(row.Item);
         presenter.ContentTemplate = owner.ItemTemplate;
         panel.Margin = new Thickness(row.Level * owner.IndentIncrement, 0, 0, 0);
-        IsSelected = owner.ItemAdapter?.GetIsSelected(owner, row.Item) == true;
         Content = panel;
+        UpdateState();
+    }
+
+    /// <summary>Shows the item's expander, expansion and selection as the adapter reports them.</summary>
+    internal void UpdateState()
+    {
+        if (Owner?.ItemAdapter is not { } adapter || Item is null)
+        {
+            return;
+        }
+        expander.Visibility = adapter.CanHaveChildren(Owner, Item) ? Visibility.Visible : Visibility.Hidden;
+        expander.IsChecked = adapter.GetIsExpanded(Owner, Item);
+        expander.Content = expander.IsChecked == true ? "\u2212" : "+";
+        IsSelected = adapter.GetIsSelected(Owner, Item);
     }
 
     protected override void OnSelected(RoutedEventArgs e)

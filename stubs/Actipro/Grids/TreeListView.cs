@@ -26,6 +26,7 @@ public class TreeListView : TreeListBox
         header.SetValue(DockPanel.DockProperty, Dock.Top);
         header.SetValue(ContentPresenter.ContentProperty, headers);
         var scroll = new FrameworkElementFactory(typeof(ScrollViewer));
+        scroll.SetValue(ScrollViewer.CanContentScrollProperty, true);
         scroll.AppendChild(new FrameworkElementFactory(typeof(ItemsPresenter)));
         root.AppendChild(header);
         root.AppendChild(scroll);
