@@ -4,7 +4,6 @@
 using System.Collections;
 using System.Globalization;
 using System.Reflection;
-using Grpc.Core;
 using WelvoTec.Foundation.Common;
 using WelvoTec.Foundation.Hosting.Rpc;
 

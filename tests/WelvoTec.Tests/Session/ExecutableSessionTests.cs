@@ -102,8 +102,10 @@ public sealed class ExecutableSessionTests : IDisposable
         using (var connection = database.OpenConnection())
         {
             // Snapshots arrive once the program waits for its detach.
+            var deadline = DateTime.UtcNow.AddSeconds(30);
             while (connection.ExecuteScalar<long>("select count(*) from Snapshots") == 0)
             {
+                Assert.True(DateTime.UtcNow < deadline, "The stand-in sent no snapshot.");
                 await Task.Delay(50);
             }
         }
