@@ -62,6 +62,17 @@ public class RecordingTests
             await using var core = new CoreClient(int.Parse(env[1].Split(':')[1]), env[2]);
             var rpc = core.Service;
 
+            // The profiler server answers only calls that carry its token.
+            await using (var stranger = new CoreClient(int.Parse(env[1].Split(':')[1]), "not-the-token"))
+            {
+                var wrongToken = await Assert.ThrowsAsync<Grpc.Core.RpcException>(() => stranger.Service.GetSessionParametersAsync(new GetSessionParametersRequest()).ResponseAsync);
+                Assert.Equal(Grpc.Core.StatusCode.Unauthenticated, wrongToken.StatusCode);
+            }
+            var channel = new Grpc.Core.Channel(env[1], Grpc.Core.ChannelCredentials.Insecure);
+            var noToken = await Assert.ThrowsAsync<Grpc.Core.RpcException>(() => new Rpc.ProfilerService.ProfilerServiceClient(channel).GetSessionParametersAsync(new GetSessionParametersRequest()).ResponseAsync);
+            Assert.Equal(Grpc.Core.StatusCode.Unauthenticated, noToken.StatusCode);
+            await channel.ShutdownAsync();
+
             var runtime = new RuntimeInfoMessage { SystemProcessId = systemProcessId, ExecutablePath = "/bin/sh", MaxProfilerInfoVersion = 10, RuntimePlatform = Rpc.RuntimePlatform.X64, RuntimeType = Rpc.RuntimeType.Core, Version = "10.0.0" };
             Assert.True((await rpc.IsProfilingEnabledAsync(new IsProfilingEnabledRequest { Runtime = runtime })).IsProfilingEnabled);
             Assert.Equal(options.SnapshotInterval.Ticks, (await rpc.GetSessionParametersAsync(new GetSessionParametersRequest())).SnapshotInterval);
