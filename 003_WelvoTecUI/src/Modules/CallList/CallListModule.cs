@@ -32,9 +32,9 @@ internal class CallListModule : ApplicationModule
         services.AddSettings<ICallListSettings, CallListSettings>();
         // The string names the stored settings section, and changing it drops previously saved
         // user settings.
-        services.AddSettings<ICallGridSettings, CallGridSettings>("MainCallList", mainCallListServiceKey);
-        services.AddSettings<ICallGridSettings, CallGridSettings>("MainTypeList", mainTypeListServiceKey);
-        services.AddSettings<ICallGridSettings, CallGridSettings>("ContextualCallList", contextualCallListServiceKey);
+        services.AddSettings<ICallGridSettings, CallGridSettings>(null, "MainCallList", mainCallListServiceKey);
+        services.AddSettings<ICallGridSettings, CallGridSettings>(null, "MainTypeList", mainTypeListServiceKey);
+        services.AddSettings<ICallGridSettings, CallGridSettings>(null, "ContextualCallList", contextualCallListServiceKey);
 
         // services
         services.AddSingleton<ICallListToolController>(s => new CallListToolController(

@@ -28,7 +28,7 @@ internal class CallTreeModule : ApplicationModule
 		services.AddSettings<ICallTreeSettings, CallTreeSettings>();
 		// Stored under the name "CallTree" so these grid settings stay apart from other call
 		// grids.
-		services.AddSettings<ICallGridSettings, CallGridSettings>(serviceKey: ServiceKey, settingsName: "CallTree");
+		services.AddSettings<ICallGridSettings, CallGridSettings>(serviceKey: ServiceKey, settingsKey: "CallTree");
 
 		services.AddSingleton<ICallTreeToolController>(s => new CallTreeToolController(s, ServiceKey));
 		services.AddSingleton<ICallTreeItemProvider, CallTreeItemProvider>();

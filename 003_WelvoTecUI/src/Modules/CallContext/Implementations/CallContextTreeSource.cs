@@ -6,8 +6,6 @@ using WelvoTec.Foundation.Data.Reading;
 using WelvoTec.Shared;
 using WelvoTec.UI.Core.Helpers;
 using WelvoTec.UI.Core.Mvvm;
-using WelvoTec.UI.Modules.Call.Implementations;
-using WelvoTec.UI.Modules.Call.Interfaces;
 using WelvoTec.UI.Modules.CallContext.Interfaces;
 using WelvoTec.UI.Modules.CallGrid.Implementations;
 using WelvoTec.UI.Modules.CallGrid.Interfaces;

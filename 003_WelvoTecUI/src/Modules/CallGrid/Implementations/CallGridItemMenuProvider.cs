@@ -5,7 +5,6 @@ using WelvoTec.UI.Core.Mvvm;
 using WelvoTec.UI.Core.Services.Interfaces;
 using WelvoTec.UI.Modules.CallGrid.Interfaces;
 using WelvoTec.UI.Modules.CallGrid.Views;
-using WelvoTec.UI.Modules.CloneWindow.Mvvm;
 using WelvoTec.UI.Modules.TreeList.Implementations;
 using WelvoTec.UI.Modules.TreeList.Interfaces;
 

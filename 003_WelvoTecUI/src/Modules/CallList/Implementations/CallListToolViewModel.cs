@@ -1,4 +1,5 @@
 using WelvoTec.UI.Modules.CallGrid.Implementations;
+using WelvoTec.UI.Modules.CallGrid.Interfaces;
 using WelvoTec.UI.Modules.CallList.Interfaces;
 using WelvoTec.UI.Modules.CallList.Interfaces.CallGrid;
 

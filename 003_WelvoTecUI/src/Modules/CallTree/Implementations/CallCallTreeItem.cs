@@ -227,7 +227,7 @@ internal partial class CallCallTreeItem : CallCallGridItem, ICallCallTreeItem
                 // The path runs from below this node down to the target, stopping at this node's
                 // id.
                 childNodeIds = await Tree.LoadContext.Connection.InvokeAsync(database =>
-                        database.CallTreeNodes.GetPath(targetNodeId, stopAtNodeId: NodeId),
+                        database.CallTreeNodes.GetPath(targetNodeId, startNodeId: NodeId),
                     treeCancellationSource.Token);
             }
 

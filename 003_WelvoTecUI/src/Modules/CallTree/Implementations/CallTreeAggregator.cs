@@ -1,3 +1,4 @@
+using WelvoTec.Foundation.Common;
 using WelvoTec.Foundation.Data.Calls;
 using WelvoTec.Foundation.Data.Entities;
 using WelvoTec.Foundation.Data.Reading;
@@ -39,8 +40,8 @@ internal class CallTreeAggregator : SignificantCallTreeStatisticVisitor
         ArgumentNullException.ThrowIfNull(node);
         ArgumentNullException.ThrowIfNull(statistic);
 
-        // Ignored calls still pass to the base visit but do not raise the column maximums.
-        if (node.CallType != CallType.Ignored)
+        // The root node (unprofiled time) still passes to the base visit but do not raise the column maximums.
+        if (node.CallType != CallType.Root)
         {
             Maximums.AddItemTime(statistic.ElapsedTime);
             Maximums.AddItemHitCount(statistic.HitCount);

@@ -1,3 +1,11 @@
+using ActiproSoftware.Windows.Controls.Bars.Mvvm;
+using ActiproSoftware.Windows.Extensions;
+using WelvoTec.UI.Core.Mvvm;
+using WelvoTec.UI.Core.Services.Interfaces;
+using WelvoTec.UI.Modules.CallGrid.Implementations;
+using WelvoTec.UI.Modules.CallTree.Interfaces;
+using WelvoTec.UI.Modules.CallTree.Views;
+using WelvoTec.UI.Modules.TreeList.Interfaces;
 namespace WelvoTec.UI.Modules.CallTree.Implementations
 {
     /// <summary>

@@ -1,3 +1,6 @@
+using Nito.AsyncEx;
+using WelvoTec.Foundation.Data;
+using WelvoTec.UI.Modules.CallTree.Interfaces;
 using WelvoTec.UI.Modules.Data.Interfaces;
 
 namespace WelvoTec.UI.Modules.CallTree.Implementations

@@ -1,6 +1,7 @@
 namespace WelvoTec.UI.Modules.CallTree.Implementations;
 
 using System.Configuration;
+using WelvoTec.UI.Modules.CallTree.Interfaces;
 using WelvoTec.UI.Core.Settings;
 
 /// <summary>

@@ -1,3 +1,6 @@
+using WelvoTec.UI.Modules.CallTree.Interfaces;
+using WelvoTec.UI.Modules.TreeList.Implementations;
+using WelvoTec.UI.Modules.TreeList.Interfaces;
 namespace WelvoTec.UI.Modules.CallTree.Implementations
 {
     /// <summary>

@@ -1,3 +1,7 @@
+using CommunityToolkit.Mvvm.Input;
+using WelvoTec.UI.Core.Helpers;
+using WelvoTec.UI.Modules.CallGrid.Implementations;
+using WelvoTec.UI.Modules.CallTree.Interfaces;
 namespace WelvoTec.UI.Modules.CallTree.Implementations
 {
     /// <summary>

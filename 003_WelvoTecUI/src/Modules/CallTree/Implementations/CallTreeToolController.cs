@@ -1,3 +1,11 @@
+using ActiproSoftware.Windows.Controls.Docking;
+using CommunityToolkit.Mvvm.Messaging;
+using Microsoft.Extensions.DependencyInjection;
+using WelvoTec.UI.Modules.CallGrid.Implementations;
+using WelvoTec.UI.Modules.CallGrid.Interfaces;
+using WelvoTec.UI.Modules.CallTree.Interfaces;
+using WelvoTec.UI.Modules.CallTree.Messages;
+using WelvoTec.UI.Modules.CallTree.Views;
 namespace WelvoTec.UI.Modules.CallTree.Implementations
 {
     using UI.Core.Helpers;

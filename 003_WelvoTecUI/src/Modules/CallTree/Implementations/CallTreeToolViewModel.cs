@@ -1,3 +1,7 @@
+using WelvoTec.UI.Modules.CallGrid.Implementations;
+using WelvoTec.UI.Modules.CallGrid.Interfaces;
+using WelvoTec.UI.Modules.CallTree.Interfaces;
+using WelvoTec.UI.Modules.Session.Interfaces;
 namespace WelvoTec.UI.Modules.CallTree.Implementations
 {
     /// <summary>

@@ -1,3 +1,11 @@
+using CommunityToolkit.Mvvm.Messaging;
+using Nito.AsyncEx;
+using WelvoTec.Foundation.Common;
+using WelvoTec.UI.Core.Common;
+using WelvoTec.UI.Core.Services.Interfaces;
+using WelvoTec.UI.Modules.CallGrid.Implementations;
+using WelvoTec.UI.Modules.CallGrid.Interfaces;
+using WelvoTec.UI.Modules.CallTree.Interfaces;
 using WelvoTec.Shared;
 
 namespace WelvoTec.UI.Modules.CallTree.Implementations

@@ -68,7 +68,7 @@ internal class CallTreeTreeSource(
             await using (await tree.BeginLoadingAsync(cancellationToken))
             {
                 ICallCallTreeItem? rootItem =
-                    (await itemProvider.CreateItemsAsync(tree, context: null, cancellationToken)).FirstOrDefault();
+                    (await itemProvider.CreateItemsAsync(tree, parentNodeId: null, cancellationToken)).FirstOrDefault();
 
                 // An empty item list leaves RootItem unset, and the tree is still returned.
                 if (rootItem != null)
@@ -128,7 +128,7 @@ internal class CallTreeTreeSource(
     )
     {
         await using var connection = await dataState.Database.OpenConnectionAsync(cancellationToken);
-        await using var transaction = await connection.BeginTransactionAsync(LockMode.ReadCommitted, cancellationToken);
+        await using var transaction = await connection.BeginTransactionAsync(LockMode.Read, cancellationToken);
         await using var threadFilterTable = await dataState.ThreadFilter.CreateTableAsync(connection, cancellationToken);
         string threadFilterTableName = threadFilterTable.TableName;
 
@@ -170,7 +170,7 @@ internal class CallTreeTreeSource(
             reportProgress);
 
         // A null root id starts the aggregation at the top of the call tree.
-        visitor.Visit(rootId: null, database.CancellationToken);
+        visitor.Visit(callTreeNodeId: null, database.CancellationToken);
 
         return new TreeData(statisticReader.MaxSnapshotId, totalTime, visitor.Maximums.MaxItemTime,
             visitor.Maximums.MaxItemHitCount);

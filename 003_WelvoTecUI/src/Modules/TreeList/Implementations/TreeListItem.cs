@@ -105,10 +105,16 @@ abstract partial class TreeListItem : ObservableObject, ITreeListItem
   {
     get
     {
-      // Overrides of CreateIcons must not depend on state that changes later, because the result
-      // is cached.
+      // The result is cached; an item whose icons depend on state that changes calls
+      // InvalidateIcons.
       return this.icons ??= this.CreateIcons().ToImmutableArray();
     }
+  }
+
+  protected void InvalidateIcons()
+  {
+    this.icons = null;
+    OnPropertyChanged(nameof(Icons));
   }
 
   protected virtual IEnumerable<ITreeListIcon> CreateIcons()

@@ -68,11 +68,6 @@ internal interface ITreeListItemMenuProvider
     Core.Mvvm.IContextMenuViewModel? CreateMenu(ITreeListItem item);
 }
 
-internal interface ITreeListSortable
-{
-    Core.Collections.IBindableList<System.ComponentModel.SortDescription> SortDescriptions { get; }
-}
-
 internal interface ITreeListToolBarViewModel : Core.Mvvm.IViewModel, INotifyPropertyChanged, IDisposable
 {
     ITreeListViewModel? TreeList { get; set; }

@@ -6,6 +6,7 @@ using System.Reactive.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using WelvoTec.Foundation.Common;
+using WelvoTec.Foundation.Data;
 using WelvoTec.Foundation.Data.Calls;
 using WelvoTec.Foundation.Data.Reading;
 using WelvoTec.UI.Core.Mvvm;
@@ -103,7 +104,7 @@ internal class CallListAggregationSource
             .OpenConnectionAsync(cancellationToken);
 
         await using var transaction = await connection
-            .BeginTransactionAsync(cancellationToken: cancellationToken);
+            .BeginTransactionAsync(LockMode.Read, cancellationToken: cancellationToken);
 
         // The thread filter is turned into a table on this connection, so the statistic reader can
         // filter threads by table name inside the same transaction.
@@ -164,7 +165,7 @@ internal class CallListAggregationSource
         var significantTime = totalTime;
 
         if (rootCallTreeNodeId is not null &&
-            database.CallTreeNodes.GetNode(rootCallTreeNodeId.Value).CallType != CallType.Normal)
+            database.CallTreeNodes.GetNode(rootCallTreeNodeId.Value).CallType != CallType.Method)
         {
             significantTime = statisticReader.CallTreeStatistics.GetNodeStatistic(
                 rootCallTreeNodeId.Value,

@@ -35,9 +35,9 @@ internal abstract class CallListItemAggregator<TKey, TItem> : ICallListItemAggre
             // count its time only once.
             var isRecursive = !_enteredKeys.Add(key);
 
-            // Undefined call types still push a frame and mark the key as entered, but add nothing
+            // The root node (unprofiled time) still pushes a frame and mark the key as entered, but add nothing
             // to the items.
-            if (node.CallType != CallType.Undefined)
+            if (node.CallType != CallType.Root)
             {
                 if (!_items.TryGetValue(key, out var item))
                 {
