@@ -2,6 +2,7 @@ using Microsoft.Extensions.DependencyInjection;
 using WelvoTec.UI.Core.Common;
 using WelvoTec.UI.Core.Helpers;
 using WelvoTec.UI.Core.Services.Interfaces;
+using WelvoTec.UI.Core.Settings;
 using WelvoTec.UI.Modules.Activation.Implementations;
 using WelvoTec.UI.Modules.Activation.Implementations.Flows;
 using WelvoTec.UI.Modules.Activation.Interfaces;

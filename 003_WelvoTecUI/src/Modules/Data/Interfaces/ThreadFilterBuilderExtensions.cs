@@ -19,7 +19,7 @@ internal static class ThreadFilterBuilderExtensions
         ArgumentNullException.ThrowIfNull(filterBuilder);
 
         await using var connection = await filterBuilder.Database.OpenConnectionAsync(cancellationToken).ConfigureAwait(false);
-        await using var transaction = await connection.BeginTransactionAsync(LockMode.Default, cancellationToken).ConfigureAwait(false);
+        await using var transaction = await connection.BeginTransactionAsync(LockMode.Read, cancellationToken).ConfigureAwait(false);
 
         // The transaction is not committed; the builder only reads, so its rollback on dispose
         // changes nothing.

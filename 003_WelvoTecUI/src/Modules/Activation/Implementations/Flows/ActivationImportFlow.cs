@@ -48,7 +48,7 @@ internal class ActivationImportFlow : IActivationImportFlow
 
     public async Task<bool> ImportActivationAsync(CancellationToken cancellationToken = default)
     {
-        var sourceFileName = filePickerService.PickActivationFile();
+        var sourceFileName = await filePickerService.SelectExistingFileAsync(Strings.Activation_LicenseFileFilter, cancellationToken: cancellationToken);
         if (sourceFileName == null)
             return false;
 
@@ -73,7 +73,7 @@ internal class ActivationImportFlow : IActivationImportFlow
         // Decoding is outside the try, so a deciphered but malformed token throws to the caller
         // instead of showing the error box.
         var activationToken = await ActivationToken.DecodeAsync(token, cancellationToken);
-        if (!activationValidationFlow.ValidateActivation(activationToken, true))
+        if (!await activationValidationFlow.ValidateTokenAsync(activationToken, TokenValidationMode.Import, cancellationToken))
             return false;
 
         // Saved only after validation, so a rejected file never replaces the stored token.

@@ -50,9 +50,9 @@ internal class SessionCloseService : ISessionCloseService
 
         if (state.ProfilerSession != null)
         {
-            // The profiler is stopped with saving before the file is disposed. Any result other
-            // than success aborts the close and leaves the file open.
-            var stopResult = await state.StopService.TryStopAsync(state, save: true, cancellationToken);
+            // The user confirms stopping the running profiler before the file is disposed. Any
+            // result other than success aborts the close and leaves the file open.
+            var stopResult = await state.StopService.TryStopAsync(state, confirm: true, cancellationToken);
             if (stopResult != SessionOperationResult.Succeeded)
                 return stopResult;
         }

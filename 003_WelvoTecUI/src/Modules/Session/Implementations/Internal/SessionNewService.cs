@@ -29,8 +29,8 @@ internal class SessionNewService : ISessionNewService
         ArgumentNullException.ThrowIfNull(state);
 
         // The session lock is held for the whole start, so other lock-dependent commands stay
-        // disabled meanwhile. A null launchInfo starts without launch details.
+        // disabled meanwhile. Null options open the configurator first.
         using var _ = await state.Lock.LockAsync(cancellationToken);
-        return await state.StartService.TryStartAsync(state, launchInfo: null, cancellationToken);
+        return await state.StartService.TryStartAsync(state, sessionOptions: null, cancellationToken);
     }
 }

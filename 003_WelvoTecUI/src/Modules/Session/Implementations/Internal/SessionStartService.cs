@@ -224,7 +224,7 @@ internal class SessionStartService(ISessionConfiguratorService sessionConfigurat
         {
             switch (e.Type)
             {
-                case NotificationType.Info:
+                case NotificationType.Information:
                     await messageBoxService.ShowInfoAsync(e.Message);
                     break;
                 case NotificationType.Warning:
@@ -234,7 +234,7 @@ internal class SessionStartService(ISessionConfiguratorService sessionConfigurat
                     await messageBoxService.ShowErrorAsync(e.Message);
                     break;
                 default:
-                    // Any notification type other than Info, Warning or Error throws inside the
+                    // Any notification type other than Information, Warning or Error throws inside the
                     // UI-thread callback.
                     throw new InvalidOperationException("Notification type not supported.");
             }
@@ -246,7 +246,7 @@ internal class SessionStartService(ISessionConfiguratorService sessionConfigurat
     /// </summary>
     private async void Session_StatusChanged(ProfilerSession session, ISessionState state)
     {
-        if (session.Status == ProfilerSessionStatus.Finished)
+        if (session.Status == ProfilerSessionStatus.Completed)
         {
             // Need to stop if this is still the current session
             await dispatcherService.InvokeOnUIThreadAsync(async () =>
@@ -257,7 +257,7 @@ internal class SessionStartService(ISessionConfiguratorService sessionConfigurat
                 {
                     if (state.ProfilerSession == session)
                     {
-                        await state.StopService.TryStopAsync(state, cancellationToken: default);
+                        await state.StopService.TryStopAsync(state, false, cancellationToken: default);
                     }
                 }
             });

@@ -8,6 +8,7 @@ using WelvoTec.UI.Core.Services.Interfaces;
 using WelvoTec.UI.Modules.Session.Interfaces;
 using WelvoTec.UI.Modules.Session.Interfaces.Internal;
 using WelvoTec.Foundation.Session;
+using ITimer = WelvoTec.UI.Core.Services.Interfaces.ITimer;
 
 namespace WelvoTec.UI.Modules.Session.Implementations.Internal;
 
@@ -34,7 +35,7 @@ internal partial class SessionState : ObservableObject, ISessionState
         Lock = @lock ?? throw new ArgumentNullException(nameof(@lock));
 
         ArgumentNullException.ThrowIfNull(timerService);
-        // The timer is created here, and OwelvoTecSessionChanged turns it on and off.
+        // The timer is created here, and OnProfilerSessionChanged turns it on and off.
         diskSpaceTimer = timerService.CreateTimer(TimeSpan.FromSeconds(1), CheckDiskSpace);
     }
 
@@ -86,7 +87,7 @@ internal partial class SessionState : ObservableObject, ISessionState
                 if (ProfilerSession != null)
                 {
                     // Stop profiling
-                    if (await StopService.TryStopAsync(this, cancellationToken: default) == SessionOperationResult.Succeeded)
+                    if (await StopService.TryStopAsync(this, false, cancellationToken: default) == SessionOperationResult.Succeeded)
                     {
                         // Notify user
                         await messageBoxService.ShowErrorAsync(Strings.DiskFullSessionStopMessage);
@@ -96,7 +97,7 @@ internal partial class SessionState : ObservableObject, ISessionState
         }
     }
 
-    partial void OwelvoTecSessionChanged(ProfilerSession? value)
+    partial void OnProfilerSessionChanged(ProfilerSession? value)
     {
         // The timer runs only while a session is set, so disk space is polled only during
         // profiling.
