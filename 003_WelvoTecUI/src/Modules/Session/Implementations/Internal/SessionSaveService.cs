@@ -108,6 +108,10 @@ internal class SessionSaveService : ISessionSaveService
             return SessionOperationResult.Failed;
         }
 
+        // The results now live at the user's path: no longer temporary, so closing neither asks
+        // again nor deletes the saved file.
+        state.DatabaseSource.IsTemporary = false;
+
         recentFileService.AddFile(savePath);
         trackingService.Track("Profiling Results Saved");
 
