@@ -1,3 +1,5 @@
+using WelvoTec.Foundation.Session.Filtering;
+using WelvoTec.UI.Core.Services.Interfaces;
 using WelvoTec.UI.Modules.SessionConfigurator.Interfaces;
 using WelvoTec.UI.Modules.SessionConfigurator.Views;
 

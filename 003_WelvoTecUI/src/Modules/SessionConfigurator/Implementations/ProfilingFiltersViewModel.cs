@@ -1,4 +1,7 @@
+using WelvoTec.Foundation.Session.Filtering;
+using WelvoTec.UI.Core.Mvvm;
 using System.Text;
+using CommunityToolkit.Mvvm.Input;
 using WelvoTec.UI.Modules.SessionConfigurator.Interfaces;
 
 namespace WelvoTec.UI.Modules.SessionConfigurator.Implementations;

@@ -1,3 +1,4 @@
+using WelvoTec.UI.Core.Mvvm;
 using WelvoTec.UI.Modules.SessionConfigurator.Interfaces;
 
 namespace WelvoTec.UI.Modules.SessionConfigurator.Implementations;

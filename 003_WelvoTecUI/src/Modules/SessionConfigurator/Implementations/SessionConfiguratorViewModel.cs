@@ -1,4 +1,10 @@
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
+using WelvoTec.Foundation.Session;
+using WelvoTec.UI.Core.Mvvm;
+using WelvoTec.UI.Core.Services.Interfaces;
 using FluentValidation.Results;
+using WelvoTec.Shared;
 using WelvoTec.UI.Modules.SessionConfigurator.Interfaces;
 using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions;
 

@@ -1,3 +1,4 @@
+using WelvoTec.Foundation.Session.Filtering;
 using WelvoTec.UI.Core.Mvvm;
 using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions;
 
@@ -17,7 +18,7 @@ internal class MethodFilterModel : SelectorModel<IOption<MethodFilter>>, IMethod
         Items.AddRange(CreateOptions());
 
         // Methods with source code are selected by default.
-        Select(MethodFilter.WithSourceCode);
+        this.Select(MethodFilter.WithSourceCode);
     }
 
     private static IEnumerable<IOption<MethodFilter>> CreateOptions()

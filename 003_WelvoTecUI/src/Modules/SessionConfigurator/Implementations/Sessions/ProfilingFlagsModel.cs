@@ -1,3 +1,4 @@
+using WelvoTec.Foundation.Session;
 using WelvoTec.UI.Core.Collections;
 using WelvoTec.UI.Core.Mvvm;
 using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions;

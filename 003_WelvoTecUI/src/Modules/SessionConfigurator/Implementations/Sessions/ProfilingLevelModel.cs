@@ -1,3 +1,4 @@
+using WelvoTec.Foundation.Session.Filtering;
 using WelvoTec.UI.Core.Mvvm;
 using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions;
 
@@ -18,7 +19,7 @@ internal class ProfilingLevelModel : SelectorModel<IOption<ProfilingLevel>>, IPr
 
         // Line level is the default. The options list it as slower than method level but giving
         // line-level results.
-        Select(ProfilingLevel.Line);
+        this.Select(ProfilingLevel.Line);
     }
 
     private static IEnumerable<IOption<ProfilingLevel>> CreateOptions()

@@ -10,7 +10,6 @@ using System.Windows;
 using System.Windows.Input;
 using CommunityToolkit.Mvvm.ComponentModel;
 using FluentValidation.Results;
-using WelvoTec.Foundation.Extensions;
 using WelvoTec.Foundation.Session;
 using WelvoTec.Foundation.Session.Filtering;
 using WelvoTec.Shared;
@@ -57,7 +56,7 @@ internal abstract partial class SessionForm : ViewModel, ISessionForm
 			dependencies.TriggerService.ObserveProperty(p => p.IsElevationConsentRequired).Subscribe(
 				value => IsElevationConsentRequired = value && flags.HasFlag(SessionFormFlags.ElevatedPrivilegesRequired)),
 			MethodFilter.ObserveProperty(m => m.SelectedItem).Skip(1)
-				.Where(item => item is not null && item.Value == WelvoTec.Foundation.Session.Filtering.MethodFilter.Filtered && !isProgrammaticChange)
+				.Where(item => item is not null && item.Value == WelvoTec.Foundation.Session.Filtering.MethodFilter.Custom && !isProgrammaticChange)
 				.Subscribe(_ => Async.Begin(EditProfilingFiltersAsync))
 		);
 	}
@@ -173,7 +172,7 @@ internal abstract partial class SessionForm : ViewModel, ISessionForm
 	{
 		ArgumentNullException.ThrowIfNull(sessionOptions);
 
-		// This keeps the Filtered subscription from opening the editor while saved options are
+		// This keeps the Custom subscription from opening the editor while saved options are
 		// restored.
 		using var _ = BeginProgrammaticChange();
 		ProfilingMode.SelectOrClear(sessionOptions.ProfilingMode);
@@ -269,10 +268,10 @@ internal abstract partial class SessionForm : ViewModel, ISessionForm
 			SetProfilingFilters(filters);
 
 			// An empty result replaces the filters but does not change the method filter. The
-			// validator then reports Filtered with no filters.
+			// validator then reports Custom with no filters.
 			if (filters.Length > 0)
 			{
-				MethodFilter.Select(WelvoTec.Foundation.Session.Filtering.MethodFilter.Filtered);
+				MethodFilter.Select(WelvoTec.Foundation.Session.Filtering.MethodFilter.Custom);
 			}
 		}
 	}

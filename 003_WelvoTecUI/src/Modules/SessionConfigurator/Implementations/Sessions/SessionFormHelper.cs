@@ -16,7 +16,7 @@ internal static class SessionFormHelper
 	/// <param name="value">
 	/// The value to inspect.
 	/// </param>
-	public static string? WhiteSpaceToNull(string? value)
+	public static string? WhiteSpaceToNull(this string? value)
 	{
 		if (string.IsNullOrWhiteSpace(value))
 		{

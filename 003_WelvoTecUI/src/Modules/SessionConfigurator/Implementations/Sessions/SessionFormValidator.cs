@@ -15,11 +15,11 @@ internal class SessionFormValidator : AbstractValidator<ISessionForm>
 		RuleFor(f => f.ProfilingMode.SelectedItem).NotEmpty().WithName(Strings.ProfilingMode);
 		RuleFor(f => f.MethodFilter.SelectedItem).NotEmpty().WithName(Strings.ProfiledMethods);
 		RuleFor(f => f.ProfilingLevel.SelectedItem).NotEmpty().WithName(Strings.ProfilingLevel);
-		// At least one filter is required only when the method filter is Filtered.
+		// At least one filter is required only when the method filter is Custom.
 		RuleFor(f => f.ProfilingFilters).NotEmpty().When(f =>
 		{
 			var value = f.MethodFilter.SelectedItem;
-			return value is not null && value.Value == MethodFilter.Filtered;
+			return value is not null && value.Value == MethodFilter.Custom;
 		}).WithMessage(string.Format(Strings.MustSpecifyProfilingFiltersMessage, Strings.ProfiledMethods));
 	}
 

@@ -3,6 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using FluentValidation.Results;
 using WelvoTec.Foundation.Session;
 using WelvoTec.UI.Core.Mvvm;
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions;
 using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.Attach;
 
 namespace WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions.Attach;
@@ -12,6 +13,19 @@ namespace WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions.Attac
 /// </summary>
 internal abstract class AttachSessionForm : SessionForm, IAttachSessionForm
 {
+    #region Protected Constructors
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="AttachSessionForm"/> class.
+    /// </summary>
+    protected AttachSessionForm(string key, ISessionFormDependencies baseDependencies, IAttachSessionFormDependencies attachDependencies, IAttachSessionFormSettings formSettings, SessionFormFlags flags = SessionFormFlags.None)
+        : base(key, baseDependencies, formSettings, flags)
+    {
+        ArgumentNullException.ThrowIfNull(attachDependencies);
+    }
+
+    #endregion
+
     #region Public Methods
 
     /// <inheritdoc/>

@@ -26,7 +26,7 @@ internal class IISProfilableItemService : IIISProfilableItemService
     {
         IISConfigurationMessage iisConfiguration;
         // The client is disposed once the configuration has been read, before the tree is built.
-        await using (var client = await triggerService.CreateClientAsync(TriggerFlags.Elevated, cancellationToken))
+        await using (var client = await triggerService.CreateClientAsync(TriggerFlags.ElevatedPrivileges, cancellationToken))
         {
             iisConfiguration = await client.GetIISConfigurationAsync(cancellationToken);
         }

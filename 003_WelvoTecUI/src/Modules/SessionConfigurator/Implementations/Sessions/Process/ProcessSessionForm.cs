@@ -1,3 +1,12 @@
+using WelvoTec.UI.Core.Helpers;
+using WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions.Shared.EnvironmentVariables;
+using System.Windows.Input;
+using WelvoTec.Foundation.Session;
+using WelvoTec.UI.Core.Collections;
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions;
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.Process;
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.Shared.EnvironmentVariables;
+
 namespace WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions.Process;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.Process;
 using IEnvironmentVariableService = WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.Shared.EnvironmentVariables.IEnvironmentVariableService;
 
 namespace WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions.Process;

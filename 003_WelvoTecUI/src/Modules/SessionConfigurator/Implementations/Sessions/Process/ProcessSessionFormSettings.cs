@@ -1,3 +1,5 @@
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.Process;
+
 namespace WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions.Process;
 
 /// <summary>

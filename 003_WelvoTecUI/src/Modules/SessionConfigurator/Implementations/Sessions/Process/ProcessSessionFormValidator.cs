@@ -1,3 +1,7 @@
+using FluentValidation;
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions;
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.Process;
+
 namespace WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions.Process;
 
 /// <summary>

@@ -1,3 +1,4 @@
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions;
 using System.CodeDom.Compiler;
 using System.Diagnostics.CodeAnalysis;
 using System.Windows;

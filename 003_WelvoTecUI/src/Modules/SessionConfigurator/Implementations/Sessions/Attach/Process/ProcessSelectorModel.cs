@@ -175,7 +175,7 @@ internal partial class ProcessSelectorModel : ObservableObject, IProcessSelector
         ProcessInfoMessage[] processInfos;
         try
         {
-            await using var client = await triggerService.CreateClientAsync(TriggerFlags.Diagnostics, linkedCts.Token);
+            await using var client = await triggerService.CreateClientAsync(TriggerFlags.ElevatedPrivileges, linkedCts.Token);
             processInfos = await client.GetProcessInfosAsync(linkedCts.Token);
         }
         catch (Exception exception) when (exception is not OperationCanceledException)

@@ -12,7 +12,6 @@ using System.Reactive.Subjects;
 using WelvoTec.UI.Core.Common;
 using WelvoTec.UI.Core.Helpers;
 using WelvoTec.UI.Core.Services.Interfaces;
-using WelvoTec.UI.Core.Windows.Dialogs;
 using WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions.Shared;
 using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions;
 using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.Process;

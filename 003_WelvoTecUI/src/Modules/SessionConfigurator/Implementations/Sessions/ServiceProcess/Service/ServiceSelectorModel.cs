@@ -1,3 +1,12 @@
+using WelvoTec.UI.Core.Helpers;
+using WelvoTec.Foundation.Trigger;
+using Microsoft.Extensions.Logging;
+using Nito.AsyncEx;
+using System.Windows.Input;
+using WelvoTec.UI.Core.Mvvm;
+using WelvoTec.UI.Core.Services.Interfaces;
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.ServiceProcess.Service;
+
 namespace WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions.ServiceProcess.Service;
 
 /// <summary>
@@ -46,7 +55,7 @@ internal class ServiceSelectorModel : SelectorModel<IServiceItem>, IServiceSelec
 			// Load items
 			List<ServiceItem> items;
 			try {
-				await using var triggerClient = await triggerService.CreateClientAsync(TriggerFlags.OpenProcess, linkedCts.Token);
+				await using var triggerClient = await triggerService.CreateClientAsync(TriggerFlags.ElevatedPrivileges, linkedCts.Token);
 				var processList = await triggerClient.GetWindowsServicesAsync(linkedCts.Token);
 				// Sorting ignores case under the current culture, so "alpha" and "Beta" come out
 				// in that order.

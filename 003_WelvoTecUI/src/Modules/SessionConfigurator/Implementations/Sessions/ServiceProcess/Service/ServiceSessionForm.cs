@@ -1,3 +1,14 @@
+using System.Collections.ObjectModel;
+using WelvoTec.UI.Core.Helpers;
+using WelvoTec.UI.Modules.SessionConfigurator.Views;
+using FluentValidation;
+using FluentValidation.Results;
+using System.Windows;
+using WelvoTec.Foundation.Session;
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions;
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.ServiceProcess;
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.ServiceProcess.Service;
+
 namespace WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions.ServiceProcess.Service;
 
 /// <summary>

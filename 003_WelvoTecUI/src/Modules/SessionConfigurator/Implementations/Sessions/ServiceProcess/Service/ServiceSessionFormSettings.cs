@@ -1,3 +1,5 @@
+using WelvoTec.UI.Core.Collections;
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.ServiceProcess.Service;
 using System.Configuration;
 
 namespace WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions.ServiceProcess.Service;

@@ -1,3 +1,7 @@
+using FluentValidation;
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.ServiceProcess;
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.ServiceProcess.Service;
+
 namespace WelvoTec.UI.Modules.SessionConfigurator.Implementations.Sessions.ServiceProcess.Service;
 
 /// <summary>

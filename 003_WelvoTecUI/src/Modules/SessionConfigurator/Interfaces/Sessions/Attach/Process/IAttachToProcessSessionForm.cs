@@ -1,3 +1,4 @@
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.Attach;
 using WelvoTec.Foundation.Session;
 using WelvoTec.Foundation.Session.Filtering;
 

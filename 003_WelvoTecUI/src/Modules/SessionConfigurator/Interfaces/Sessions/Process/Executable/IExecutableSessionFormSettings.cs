@@ -1,3 +1,4 @@
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.Process;
 using WelvoTec.UI.Core.Collections;
 
 namespace WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.Process.Executable;

@@ -1,3 +1,4 @@
+using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.Process;
 using WelvoTec.UI.Core.Collections;
 using WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.Shared;
 

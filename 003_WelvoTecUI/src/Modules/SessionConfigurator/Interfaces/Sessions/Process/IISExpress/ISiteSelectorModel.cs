@@ -6,7 +6,7 @@ namespace WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.Process.II
 /// <summary>
 /// Lists the sites defined in an application host config file.
 /// </summary>
-internal interface ISiteSelectorModel : ISelectorModel<ISiteItem>
+internal interface ISiteSelectorModel : ISelectorModel<ISiteItem>, IDisposable
 {
   /// <summary>
   /// Reloads the sites from the given config file; returns false where loading did not complete.

@@ -6,7 +6,7 @@ namespace WelvoTec.UI.Modules.SessionConfigurator.Interfaces.Sessions.ServicePro
 /// <summary>
 /// Lists the installed services to choose from.
 /// </summary>
-internal interface IServiceSelectorModel : ISelectorModel<IServiceItem>
+internal interface IServiceSelectorModel : ISelectorModel<IServiceItem>, IDisposable
 {
   Task<bool> RefreshAsync(CancellationToken cancellationToken = default);
   /// <summary>
