@@ -38,8 +38,6 @@ public class EditorView : IEditorView, ITextViewSelection, ITextViewScroller
 
     public TextBox TextBox { get; }
 
-    public IReadOnlyList<ITextViewLine> VisibleViewLines => [.. viewLines.Values.OrderBy(l => l.StartPosition.Line)];
-
     public ITextViewSelection Selection => this;
 
     public ITextViewScroller Scroller => this;
@@ -75,7 +73,7 @@ public class EditorView : IEditorView, ITextViewSelection, ITextViewScroller
         }
     }
 
-    /// <summary>Drops all view lines, as after a document change, and lays out again.</summary>
+    /// <summary>Drops all view lines (after a document or margin change) and lays out again.</summary>
     internal void ResetLines()
     {
         var removed = viewLines.Values.ToList<ITextViewLine>();
