@@ -159,8 +159,8 @@ internal class CallListAggregationSource
                 progress.Report(ProgressInfo.CreateLoading(v)))
             : null;
 
-        // By default, significance is judged against the total profiled time. For a non-normal
-        // root node, the root's own elapsed time is used instead, so that subtree is not cut away
+        // By default, significance is judged against the total profiled time. For a root node
+        // that is not a method, the root's own elapsed time is used instead, so that subtree is not cut away
         // as insignificant.
         var significantTime = totalTime;
 

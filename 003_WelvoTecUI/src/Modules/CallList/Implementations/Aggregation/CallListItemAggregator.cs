@@ -35,7 +35,7 @@ internal abstract class CallListItemAggregator<TKey, TItem> : ICallListItemAggre
             // count its time only once.
             var isRecursive = !_enteredKeys.Add(key);
 
-            // The root node (unprofiled time) still pushes a frame and mark the key as entered, but add nothing
+            // The root node (unprofiled time) still pushes a frame and marks the key as entered, but adds nothing
             // to the items.
             if (node.CallType != CallType.Root)
             {
