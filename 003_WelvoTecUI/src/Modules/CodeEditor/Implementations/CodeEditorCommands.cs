@@ -4,7 +4,6 @@ using WelvoTec.UI.Core.Helpers;
 using WelvoTec.UI.Core.Services.Interfaces;
 using WelvoTec.UI.Modules.CodeEditor.Interfaces;
 using WelvoTec.UI.Modules.Data.Interfaces;
-using WelvoTec.UI.Modules.Data.Providers;
 
 namespace WelvoTec.UI.Modules.CodeEditor.Implementations;
 
@@ -80,7 +79,7 @@ internal class CodeEditorCommands : ICodeEditorCommands
         }
 
         string? filePath = await filePickerService.SelectExistingFileAsync(
-            initialFileName: symbolDocument.Source?.FileName ?? symbolDocument.Identity.Name);
+            initialFilePath: symbolDocument.Source?.FileName ?? symbolDocument.Identity.Name);
 
         if (filePath is null)
         {

@@ -1,6 +1,7 @@
 using Microsoft.Extensions.Logging;
 
 using WelvoTec.Foundation.Common;
+using WelvoTec.Foundation.Data;
 using WelvoTec.Foundation.Data.Objects;
 using WelvoTec.Foundation.Data.Reading;
 using WelvoTec.Shared;
@@ -30,7 +31,7 @@ internal class CodeStatisticService : ICodeStatisticService
         // finished.
         await using ISessionDatabaseConnection connection = await dataState.Database.OpenConnectionAsync(cancellationToken);
         await using ISessionDatabaseTransaction transaction = await connection.BeginTransactionAsync(
-                                                                  cancellationToken: cancellationToken);
+                                                                  LockMode.Read, cancellationToken);
         await using IThreadFilterTable threadFilterTable = await dataState.ThreadFilter.CreateTableAsync(
                                                                connection, cancellationToken);
 

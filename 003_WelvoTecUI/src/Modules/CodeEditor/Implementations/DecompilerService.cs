@@ -6,6 +6,7 @@ using ICSharpCode.Decompiler.DebugInfo;
 using ICSharpCode.Decompiler.IL;
 using ICSharpCode.Decompiler.Metadata;
 using ICSharpCode.Decompiler.TypeSystem;
+using WelvoTec.Foundation.Data;
 using WelvoTec.Foundation.Data.Objects;
 using WelvoTec.UI.Modules.CodeEditor.Interfaces;
 using WelvoTec.UI.Modules.Session.Interfaces;
@@ -15,6 +16,7 @@ using System.Linq;
 using System.Reflection.Metadata;
 using System.Reflection.Metadata.Ecma335;
 using System.Reflection.PortableExecutable;
+using SequencePoint = ICSharpCode.Decompiler.DebugInfo.SequencePoint;
 
 namespace WelvoTec.UI.Modules.CodeEditor.Implementations;
 
@@ -29,7 +31,7 @@ internal class DecompilerService : IDecompilerService
         // The connection and the optional transaction stay open until InvokeAsync returns, so the
         // module stream is read while both are alive.
         await using ISessionDatabaseConnection c = await database.OpenConnectionAsync(cancellationToken);
-        await using ISessionDatabaseTransaction? t = await c.BeginTransactionAsync(cancellationToken: cancellationToken);
+        await using ISessionDatabaseTransaction? t = await c.BeginTransactionAsync(LockMode.Read, cancellationToken);
         return await c.InvokeAsync(
             context => Decompile(context, module, typeDefinitionToken),
             cancellationToken);
@@ -169,7 +171,7 @@ internal class DecompilerService : IDecompilerService
                 sequencePoint.EndLine,
                 sequencePoint.StartColumn,
                 sequencePoint.EndColumn,
-                sequencePoint.IsHidden ? CodeSequenceFlags.IsHidden : 0));
+                sequencePoint.IsHidden ? CodeSequenceFlags.Hidden : 0));
 
             // The next point must start at or after this end offset.
             offset = sequencePoint.EndOffset;

@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using Microsoft.Extensions.Logging;
+using WelvoTec.Foundation.Data;
 using WelvoTec.Foundation.Data.Objects;
-using WelvoTec.Foundation.Data.QueryModels;
 using WelvoTec.Foundation.Symbols;
 using WelvoTec.UI.Modules.CodeEditor.Interfaces;
 using WelvoTec.UI.Modules.Data.Interfaces;
@@ -45,7 +45,7 @@ class SymbolCodeDocumentService(
         DocumentResult[] documentResults;
         {
             await using var connection = await database.OpenConnectionAsync(cancellationToken);
-            await using var transaction = await connection.BeginTransactionAsync(cancellationToken: cancellationToken);
+            await using var transaction = await connection.BeginTransactionAsync(LockMode.Read, cancellationToken);
 
             documentResults = await GetDocumentResultsAsync(connection, method, existingDocumentsDictionary, cancellationToken);
         }

@@ -20,11 +20,11 @@ internal class SymbolCodeSourceService(ILogger<SymbolCodeSourceService> logger) 
 		ArgumentNullException.ThrowIfNull(fileName, nameof(fileName));
 		ArgumentNullException.ThrowIfNull(text, nameof(text));
 
-		// Only AlwaysMatch leaves the document unmarked; any other match status adds the mismatch
+		// Only Match leaves the document unmarked; any other match status adds the mismatch
 		// note to name and description and sets Warning status.
-		return new SymbolCodeSource(FormatName(fileName, matchStatus == CodeMatchStatus.AlwaysMatch ? null : Strings.CodeMismatchShort!),
-			FormatDescription(fileName, matchStatus == CodeMatchStatus.AlwaysMatch ? null : Strings.CodeMismatchLong),
-			matchStatus == CodeMatchStatus.AlwaysMatch ? CodeDocumentStatus.None : CodeDocumentStatus.Warning, fileName, text);
+		return new SymbolCodeSource(FormatName(fileName, matchStatus == CodeMatchStatus.Match ? null : Strings.CodeMismatchShort!),
+			FormatDescription(fileName, matchStatus == CodeMatchStatus.Match ? null : Strings.CodeMismatchLong),
+			matchStatus == CodeMatchStatus.Match ? CodeDocumentStatus.None : CodeDocumentStatus.Warning, fileName, text);
 	}
 
 	public ISymbolCodeSource CreateNotFoundSource(string? originalFileName)

@@ -35,6 +35,15 @@ internal partial class SymbolDocumentIdentity : ISymbolDocumentIdentity, IEquata
 			Equals(other);
 	}
 
+	public bool Equals(ISymbolDocumentIdentity? other)
+	{
+		return other is not null &&
+			Name == other.Name &&
+			Language == other.Language &&
+			HashAlgorithm == other.HashAlgorithm &&
+			(Hash.HasValue ? other.Hash.HasValue && Hash.Value.SequenceEqual(other.Hash.Value) : !other.Hash.HasValue);
+	}
+
 	public override int GetHashCode()
 	{
 		var hc = new HashCode();
