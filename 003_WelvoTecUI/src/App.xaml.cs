@@ -16,7 +16,7 @@ namespace WelvoTec.UI;
 /// Starts the program: builds the services of the core and of every module, runs the modules in
 /// their order, and saves the settings on exit.
 /// </summary>
-internal partial class App : Application, IApplication
+public partial class App : Application, IApplication
 {
     public static new App Current => (App)Application.Current;
 
