@@ -22,6 +22,8 @@ internal partial class ShellRibbon : ActiproSoftware.Windows.Controls.Bars.Ribbo
     public ShellRibbon(IShellRibbonModel model) : this()
     {
         DataContext = model ?? throw new ArgumentNullException(nameof(model));
+        // The application menu closes once a recent file from it has been opened.
+        model.ApplicationButton.RecentDocumentOpened += (sender, e) => applicationButton.ClosePopup();
     }
 
     public void SaveLayout()
