@@ -83,6 +83,20 @@ public class DockSite : Control
         }
     }
 
+    /// <summary>Opens the window, selects its tab and makes every other window inactive.</summary>
+    internal void Activate(DockingWindow window)
+    {
+        foreach (var other in toolWindows.Where(w => w != window))
+        {
+            other.SetCurrentValue(DockingWindow.IsActiveProperty, false);
+        }
+        window.SetCurrentValue(DockingWindow.IsOpenProperty, true);
+        if (ItemsControl.ItemsControlFromItemContainer(window) is TabControl group)
+        {
+            group.SelectedItem = window;
+        }
+    }
+
     /// <summary>Moves the window to the tab group it belongs in, or out of the layout when it is closed.</summary>
     internal void UpdateWindowPlacement(DockingWindow window, bool wasOpen)
     {
@@ -96,6 +110,7 @@ public class DockSite : Control
         }
         else if (wasOpen)
         {
+            window.SetCurrentValue(DockingWindow.IsActiveProperty, false);
             WindowsClosed?.Invoke(this, new DockingWindowsEventArgs([window]));
         }
     }

@@ -23,6 +23,9 @@ public abstract class DockingWindow : TabItem
     public static readonly DependencyProperty CanCloseProperty = DependencyProperty.Register(
         nameof(CanClose), typeof(bool), typeof(DockingWindow), new PropertyMetadata(true));
 
+    public static readonly DependencyProperty IsActiveProperty = DependencyProperty.Register(
+        nameof(IsActive), typeof(bool), typeof(DockingWindow), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnIsActiveChanged));
+
     public static readonly DependencyProperty WindowGroupNameProperty = DependencyProperty.Register(
         nameof(WindowGroupName), typeof(string), typeof(DockingWindow), new PropertyMetadata(null, OnLayoutPropertyChanged));
 
@@ -32,7 +35,7 @@ public abstract class DockingWindow : TabItem
         title.SetBinding(TextBlock.TextProperty, new Binding(nameof(Title)) { Source = this });
         var close = new Button { Content = "\u00D7", Padding = new Thickness(3, 0, 3, 0), Margin = new Thickness(4, 0, 0, 0), Focusable = false };
         close.SetBinding(VisibilityProperty, new Binding(nameof(CanClose)) { Source = this, Converter = new BooleanToVisibilityConverter() });
-        close.Click += (s, e) => IsOpen = false;
+        close.Click += (s, e) => SetCurrentValue(IsOpenProperty, false);
         var header = new StackPanel { Orientation = Orientation.Horizontal };
         header.Children.Add(title);
         header.Children.Add(close);
@@ -69,6 +72,13 @@ public abstract class DockingWindow : TabItem
         set => SetValue(CanCloseProperty, value);
     }
 
+    /// <summary>The one window of the dock site whose tab was selected last; setting it opens the window and selects its tab.</summary>
+    public bool IsActive
+    {
+        get => (bool)GetValue(IsActiveProperty);
+        set => SetValue(IsActiveProperty, value);
+    }
+
     /// <summary>Windows with the same group name share one tab group.</summary>
     public string? WindowGroupName
     {
@@ -82,8 +92,22 @@ public abstract class DockingWindow : TabItem
     /// <summary>Closes the window and removes it from its dock site.</summary>
     public void Destroy()
     {
-        IsOpen = false;
+        SetCurrentValue(IsOpenProperty, false);
         DockSite?.Unregister(this);
+    }
+
+    protected override void OnSelected(RoutedEventArgs e)
+    {
+        base.OnSelected(e);
+        SetCurrentValue(IsActiveProperty, true);
+    }
+
+    private static void OnIsActiveChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+    {
+        if ((bool)e.NewValue)
+        {
+            ((DockingWindow)d).DockSite?.Activate((DockingWindow)d);
+        }
     }
 
     private static void OnLayoutPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

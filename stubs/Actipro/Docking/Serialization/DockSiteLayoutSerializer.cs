@@ -28,8 +28,8 @@ public class DockSiteLayoutSerializer
                 && dockSite.ToolWindows.FirstOrDefault(w => w.SerializationId == parts[0]) is { } window)
             {
                 DockingWindowDeserializing?.Invoke(this, new DockingWindowDeserializingEventArgs(window));
-                window.State = state;
-                window.IsOpen = isOpen;
+                window.SetCurrentValue(DockingWindow.StateProperty, state);
+                window.SetCurrentValue(DockingWindow.IsOpenProperty, isOpen);
             }
         }
     }
