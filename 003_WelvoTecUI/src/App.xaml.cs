@@ -4,6 +4,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using WelvoTec.Foundation.Common;
 using WelvoTec.UI.Core;
+using WelvoTec.UI.Core.Common;
 using WelvoTec.UI.Core.Infrastructure;
 using WelvoTec.UI.Core.Messages;
 using WelvoTec.UI.Core.Services.Interfaces;
@@ -25,6 +26,12 @@ public partial class App : Application, IApplication
     /// </summary>
     public IServiceProvider? Services { get; private set; }
 
+    /// <summary>
+    /// Held for the program's lifetime: a module may register itself with the (weak reference)
+    /// messenger, as the ribbon module does to save its layout when the shell closes.
+    /// </summary>
+    private List<ApplicationModule> modules = [];
+
     protected override void OnStartup(StartupEventArgs e)
     {
         base.OnStartup(e);
@@ -45,7 +52,7 @@ public partial class App : Application, IApplication
             return;
         }
 
-        var modules = ModuleConfig.CreateModules().ToList();
+        modules = ModuleConfig.CreateModules().ToList();
 
         var services = new ServiceCollection();
         services.AddSingleton<IApplication>(this);
