@@ -1,5 +1,5 @@
 // Stand-in for ActiproSoftware's RibbonApplicationButton: a button that opens a popup with its
-// content (the application menu).
+// content (the application menu); a click on a button of the menu closes it.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -28,6 +28,14 @@ public class RibbonApplicationButton : ContentControl
         root.AppendChild(toggle);
         root.AppendChild(popup);
         Template = new ControlTemplate(typeof(RibbonApplicationButton)) { VisualTree = root };
+        // A button of the menu closes the menu when clicked (the toggle in the template does not).
+        AddHandler(ButtonBase.ClickEvent, new RoutedEventHandler((s, e) =>
+        {
+            if (e.OriginalSource is ButtonBase button && button.TemplatedParent != this)
+            {
+                SetCurrentValue(IsPopupOpenProperty, false);
+            }
+        }));
     }
 
     public bool IsPopupOpen
