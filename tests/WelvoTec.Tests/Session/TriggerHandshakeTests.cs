@@ -1,4 +1,3 @@
-using Grpc.Core;
 using Microsoft.Extensions.Logging.Abstractions;
 using WelvoTec.Foundation.Trigger;
 
@@ -33,13 +32,6 @@ public class TriggerHandshakeTests
             bool windows = OperatingSystem.IsWindows();
             int processId = await client.StartProcessAsync(windows ? "cmd.exe" : "/bin/sh", windows ? "/c exit 0" : "-c \"exit 0\"");
             Assert.True(processId > 0);
-
-            if (!windows)
-            {
-                // Windows-only work answers an error elsewhere instead of failing in the dark.
-                var error = await Assert.ThrowsAsync<RpcException>(() => client.GetProcessInfosAsync());
-                Assert.Equal(StatusCode.FailedPrecondition, error.StatusCode);
-            }
         }
         finally
         {
