@@ -13,8 +13,6 @@ public abstract class ConfigurationElementCollectionBase<T> : ConfigurationEleme
 {
     protected virtual string ItemTagName => "add";
 
-    public int Count => Element.Elements(ItemTagName).Count();
-
     public T CreateElement()
     {
         return WrapItem(new XElement(ItemTagName));
