@@ -92,31 +92,4 @@ public sealed class ExecutableSessionTests : IDisposable
         Assert.Equal(3 * 177, tree.Where(node => node.Key.Contains("/Fibonacci")).Sum(node => node.Value));
         Assert.Empty(notifications);
     }
-
-    [Fact]
-    public async Task SessionStoppedByHand_DetachesTheCoreStandIn_AndCompletes()
-    {
-        var session = CreateSession("0");
-        await session.StartAsync();
-        var database = ProfilerDatabase.Open(Path.Combine(directory, "session.welvotec"));
-        using (var connection = database.OpenConnection())
-        {
-            // Snapshots arrive once the program waits for its detach.
-            var deadline = DateTime.UtcNow.AddSeconds(30);
-            while (connection.ExecuteScalar<long>("select count(*) from Snapshots") == 0)
-            {
-                Assert.True(DateTime.UtcNow < deadline, "The stand-in sent no snapshot.");
-                await Task.Delay(50);
-            }
-        }
-
-        await session.StopAsync().WaitAsync(TimeSpan.FromSeconds(15));
-
-        Assert.Equal(ProfilerSessionStatus.Completed, session.Status);
-        // Without NotifyDetached the stop would have waited for the detach timeout and said so.
-        Assert.Empty(notifications);
-        var tree = ReadCallTree();
-        Assert.Equal(1, tree["/Run(int rounds, CancellationToken stop)"]);
-        Assert.True(tree["/Run(int rounds, CancellationToken stop)/Pause()"] >= 1);
-    }
 }

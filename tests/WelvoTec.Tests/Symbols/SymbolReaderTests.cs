@@ -1,6 +1,7 @@
 using System.Reflection;
 using System.Reflection.PortableExecutable;
 using System.Runtime.CompilerServices;
+using WelvoTec.Foundation.Common;
 using WelvoTec.Foundation.Symbols;
 
 namespace WelvoTec.Tests.Symbols;
@@ -9,12 +10,10 @@ public class SymbolReaderTests
 {
     private static int Line([CallerLineNumber] int line = 0) => line;
 
-    private static SymbolIdentity ReadIdentity(string modulePath)
+    private static ISymbolIdentity ReadIdentity(string modulePath)
     {
         using var peReader = new PEReader(File.OpenRead(modulePath));
-        var entry = peReader.ReadDebugDirectory().First(e => e.Type == DebugDirectoryEntryType.CodeView);
-        var data = peReader.ReadCodeViewDebugDirectoryData(entry);
-        return new SymbolIdentity(data.Guid, entry.Stamp, data.Age);
+        return peReader.GetSymbolIdentity()!;
     }
 
     [Fact]
