@@ -1,13 +1,12 @@
 // Stand-in for the maker's licence server, which can't be had: every request is refused with the
-// API's problem details (503), naming the request; nothing is sent.
-using Microsoft.Kiota.Abstractions;
+// API's problem details (503); nothing is sent.
 using WelvoTec.Web.Client.Models;
 
 namespace WelvoTec.Web.Client;
 
 internal static class LicenseServer
 {
-    public static Task<T> Refuse<T>(RequestInformation request, CancellationToken cancellationToken)
+    public static Task<T> Refuse<T>(CancellationToken cancellationToken)
     {
         cancellationToken.ThrowIfCancellationRequested();
         return Task.FromException<T>(new ProblemDetails
@@ -15,7 +14,6 @@ internal static class LicenseServer
             Status = 503,
             Title = "Service Unavailable",
             Detail = "The licence server is not available.",
-            Instance = $"{request.HttpMethod} {request.UrlTemplate}",
             ResponseStatusCode = 503
         });
     }

@@ -4,17 +4,14 @@ namespace WelvoTec.Web.Client.Licensing;
 
 public sealed class OfflineActivationResponse
 {
-    private OfflineActivationResponse(string content)
+    private OfflineActivationResponse()
     {
-        Content = content;
     }
-
-    public string Content { get; }
 
     public static OfflineActivationResponse Create(string content)
     {
         ArgumentException.ThrowIfNullOrWhiteSpace(content);
-        return new OfflineActivationResponse(content.Trim());
+        return new OfflineActivationResponse();
     }
 
     public Task<string> DecipherAsync(CancellationToken cancellationToken = default)

@@ -11,7 +11,5 @@ public class ProblemDetails : ApiException
 
     public string? Detail { get; set; }
 
-    public string? Instance { get; set; }
-
     public override string Message => Detail ?? Title ?? base.Message;
 }

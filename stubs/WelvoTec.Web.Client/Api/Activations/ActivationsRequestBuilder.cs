@@ -23,6 +23,6 @@ public class ActivationsRequestBuilder(Dictionary<string, object> pathParameters
     public Task<ActivationResult?> PostAsync(ActivationRequest body, Action<RequestConfiguration<DefaultQueryParameters>>? requestConfiguration = null, CancellationToken cancellationToken = default)
     {
         ArgumentNullException.ThrowIfNull(body);
-        return LicenseServer.Refuse<ActivationResult?>(new RequestInformation(Method.POST, UrlTemplate, PathParameters), cancellationToken);
+        return LicenseServer.Refuse<ActivationResult?>(cancellationToken);
     }
 }

@@ -12,10 +12,10 @@ public class ActivationsItemRequestBuilder(Dictionary<string, object> pathParame
     public Task<ActivationResult?> PutAsync(ActivationRefreshParameters body, Action<RequestConfiguration<DefaultQueryParameters>>? requestConfiguration = null, CancellationToken cancellationToken = default)
     {
         ArgumentNullException.ThrowIfNull(body);
-        return LicenseServer.Refuse<ActivationResult?>(new RequestInformation(Method.PUT, UrlTemplate, PathParameters), cancellationToken);
+        return LicenseServer.Refuse<ActivationResult?>(cancellationToken);
     }
 
     /// <summary>Deactivates the activation; always refused.</summary>
     public Task DeleteAsync(Action<RequestConfiguration<DefaultQueryParameters>>? requestConfiguration = null, CancellationToken cancellationToken = default)
-        => LicenseServer.Refuse<object?>(new RequestInformation(Method.DELETE, UrlTemplate, PathParameters), cancellationToken);
+        => LicenseServer.Refuse<object?>(cancellationToken);
 }
