@@ -5,5 +5,4 @@ namespace Windows.Win32.System.SystemInformation;
 [GeneratedCode("Microsoft.Windows.CsWin32", "0.3.275+02bc0c298e.RR")]
 internal enum IMAGE_FILE_MACHINE : ushort
 {
-    IMAGE_FILE_MACHINE_UNKNOWN = 0,
 }
