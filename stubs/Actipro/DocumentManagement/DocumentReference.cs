@@ -7,8 +7,6 @@ namespace ActiproSoftware.Windows.DocumentManagement;
 
 public class DocumentReference : IDocumentReference
 {
-    private DateTime lastOpenedDateTime;
-    private bool isPinnedRecentDocument;
     private ImageSource? imageSourceSmall;
 
     public DocumentReference(Uri location)
@@ -21,10 +19,6 @@ public class DocumentReference : IDocumentReference
     public Uri? Location { get; }
 
     public string? Name => Location is { IsFile: true } ? Path.GetFileName(Location.LocalPath) : Location?.ToString();
-
-    public DateTime LastOpenedDateTime { get => lastOpenedDateTime; set => Set(ref lastOpenedDateTime, value); }
-
-    public bool IsPinnedRecentDocument { get => isPinnedRecentDocument; set => Set(ref isPinnedRecentDocument, value); }
 
     public ImageSource? ImageSourceSmall { get => imageSourceSmall; set => Set(ref imageSourceSmall, value); }
 

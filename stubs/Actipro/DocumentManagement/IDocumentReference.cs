@@ -10,9 +10,5 @@ public interface IDocumentReference : INotifyPropertyChanged
 
     string? Name { get; }
 
-    DateTime LastOpenedDateTime { get; set; }
-
-    bool IsPinnedRecentDocument { get; set; }
-
     ImageSource? ImageSourceSmall { get; set; }
 }

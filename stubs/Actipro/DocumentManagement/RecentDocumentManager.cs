@@ -1,37 +1,29 @@
-// Stand-in for ActiproSoftware's RecentDocumentManager: keeps the most recently opened documents,
-// newest first, and serializes them to a string (one "pinned|ticks|uri" line per document).
+// Stand-in for ActiproSoftware's RecentDocumentManager: keeps the ten most recently opened
+// documents, newest first, and serializes them to a string (one uri a line).
 using System.Collections.ObjectModel;
-using System.Globalization;
 
 namespace ActiproSoftware.Windows.DocumentManagement;
 
 public class RecentDocumentManager
 {
-    public ObservableCollection<IDocumentReference> Documents { get; } = [];
+    private const int MaxDocumentCount = 10;
 
-    public int MaxDocumentCount { get; set; } = 10;
+    public ObservableCollection<IDocumentReference> Documents { get; } = [];
 
     public IDocumentReference NotifyDocumentOpened(Uri location)
     {
         ArgumentNullException.ThrowIfNull(location);
         var document = Documents.FirstOrDefault(d => d.Location == location) ?? new DocumentReference(location);
         Documents.Remove(document);
-        document.LastOpenedDateTime = DateTime.Now;
         Documents.Insert(0, document);
-        while (Documents.Count > MaxDocumentCount && Documents.LastOrDefault(d => !d.IsPinnedRecentDocument) is { } oldest)
+        while (Documents.Count > MaxDocumentCount)
         {
-            Documents.Remove(oldest);
+            Documents.RemoveAt(Documents.Count - 1);
         }
         return document;
     }
 
-    public string Serialize()
-    {
-        return string.Join("\n", Documents.Select(d => string.Join("|",
-            d.IsPinnedRecentDocument ? "1" : "0",
-            d.LastOpenedDateTime.Ticks.ToString(CultureInfo.InvariantCulture),
-            d.Location?.AbsoluteUri)));
-    }
+    public string Serialize() => string.Join("\n", Documents.Select(d => d.Location?.AbsoluteUri));
 
     public void Deserialize(string value)
     {
@@ -39,16 +31,9 @@ public class RecentDocumentManager
         Documents.Clear();
         foreach (var line in value.Split('\n', StringSplitOptions.RemoveEmptyEntries))
         {
-            var parts = line.Split('|', 3);
-            if (parts.Length == 3
-                && long.TryParse(parts[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out var ticks)
-                && Uri.TryCreate(parts[2], UriKind.Absolute, out var location))
+            if (Uri.TryCreate(line, UriKind.Absolute, out var location))
             {
-                Documents.Add(new DocumentReference(location)
-                {
-                    IsPinnedRecentDocument = parts[0] == "1",
-                    LastOpenedDateTime = new DateTime(ticks)
-                });
+                Documents.Add(new DocumentReference(location));
             }
         }
     }

@@ -1,24 +1,21 @@
 // Stand-in for ActiproSoftware's string filter base class: matches a source string against Value
-// with Operator (case-insensitive unless IsCaseSensitive).
+// with Operator, ignoring case.
 namespace ActiproSoftware.Windows.Data.Filtering;
 
 public abstract class StringFilterBase : DataFilterBase
 {
     private string? value;
     private StringFilterOperator @operator;
-    private bool isCaseSensitive;
     private DataFilterResult includedFilterResult = DataFilterResult.Included;
 
     public string? Value { get => value; set => Set(ref this.value, value); }
 
     public StringFilterOperator Operator { get => @operator; set => Set(ref @operator, value); }
 
-    public bool IsCaseSensitive { get => isCaseSensitive; set => Set(ref isCaseSensitive, value); }
-
     /// <summary>The result returned for an item that matches.</summary>
     public DataFilterResult IncludedFilterResult { get => includedFilterResult; set => Set(ref includedFilterResult, value); }
 
-    private StringComparison Comparison => IsCaseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
+    private const StringComparison Comparison = StringComparison.OrdinalIgnoreCase;
 
     protected bool FilterByString(string? source, string? filterValue)
     {

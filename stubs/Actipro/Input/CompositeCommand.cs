@@ -9,8 +9,6 @@ public class CompositeCommand : ICommand
 
     public event EventHandler? CanExecuteChanged;
 
-    public IReadOnlyList<ICommand> RegisteredCommands => commands;
-
     public void RegisterCommand(ICommand command)
     {
         ArgumentNullException.ThrowIfNull(command);
@@ -21,16 +19,6 @@ public class CompositeCommand : ICommand
         commands.Add(command);
         command.CanExecuteChanged += Command_CanExecuteChanged;
         OnCanExecuteChanged();
-    }
-
-    public void UnregisterCommand(ICommand command)
-    {
-        ArgumentNullException.ThrowIfNull(command);
-        if (commands.Remove(command))
-        {
-            command.CanExecuteChanged -= Command_CanExecuteChanged;
-            OnCanExecuteChanged();
-        }
     }
 
     /// <summary>True when at least one command is registered and all registered commands can execute.</summary>
