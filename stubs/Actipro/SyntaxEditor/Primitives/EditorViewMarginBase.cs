@@ -1,32 +1,10 @@
-// Stand-in for ActiproSoftware's base class of margin controls.
-using System.Windows;
+// Stand-in for ActiproSoftware's base class of margin controls: the margin's view (the stand-in's
+// own margins do not derive from it).
 using System.Windows.Controls;
-using ActiproSoftware.Text.Utility;
-using ActiproSoftware.Windows.Controls.SyntaxEditor.Margins;
 
 namespace ActiproSoftware.Windows.Controls.SyntaxEditor.Primitives;
 
-public abstract class EditorViewMarginBase : Control, IEditorViewMargin
+public abstract class EditorViewMarginBase(IEditorView view) : Control
 {
-    protected EditorViewMarginBase(IEditorView view, string key, EditorViewMarginPlacement placement, IEnumerable<Ordering>? orderings = null)
-    {
-        View = view ?? throw new ArgumentNullException(nameof(view));
-        Key = key ?? throw new ArgumentNullException(nameof(key));
-        Placement = placement;
-        Orderings = orderings?.ToList() ?? [];
-    }
-
-    public IEditorView View { get; }
-
-    public string Key { get; }
-
-    public EditorViewMarginPlacement Placement { get; }
-
-    public IEnumerable<Ordering> Orderings { get; }
-
-    public FrameworkElement VisualElement => this;
-
-    public virtual void Draw(TextViewDrawContext context)
-    {
-    }
+    public IEditorView View { get; } = view ?? throw new ArgumentNullException(nameof(view));
 }
