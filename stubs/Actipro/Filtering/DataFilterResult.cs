@@ -6,6 +6,5 @@ public enum DataFilterResult
     Excluded,
     Included,
     /// <summary>Same as <see cref="Included"/> (older name).</summary>
-    True = Included,
-    IncludedWithDescendants
+    True = Included
 }
