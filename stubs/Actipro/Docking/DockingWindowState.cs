@@ -5,6 +5,5 @@ public enum DockingWindowState
 {
     Docked,
     Floating,
-    AutoHide,
     Document
 }

@@ -8,8 +8,5 @@ public enum UserPromptStandardButtons
     OK = 1,
     Yes = 2,
     No = 4,
-    Cancel = 8,
-    OKCancel = OK | Cancel,
-    YesNo = Yes | No,
-    YesNoCancel = Yes | No | Cancel
+    Cancel = 8
 }

@@ -4,7 +4,6 @@ namespace ActiproSoftware.Windows.Controls;
 public enum UserPromptStandardImage
 {
     None,
-    Information,
     Question,
     Warning,
     Error

@@ -3,6 +3,5 @@ namespace ActiproSoftware.Windows.Controls.Docking.Serialization;
 
 public enum DockSiteSerializationBehavior
 {
-    All,
     ToolWindowsOnly
 }

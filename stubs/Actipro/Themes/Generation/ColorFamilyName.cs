@@ -3,8 +3,5 @@ namespace ActiproSoftware.Windows.Themes.Generation;
 
 public enum ColorFamilyName
 {
-    Gray,
-    Blue,
-    Green,
-    Red
+    Green
 }

@@ -3,6 +3,5 @@ namespace ActiproSoftware.Windows.Themes.Generation;
 
 public enum ColorPaletteKind
 {
-    Neutral,
-    Colorful
+    Neutral
 }

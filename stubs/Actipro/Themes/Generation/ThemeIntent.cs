@@ -4,6 +4,5 @@ namespace ActiproSoftware.Windows.Themes.Generation;
 public enum ThemeIntent
 {
     Light,
-    Dark,
-    HighContrast
+    Dark
 }
