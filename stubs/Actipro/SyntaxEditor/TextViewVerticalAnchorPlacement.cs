@@ -3,7 +3,5 @@ namespace ActiproSoftware.Windows.Controls.SyntaxEditor;
 
 public enum TextViewVerticalAnchorPlacement
 {
-    Top,
-    Center,
     Bottom
 }

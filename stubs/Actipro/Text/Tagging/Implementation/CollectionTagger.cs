@@ -11,23 +11,16 @@ public class CollectionTagger<T> : ITagger<T>, IEnumerable<TagSnapshotRange<T>> 
     private int batchCount;
     private bool isChangePending;
 
+    /// <summary>The key, orderings and language flag are the callers' description of the tagger; the stand-in needs none.</summary>
     public CollectionTagger(string key, IEnumerable<Ordering>? orderings, ICodeDocument document, bool isForLanguage)
     {
-        Key = key ?? throw new ArgumentNullException(nameof(key));
-        Orderings = orderings?.ToList() ?? [];
+        ArgumentNullException.ThrowIfNull(key);
         Document = document ?? throw new ArgumentNullException(nameof(document));
-        IsForLanguage = isForLanguage;
     }
 
     public event EventHandler? TagsChanged;
 
-    public string Key { get; }
-
-    public IReadOnlyList<Ordering> Orderings { get; }
-
     public ICodeDocument Document { get; private set; }
-
-    public bool IsForLanguage { get; }
 
     public int Count => tags.Count;
 
