@@ -56,12 +56,13 @@ internal static class Program
         using var dropWait = new CancellationTokenSource();
         var detach = service.WaitForDetachAsync(new WaitForDetachRequest { ProcessId = processId }, cancellationToken: dropWait.Token).ResponseAsync;
 
-        // The managed thread id stands for the operating-system id that the core reads.
+        // The managed thread id stands for the operating-system id that the core reads. The
+        // creation time counts from the session start, as the session's statistics are read.
         long threadId = (await service.AddThreadAsync(new AddThreadRequest
         {
             ProcessId = processId,
             SystemThreadId = thread.ManagedThreadId,
-            CreationTime = recorder.CreationTime,
+            CreationTime = recorder.CreationTime - parameters.SessionStartTime,
             Name = thread.Name,
         })).ThreadId;
 

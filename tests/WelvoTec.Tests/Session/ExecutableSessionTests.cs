@@ -7,6 +7,8 @@ using WelvoTec.Foundation.Data.StringGeneration;
 using WelvoTec.Foundation.Session;
 using WelvoTec.Foundation.Trigger;
 using WelvoTec.Shared;
+using WelvoTec.UI.Modules.Session.Implementations;
+using WelvoTec.UI.Modules.Session.Implementations.Internal;
 
 namespace WelvoTec.Tests.Session;
 
@@ -39,13 +41,20 @@ public sealed class ExecutableSessionTests : IDisposable
     }
 
     /// <summary>
-    /// Reads the saved file's call tree below the thread's ROOT node as "method name: hits" per node.
+    /// Reads the saved file's call tree below the thread's ROOT node as "method name: hits" per node,
+    /// over the whole session as the UI selects it: from zero to the session's duration.
     /// </summary>
-    private Dictionary<string, double> ReadCallTree()
+    private async Task<Dictionary<string, double>> ReadCallTreeAsync()
     {
         var database = ProfilerDatabase.Open(Path.Combine(directory, "session.welvotec"));
+        PreciseTimeSpan duration;
+        await using (var source = new SessionDatabaseSource(database))
+        {
+            duration = await new SessionDurationService().GetDurationAsync(source.SessionDatabase);
+        }
+
         using var connection = database.OpenConnection();
-        var range = new Range<PreciseTimeSpan>(connection.Headers.PreciseSessionStartTime!.Value, connection.Headers.PreciseSessionStopTime!.Value);
+        var range = new Range<PreciseTimeSpan>(PreciseTimeSpan.Zero, duration);
         using var threads = connection.CreateTemporaryIdTable("SessionThreads", [1]);
         var nodes = new CallTreeNodeReader(connection);
         var statistics = new CallTreeStatisticReader(connection, "SessionThreads", new SnapshotReader(connection).GetMaxSnapshotId());
@@ -84,7 +93,7 @@ public sealed class ExecutableSessionTests : IDisposable
         await session.StartAsync();
         await completed.Task.WaitAsync(TimeSpan.FromSeconds(30));
 
-        var tree = ReadCallTree();
+        var tree = await ReadCallTreeAsync();
         Assert.Equal(1, tree["/Run(int rounds, CancellationToken stop)"]);
         Assert.Equal(3, tree["/Run(int rounds, CancellationToken stop)/Pause()"]);
         Assert.Equal(3, tree["/Run(int rounds, CancellationToken stop)/Fibonacci(int n)"]);
