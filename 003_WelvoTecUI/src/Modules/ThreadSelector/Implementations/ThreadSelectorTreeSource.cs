@@ -23,7 +23,7 @@ using WelvoTec.UI.Modules.TreeList.Interfaces;
 
 namespace WelvoTec.UI.Modules.ThreadSelector.Implementations;
 
-internal partial class ThreadSelectorTreeSource : TreeListTreeSource, IThreadSelectorTreeSource
+internal partial class ThreadSelectorTreeSource : TreeListTreeSource, IThreadSelectorTreeSource, ITreeListSortable
 {
 	#region Fields
 
