@@ -22,6 +22,19 @@ internal abstract class AttachSessionForm : SessionForm, IAttachSessionForm
         : base(key, baseDependencies, formSettings, flags)
     {
         ArgumentNullException.ThrowIfNull(attachDependencies);
+
+        // AttachSession accepts sampling only and refuses these flags, so the form offers
+        // sampling alone and disables the flags.
+        foreach (var option in ProfilingMode.Items.Where(o => o.Value != WelvoTec.Foundation.Session.ProfilingMode.Sampling).ToArray())
+        {
+            ProfilingMode.Items.Remove(option);
+        }
+        ProfilingMode.Select(WelvoTec.Foundation.Session.ProfilingMode.Sampling);
+        ProfilingFlags.DisableItems(
+            WelvoTec.Foundation.Session.ProfilingFlags.DisableInlining,
+            WelvoTec.Foundation.Session.ProfilingFlags.DisableOptimizations,
+            WelvoTec.Foundation.Session.ProfilingFlags.ProfileChildProcesses,
+            WelvoTec.Foundation.Session.ProfilingFlags.UseLegacyJit);
     }
 
     #endregion
