@@ -119,6 +119,7 @@ public static partial class PathHelper
 
         var relativePath = Path.GetRelativePath(basePath, subPath);
         // A relative path of ".." or starting with "..\" leaves the base; "..foo" is still inside.
-        return relativePath != ".." && !relativePath.StartsWith(parentDirectoryPath, StringComparison.Ordinal);
+        return relativePath != ".." && !relativePath.StartsWith(parentDirectoryPath, StringComparison.Ordinal)
+            && !Path.IsPathRooted(relativePath);
     }
 }
