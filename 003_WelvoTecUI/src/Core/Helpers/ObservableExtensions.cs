@@ -18,7 +18,12 @@ internal static class ObservableExtensions
 
         // The scheduler is taken from the subscribing thread, so subscribing without a
         // synchronization context throws.
-        return source.Select(value => Observable.FromAsync(cancellationToken => selector(value, cancellationToken), ObservableHelper.CreateCurrentContextScheduler()).Catch<TResult, OperationCanceledException>(e => Observable.Empty<TResult>())).Switch();
+        return Observable.Defer(() =>
+        {
+            var scheduler = ObservableHelper.CreateCurrentContextScheduler();
+
+            return source.Select(value => Observable.FromAsync(cancellationToken => selector(value, cancellationToken), scheduler).Catch<TResult, OperationCanceledException>(e => Observable.Empty<TResult>())).Switch();
+        });
     }
 
     /// <summary>
