@@ -68,6 +68,10 @@ internal class AsyncTimer : ITimer
 			{
 				// Ignore, we expect this when the cancellation token is triggered
 			}
+			catch (Exception)
+			{
+				// A failing tick must not end the loop; the next tick runs after the interval.
+			}
 		}
 	}
 }
