@@ -35,10 +35,9 @@ class SymbolCodeDocumentService(
         // back.
         CheckForDuplicateIdentities("Existing documents", existingDocuments);
 
-        // ToDictionary throws ArgumentException on a repeated identity, so the duplicate check
-        // above only reports what this line will then fail on. Documents that are not
-        // SymbolCodeDocument are never reused.
-        var existingDocumentsDictionary = existingDocuments.OfType<SymbolCodeDocument>().ToDictionary(d => d.Identity);
+        // A repeated identity keeps its first document; the duplicate check above only reports
+        // it. Documents that are not SymbolCodeDocument are never reused.
+        var existingDocumentsDictionary = existingDocuments.OfType<SymbolCodeDocument>().DistinctBy(d => d.Identity).ToDictionary(d => d.Identity);
 
         // The connection and transaction are scoped to this block so they are disposed before
         // documents are created, which may wait on code location.
