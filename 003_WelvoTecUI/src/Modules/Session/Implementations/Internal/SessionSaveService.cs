@@ -77,14 +77,16 @@ internal class SessionSaveService : ISessionSaveService
             using (progressService.ShowProgress(Strings.SavingResultsEllipsis))
                 state.DatabaseSource.ProfilerDatabase = await Task.Run(() =>
                 {
-                    // Any existing database at the target is removed first, so the move or copy
-                    // does not collide with it.
-                    ProfilerDatabase.Delete(savePath);
+                    // Any existing database at the target, other than the source itself, is removed
+                    // first, so the move or copy does not collide with it.
+                    var samePath = PathHelper.PathEquals(savePath, oldPath);
+                    if (!samePath)
+                        ProfilerDatabase.Delete(savePath);
                     // A temporary file is moved, leaving no copy behind. A saved file is copied,
                     // so the original stays intact.
-                    if (state.DatabaseSource.IsTemporary)
+                    if (!samePath && state.DatabaseSource.IsTemporary)
                         File.Move(oldPath, savePath, overwrite: true);
-                    else
+                    else if (!samePath)
                         ProfilerDatabase.Copy(oldPath, savePath);
                     // Reopened with the same object cache, which the ProfilerDatabase setter
                     // requires.
