@@ -122,16 +122,22 @@ internal partial class TreeListViewModel : ViewModel, ITreeListViewModel
         }
     }
 
+    private CancellationToken latestLoadToken;
+
     /// <summary>
     /// A cancelled load must not touch Progress or leak its tree; the token guards both.
     /// </summary>
     private async Task<ITreeListTree> GetTreeAsync(IAsyncData<ITreeListTree> data, CancellationToken cancellationToken)
     {
+        latestLoadToken = cancellationToken;
+
         IProgress<IProgressInfo?> progress = new Progress<IProgressInfo?>(p =>
         {
             // Reports can arrive after cancellation because Progress<T> posts to the captured
-            // context; this keeps a stale load from overwriting a newer one's progress.
-            if (!cancellationToken.IsCancellationRequested)
+            // context; this keeps a stale load from overwriting a newer one's progress, while the
+            // final null of the latest load still clears it.
+            if (!cancellationToken.IsCancellationRequested
+                || (p is null && latestLoadToken.Equals(cancellationToken)))
             {
                 Progress = p;
             }
