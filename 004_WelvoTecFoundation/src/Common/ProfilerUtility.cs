@@ -85,6 +85,12 @@ public static class ProfilerUtility
             }
         }
 
+        // A trailing backslash at the end of input is kept literally.
+        if (escaped)
+        {
+            builder.Append('\\');
+        }
+
         // Flushes the last argument, because the input need not end with whitespace. Empty input
         // yields an empty array.
         if (builder.Length > 0 || quoted)
