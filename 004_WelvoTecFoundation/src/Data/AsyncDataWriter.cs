@@ -178,9 +178,21 @@ namespace WelvoTec.Foundation.Data
                 canEnqueue.NotifyAll();
             }
 
-            // Runs outside the lock. If a write throws, the exception escapes, the pending flushes
-            // are never completed, and the background task faults.
-            ExecuteWrites(executingWrites);
+            // Runs outside the lock. If a write throws, the batch is dropped, the pending flushes
+            // fail with that exception, and the background task keeps running.
+            try
+            {
+                ExecuteWrites(executingWrites);
+            }
+            catch (Exception ex)
+            {
+                foreach (var flush in executingFlushes)
+                {
+                    flush.SetException(ex);
+                }
+
+                return;
+            }
 
             foreach (var flush in executingFlushes)
             {
