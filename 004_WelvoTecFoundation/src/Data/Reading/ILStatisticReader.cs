@@ -52,7 +52,7 @@ public class ILStatisticReader : StatisticReader, IILStatisticReader
                     inner join Snapshots s on s.ThreadId = i.ThreadId and s.Time = i.SnapshotTime
                 where
                     i.MethodId = @MethodId and
-                    s.Id <= @MaxSnapshotId)
+                    (@MaxSnapshotId is null or s.Id <= @MaxSnapshotId))
             """,
             new
             {

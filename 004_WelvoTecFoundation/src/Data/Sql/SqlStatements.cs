@@ -26,7 +26,7 @@ public static class SqlStatements
                 select max(Time)
                 from Snapshots
                 where
-                    Id <= ({maxSnapshotId}) and
+                    (({maxSnapshotId}) is null or Id <= ({maxSnapshotId})) and
                     ThreadId = {threadTable}.Id and
                     Time <= (({absoluteTime}) - {threadTable}.CreationTime)";
     }
@@ -46,7 +46,7 @@ public static class SqlStatements
                 select min(Time)
                 from Snapshots
                 where
-                    Id <= ({maxSnapshotId}) and
+                    (({maxSnapshotId}) is null or Id <= ({maxSnapshotId})) and
                     ThreadId = {threadTable}.Id and
                     Time >= (({absoluteTime}) - {threadTable}.CreationTime)";
     }
@@ -64,7 +64,7 @@ public static class SqlStatements
                 select max(Time)
                 from Snapshots
                 where
-                    Id <= ({maxSnapshotId}) and
+                    (({maxSnapshotId}) is null or Id <= ({maxSnapshotId})) and
                     ThreadId = ({threadId})";
     }
 
