@@ -39,15 +39,24 @@ public static class ReadingHelpers
         // The table must not already exist, or the create fails before any IDs are inserted.
         connection.ExecuteNonQuery(createTableStatement);
 
-        // Optimize the insert order since the ID column is clustered
-        var idsToInsert = ids.OrderBy(id => id).Select(id => new { Id = id }).ToList();
-
-        // Insert the IDs
-        if (idsToInsert.Count > 0)
+        try
         {
-            // Duplicate IDs fail the insert because Id is the primary key.
-            string insertStatement = "insert into " + quotedTableName + " (Id) values (@Id)";
-            connection.ExecuteNonQueries(insertStatement, idsToInsert, cancellationToken);
+            // Optimize the insert order since the ID column is clustered
+            var idsToInsert = ids.OrderBy(id => id).Select(id => new { Id = id }).ToList();
+
+            // Insert the IDs
+            if (idsToInsert.Count > 0)
+            {
+                // Duplicate IDs fail the insert because Id is the primary key.
+                string insertStatement = "insert into " + quotedTableName + " (Id) values (@Id)";
+                connection.ExecuteNonQueries(insertStatement, idsToInsert, cancellationToken);
+            }
+        }
+        catch
+        {
+            // Drop the table so that a later call with the same name can create it again
+            connection.ExecuteNonQuery("drop table " + quotedTableName);
+            throw;
         }
 
         // Return an object that drops the table when disposed
