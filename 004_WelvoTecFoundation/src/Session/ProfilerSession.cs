@@ -42,6 +42,7 @@ public abstract class ProfilerSession : IAsyncDisposable, IProfilerServiceContex
     private ProcessorThrottleMessage originalProcessorThrottle;
     private AsyncDataWriter asyncDataWriter;
     private ProfilerServer profilerServer;
+    private volatile bool databaseInitialized;
 
     public ProfilingMode ProfilingMode { get; }
     public MethodFilter ProfiledMethods { get; }
@@ -284,10 +285,15 @@ public abstract class ProfilerSession : IAsyncDisposable, IProfilerServiceContex
 
     private async Task NotifyDetachedAsync(long processId, CancellationToken cancellationToken)
     {
-        int systemProcessId = await this.GetSystemProcessIdAsync(processId, cancellationToken).ConfigureAwait(false);
-        this.Logger.LogInformation("Process {SystemProcessId} successfully detached.", systemProcessId);
-
-        this.OnProfileeDetached();
+        try
+        {
+            int systemProcessId = await this.GetSystemProcessIdAsync(processId, cancellationToken).ConfigureAwait(false);
+            this.Logger.LogInformation("Process {SystemProcessId} successfully detached.", systemProcessId);
+        }
+        finally
+        {
+            this.OnProfileeDetached();
+        }
     }
 
     /// <summary>
@@ -430,11 +436,17 @@ public abstract class ProfilerSession : IAsyncDisposable, IProfilerServiceContex
             connection.Headers.PreciseSessionStartTime = preciseSessionStartTime;
 
             tx.Commit();
+            this.databaseInitialized = true;
         }, cancellationToken).ConfigureAwait(false);
     }
 
     private async Task FinishDatabaseAsync()
     {
+        if (!this.databaseInitialized)
+        {
+            return;
+        }
+
         // Write session data to profiling database
         try
         {
