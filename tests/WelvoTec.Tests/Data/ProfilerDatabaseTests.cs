@@ -55,6 +55,33 @@ public class ProfilerDatabaseTests : IDisposable
     }
 
     [Fact]
+    public async Task AsyncDataWriter_FailsTheFlushOfAFailedBatchAndGoesOnWriting()
+    {
+        var database = ProfilerDatabase.Create(Path.Combine(directory, "writer.wtp"));
+        await using var writer = new AsyncDataWriter(database);
+
+        await writer.EnqueueAsync(_ => throw new InvalidOperationException("write failed"));
+        await Assert.ThrowsAsync<InvalidOperationException>(() => writer.FlushAsync().WaitAsync(TimeSpan.FromSeconds(10)));
+
+        await writer.EnqueueAsync(connection => connection.ExecuteNonQuery("insert into Processes (Id, SystemProcessId, ExecutablePath) values (1, 4711, 'app')"));
+        await writer.FlushAsync().WaitAsync(TimeSpan.FromSeconds(10));
+        using var connection = database.OpenConnection();
+        Assert.Equal(1L, connection.ExecuteScalar<long>("select count(*) from Processes"));
+    }
+
+    [Fact]
+    public void CreateTemporaryIdTable_DropsTheTableWhenTheInsertIsCancelled()
+    {
+        var database = ProfilerDatabase.Create(Path.Combine(directory, "ids.wtp"));
+        using var connection = database.OpenConnection();
+
+        Assert.ThrowsAny<OperationCanceledException>(() => connection.CreateTemporaryIdTable("Ids", [1L], new CancellationToken(canceled: true)));
+
+        using (connection.CreateTemporaryIdTable("Ids", [1L, 2L]))
+            Assert.Equal(2L, connection.ExecuteScalar<long>("select count(*) from Ids"));
+    }
+
+    [Fact]
     public void Open_RefusesOtherFormatVersionsAndOtherFiles()
     {
         var database = ProfilerDatabase.Create(Path.Combine(directory, "old.wtp"));

@@ -35,6 +35,39 @@ public class RecordingTests
         new() { Token = token, TypeDefinition = new TypeDefinitionMessage { RawName = rawName } };
 
     [Fact]
+    public async Task StartOnTheDatabaseOfAnotherSession_FailsAndLeavesThatDatabaseAlone()
+    {
+        string path = Path.Combine(Path.GetTempPath(), $"welvotec-{Guid.NewGuid():N}.wtp");
+        try
+        {
+            var database = ProfilerDatabase.Create(path);
+            using (var connection = database.OpenConnection())
+            using (var transaction = connection.BeginTransaction(LockMode.Write))
+            {
+                connection.Headers.SessionOptions = new ExecutableSessionOptions { ExecutablePath = "/bin/true" };
+                transaction.Commit();
+            }
+
+            var options = new ExecutableSessionOptions
+            {
+                ExecutablePath = "/bin/sh",
+                Database = database,
+                TriggerManager = new TriggerManager(NullLoggerFactory.Instance, () => false),
+                LoggerFactory = NullLoggerFactory.Instance,
+            };
+            await using var session = options.CreateSession();
+            await Assert.ThrowsAsync<InvalidOperationException>(() => session.StartAsync());
+
+            using var reread = database.OpenConnection();
+            Assert.Null(reread.Headers.PreciseSessionStopTime);
+        }
+        finally
+        {
+            ProfilerDatabase.Delete(path);
+        }
+    }
+
+    [Fact]
     public async Task ExecutableSession_RecordsTheCoreCallsSoThatTheReadersReturnThem()
     {
         string path = Path.Combine(Path.GetTempPath(), $"welvotec-{Guid.NewGuid():N}.wtp");
