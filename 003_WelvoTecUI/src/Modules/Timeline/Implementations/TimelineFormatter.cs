@@ -1,4 +1,5 @@
 using System.Globalization;
+using WelvoTec.Foundation.Common;
 using WelvoTec.UI.Core.Common;
 using OxyPlot.Axes;
 
@@ -21,13 +22,13 @@ internal static class TimelineFormatter
             };
         }
 
-        // Converts from ticks for display: ticks/1e7 for Milliseconds and ticks/1e10 for Seconds,
-        // as written.
+        // Converts the axis values, which are PreciseTimeSpan ticks (1e7 per millisecond), for
+        // display.
         var convertUnit = format switch
         {
             ProfilerTimeFormat.Ticks => (Func<double, double>)(x => x),
-            ProfilerTimeFormat.Milliseconds => x => x / 1e7,
-            ProfilerTimeFormat.Seconds => x => x / 1e10,
+            ProfilerTimeFormat.Milliseconds => x => x / PreciseTimeSpan.TicksPerMillisecond,
+            ProfilerTimeFormat.Seconds => x => x / PreciseTimeSpan.TicksPerSecond,
             _ => throw new NotImplementedException(),
         };
 
