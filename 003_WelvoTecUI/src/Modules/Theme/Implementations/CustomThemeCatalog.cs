@@ -31,12 +31,10 @@ internal class CustomThemeCatalog : ThemeCatalogBase
     private static ThemedResourceDictionaryReference CreateDictionaryReference(IThemeInfo theme, string resourceDictionaryUri)
     {
         // The theme name must match a name from ThemeInfos, or the dictionary is never applied.
-        var reference = new ThemedResourceDictionaryReference
+        return new ThemedResourceDictionaryReference
         {
             Themes = [ theme.ThemeName ],
             LocationUri = new Uri(resourceDictionaryUri, UriKind.Relative)
         };
-
-        return reference;
     }
 }
