@@ -28,7 +28,7 @@ internal class CallItemBuilder
 
         // Children appear in order: time without children, time with children, then exception
         // count.
-        var callGroup = new TimelineGroup(Keys.Group, Name, groupSettings)
+        return new TimelineGroup(Keys.Group, Name, groupSettings)
         {
             Description = Description,
 
@@ -39,7 +39,5 @@ internal class CallItemBuilder
                 ExceptionThrowCountItem.CreateItem(),
             }
         };
-
-        return callGroup;
     }
 }

@@ -23,7 +23,7 @@ internal class ExceptionItemBuilder
         var groupSettings = SettingsProvider.GetGroupSettings(Keys.Group);
 
         // The group holds a single child, the throw count line.
-        var group = new TimelineGroup(Keys.Group, Name, groupSettings)
+        return new TimelineGroup(Keys.Group, Name, groupSettings)
         {
             Description = Description,
 
@@ -32,7 +32,5 @@ internal class ExceptionItemBuilder
                 ThrowCountItem.CreateItem(),
            }
         };
-
-        return group;
     }
 }

@@ -25,7 +25,7 @@ internal class TotalItemBuilder
         var groupSettings = SettingsProvider.GetGroupSettings(Keys.Group);
 
         // Child order sets display order: profiled is added before unprofiled.
-        var group = new TimelineGroup(Keys.Group, Name, groupSettings)
+        return new TimelineGroup(Keys.Group, Name, groupSettings)
         {
             Description = Description,
 
@@ -35,7 +35,5 @@ internal class TotalItemBuilder
                 UnprofiledItem.CreateItem()
             }
         };
-
-        return group;
     }
 }

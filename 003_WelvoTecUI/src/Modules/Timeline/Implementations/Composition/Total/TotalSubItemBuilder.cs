@@ -25,7 +25,7 @@ internal class TotalSubItemBuilder
         var groupSettings = SettingsProvider.GetGroupSettings(Keys.Group);
 
         // Elapsed time is listed before the exception count within each sub-group.
-        var group = new TimelineGroup(Keys.Group, Name, groupSettings)
+        return new TimelineGroup(Keys.Group, Name, groupSettings)
         {
             Description = Description,
 
@@ -35,7 +35,5 @@ internal class TotalSubItemBuilder
                 ExceptionThrowCountItem.CreateItem()
             }
         };
-
-        return group;
     }
 }
