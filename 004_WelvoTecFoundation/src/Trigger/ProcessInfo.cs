@@ -78,7 +78,7 @@ namespace WelvoTec.Foundation.Trigger
 			// Limited query rights are enough for the image name and WOW64 checks and can be
 			// granted for more processes than full query rights. A null handle from a failed open
 			// makes the SafeProcessHandle invalid, which callers test.
-			return new SafeProcessHandle((nint)PInvoke.OpenProcess(PROCESS_ACCESS_RIGHTS.PROCESS_QUERY_LIMITED_INFORMATION, false, (uint)processId), true);
+			return new SafeProcessHandle(PInvoke.OpenProcess(PROCESS_ACCESS_RIGHTS.PROCESS_QUERY_LIMITED_INFORMATION, false, (uint)processId), true);
 		}
 
 		private static ProcessInfo CreateProcessInfo(int processId, SafeProcessHandle processHandle)
