@@ -43,7 +43,7 @@ public class CSharpStringGenerator : StringGenerator
 
   // Matching is on the full raw name, so a type with the same simple name in another namespace
   // falls through to null and keeps its ordinary name.
-  var result = type.RawName switch
+  return type.RawName switch
   {
    "System.Void" => "void",
    "System.Boolean" => "bool",
@@ -63,8 +63,6 @@ public class CSharpStringGenerator : StringGenerator
    "System.String" => "string",
    _ => default(string?),
   };
-
-  return result;
  }
 
  /// <inheritdoc/>

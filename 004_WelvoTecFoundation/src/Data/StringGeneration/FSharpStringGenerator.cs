@@ -44,7 +44,7 @@ public class FSharpStringGenerator : StringGenerator
   // F# names differ from C# here: System.Double is "float" and System.Single is "float32".
   // IEnumerable`1 matches by its arity-suffixed raw name, so IEnumerable<int> can print as
   // "seq<int>".
-  var result = type.RawName switch
+  return type.RawName switch
   {
    "System.Object" => "obj",
    "System.Boolean" => "bool",
@@ -68,8 +68,6 @@ public class FSharpStringGenerator : StringGenerator
    "System.Collections.Generic.IEnumerable`1" => "seq",
    _ => default(string?),
   };
-
-  return result;
  }
 
  /// <inheritdoc/>
