@@ -43,8 +43,7 @@ public class LoggerFactoryBuilder
 
         var serilogLogger = serilogConfig.CreateLogger();
 
-        var loggerFactory = new Serilog.Extensions.Logging.SerilogLoggerFactory(serilogLogger, dispose: true);
-        return loggerFactory;
+        return new Serilog.Extensions.Logging.SerilogLoggerFactory(serilogLogger, dispose: true);
     }
 
     void EnableSentryLogging(Serilog.LoggerConfiguration serilogConfig)

@@ -127,11 +127,10 @@ internal class ProfilerService : Rpc.ProfilerService.ProfilerServiceBase
             request.Runtime.ToRuntimeInfo(),
             context.CancellationToken).ConfigureAwait(false);
 
-        var response = new IsProfilingEnabledResponse
+        return new IsProfilingEnabledResponse
         {
             IsProfilingEnabled = isProfilingEnabled
         };
-        return response;
     }
 
     public override Task<LogResponse> Log(LogRequest request, ServerCallContext context)

@@ -13,7 +13,7 @@ internal class ProfiledTypeTable : ProfilerObjectTable<ProfiledType>
         ArgumentNullException.ThrowIfNull(connection, nameof(connection));
 
         // The inner join drops any type whose metadata row is missing.
-        var typeRows = connection.ExecuteQuery<TypeResult>(
+        return connection.ExecuteQuery<TypeResult>(
                 @"
                 select t.Id, t.BaseTypeId, d.ModuleId, d.Token
                 from
@@ -21,7 +21,6 @@ internal class ProfiledTypeTable : ProfilerObjectTable<ProfiledType>
                     inner join Metadata d on d.Id = t.TypeDefinitionMetadataId")
             .Select(r => new ProfiledType(
                 r.Id, r.BaseTypeId, r.ModuleId, r.Token));
-        return typeRows;
     }
 
     private class TypeResult

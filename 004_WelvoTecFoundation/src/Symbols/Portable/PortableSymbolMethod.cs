@@ -71,8 +71,7 @@ internal class PortableSymbolMethod : SymbolMethod
                 documents.Add(documentHandle, document);
             }
 
-            var seqp = new SymbolSequencePoint(document, sequencePoint.Offset, sequencePoint.StartLine, sequencePoint.EndLine, sequencePoint.StartColumn, sequencePoint.EndColumn, sequencePoint.IsHidden);
-            yield return seqp;
+            yield return new SymbolSequencePoint(document, sequencePoint.Offset, sequencePoint.StartLine, sequencePoint.EndLine, sequencePoint.StartColumn, sequencePoint.EndColumn, sequencePoint.IsHidden);
         }
     }
 }
