@@ -615,14 +615,14 @@ public abstract class ProfilerSession : IAsyncDisposable, IProfilerServiceContex
 
         this.asyncDataWriter = new AsyncDataWriter(this.Database);
         var processWriter = new ProcessWriter(this.asyncDataWriter);
-        var threadWrite = new ThreadWriter(this.asyncDataWriter);
+        var threadWriter = new ThreadWriter(this.asyncDataWriter);
         var metadataWriter = new MetadataWriter(this.asyncDataWriter, this.Database);
         var moduleWriter = new ModuleWriter(this.asyncDataWriter, this.Database, moduleLocator, symbolLocator, metadataWriter, this.LoggerFactory.CreateLogger<ModuleWriter>());
         var typeWriter = new TypeWriter(this.asyncDataWriter, this.Database, metadataWriter);
         var methodWriter = new MethodWriter(this.asyncDataWriter, this.Database, metadataWriter, symbolReaderFactory, this.LoggerFactory.CreateLogger<MethodWriter>());
         var typeInstanceWriter = new TypeInstanceWriter(this.asyncDataWriter, this.Database, metadataWriter);
         var exceptionDescriptionWriter = new ExceptionDescriptionWriter(this.asyncDataWriter);
-        var profilerService = new ProfilerService(this, this.Database, this.asyncDataWriter, processWriter, threadWrite, moduleWriter, metadataWriter, typeWriter, methodWriter, typeInstanceWriter, exceptionDescriptionWriter, this.LoggerFactory.CreateLogger<ProfilerService>());
+        var profilerService = new ProfilerService(this, this.Database, this.asyncDataWriter, processWriter, threadWriter, moduleWriter, metadataWriter, typeWriter, methodWriter, typeInstanceWriter, exceptionDescriptionWriter, this.LoggerFactory.CreateLogger<ProfilerService>());
         this.profilerServer = new ProfilerServer(profilerService, this.LoggerFactory.CreateLogger<ProfilerServer>());
         this.profilerServer.Start();
     }
