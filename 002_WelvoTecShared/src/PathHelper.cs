@@ -101,9 +101,9 @@ public static partial class PathHelper
         // Any exception from an invalid path means the paths are treated as unequal.
         try
         {
-            var fileInfo1 = Path.GetFullPath(path1);
-            var fileInfo2 = Path.GetFullPath(path2);
-            return string.Equals(fileInfo1, fileInfo2, StringComparison.OrdinalIgnoreCase);
+            var fullPath1 = Path.GetFullPath(path1);
+            var fullPath2 = Path.GetFullPath(path2);
+            return string.Equals(fullPath1, fullPath2, StringComparison.OrdinalIgnoreCase);
         }
         catch
         {
