@@ -78,11 +78,11 @@ internal static class CoreServiceSetup
 
 	private static ILoggerFactory CreateLoggerFactory(IServiceProvider services)
 	{
-		var logger = services.GetRequiredService<ILoggerSettings>();
+		var loggerSettings = services.GetRequiredService<ILoggerSettings>();
 
 		var builder = new LoggerFactoryBuilder
 		              {
-			              SendErrorReport = ev => logger.SendErrorReports
+			              SendErrorReport = ev => loggerSettings.SendErrorReports
 		              };
 		return builder.CreateLoggerFactory();
 	}
