@@ -465,16 +465,14 @@ namespace WelvoTec.UI.Core.Controls
             var minimum = Minimum;
             var maximum = Maximum;
             // The contentPosition must be within [0, contentWidth].
-            var contentPosition = ((value - minimum) / (maximum - minimum)) * ContentWidth;
-            return contentPosition;
+            return ((value - minimum) / (maximum - minimum)) * ContentWidth;
         }
 
         private double GetValueFromContentPosition(double contentPosition)
         {
             var minimum = Minimum;
             var maximum = Maximum;
-            var value = contentPosition / ContentWidth * (maximum - minimum) + minimum;
-            return value;
+            return contentPosition / ContentWidth * (maximum - minimum) + minimum;
         }
 
         private double CanvasToContentPosition(double canvasPosition) => canvasPosition - ContentLeft;
@@ -543,9 +541,9 @@ namespace WelvoTec.UI.Core.Controls
 
             if (afterRangeArea != null)
             {
-                double val = endThumbLeft + endThumbWidth;
-                Canvas.SetLeft(afterRangeArea, val);
-                afterRangeArea.Width = Math.Max(0, canvas.ActualWidth - val);
+                double afterRangeAreaLeft = endThumbLeft + endThumbWidth;
+                Canvas.SetLeft(afterRangeArea, afterRangeAreaLeft);
+                afterRangeArea.Width = Math.Max(0, canvas.ActualWidth - afterRangeAreaLeft);
             }
         }
 
