@@ -26,7 +26,7 @@ namespace WelvoTec.UI.Core.Services.Implementations
             this.View = this.Window.Content as WindowView;
             // The view model is taken from the hosted view first and from the window only when the
             // view has none; a null view model is allowed throughout.
-            this.ViewModel = ((FrameworkElement?)this.View)?.DataContext as IWindowViewModel ?? window.DataContext as IWindowViewModel;
+            this.ViewModel = this.View?.DataContext as IWindowViewModel ?? window.DataContext as IWindowViewModel;
 
             // Every binding registers an undo action, and Dispose runs them in reverse order.
             this.BindIsActive();
