@@ -17,7 +17,7 @@ internal abstract class WindowSettings : ApplicationSettings, IWindowSettings
     }
 
     [UserScopedSetting]
-    [DefaultSettingValue("NaN")]
+    [DefaultSettingValue(DefaultSettingValues.NaN)]
     public double Left
     {
         get => (double)this[nameof(Left)];
@@ -25,7 +25,7 @@ internal abstract class WindowSettings : ApplicationSettings, IWindowSettings
     }
 
     [UserScopedSetting]
-    [DefaultSettingValue("NaN")]
+    [DefaultSettingValue(DefaultSettingValues.NaN)]
     public double Top
     {
         get => (double)this[nameof(Top)];
