@@ -127,8 +127,7 @@ internal class CallTreeChildrenCollection : TreeListChildrenCollection
         if (Parent.Tree.SortComparer == null)
             return source;
 
-        var sortedItems = source.OrderBy(item => (ITreeListItem)item, Parent.Tree.SortComparer);
-        return sortedItems;
+        return source.OrderBy(item => (ITreeListItem)item, Parent.Tree.SortComparer);
     }
 
     private void UpdateInsignificantItem()

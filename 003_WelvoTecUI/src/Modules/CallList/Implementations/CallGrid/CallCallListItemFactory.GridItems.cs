@@ -18,9 +18,7 @@ internal class CallCallListItemFactory() : CallListItemFactory(Strings.CallCallL
 
         // Lazy: items are built, and maximums filled, only when the root item enumerates them.
         var callGridItems = aggregationResult.Calls.Select(call => CreateCallItem(call, tree, maximums));
-        var callRootItem = new RootTreeListItem(tree, callGridItems);
-
-        return callRootItem;
+        return new RootTreeListItem(tree, callGridItems);
     }
 
     private static CallCallGridItem CreateCallItem(ICallAggregationItem call, ICallGridTree tree, CallGridMaximums maximums)

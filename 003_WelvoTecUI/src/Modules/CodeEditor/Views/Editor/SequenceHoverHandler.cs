@@ -135,11 +135,9 @@ internal class SequenceHoverHandler : ITextViewLifecycleEventSink, IEditorViewPo
             using var tagger = view.CreateTagAggregator<ISequenceTag>();
             // Overlapping sequences are resolved by ZIndex; on equal ZIndex the first tag returned
             // wins, since the ordering is stable.
-            var sequenceRange = tagger.GetTags(new[] {
+            return tagger.GetTags(new[] {
                 new TextSnapshotRange(hitTestResult.Snapshot, hitTestResult.Offset)
             }).OrderByDescending(t => t.Tag.ZIndex).FirstOrDefault(); // Sequence with the highest ZIndex wins
-
-            return sequenceRange;
         }
 
         return null;
