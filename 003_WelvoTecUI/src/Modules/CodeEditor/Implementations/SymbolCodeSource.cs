@@ -10,7 +10,7 @@ internal class SymbolCodeSource : ISymbolCodeSource
 	/// validation path; an empty errors array gives an empty Errors list.
 	/// </summary>
 	public SymbolCodeSource(string name, string description, CodeDocumentStatus status, string? fileName, string? text, params string[] errors)
-		: this(name, description, status, fileName, text, Enumerable.AsEnumerable<string>((IEnumerable<string>)errors))
+		: this(name, description, status, fileName, text, errors.AsEnumerable())
 	{
 	}
 

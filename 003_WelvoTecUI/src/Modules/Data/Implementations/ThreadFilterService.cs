@@ -42,12 +42,12 @@ internal class ThreadFilterService : ObservableObject, IThreadFilterService
                 // the same filter again keeps it alive.
                 if (SetProperty(ref threadFilter, value))
                 {
-                    ((oldValue as IDisposable)!)?.Dispose();
+                    (oldValue as IDisposable)?.Dispose();
                 }
             }
             else
             {
-                ((value as IDisposable)!)?.Dispose();
+                (value as IDisposable)?.Dispose();
             }
         }
     }

@@ -112,7 +112,7 @@ internal class SequenceHoverHandler : ITextViewLifecycleEventSink, IEditorViewPo
     {
         // Get the bounding rectangle for the current hover position
         var mousePosition = Mouse.GetPosition(view.SyntaxEditor);
-        var hitTestResult = ((ITextView)view).SyntaxEditor.HitTest(mousePosition);
+        var hitTestResult = view.SyntaxEditor.HitTest(mousePosition);
 
         var sequenceRange = GetSequenceRange(view, hitTestResult);
 
