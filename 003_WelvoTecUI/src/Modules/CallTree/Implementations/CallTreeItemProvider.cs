@@ -29,8 +29,8 @@ namespace WelvoTec.UI.Modules.CallTree.Implementations
                 var threadFilterTableName = tree.LoadContext.ThreadFilterTable.TableName;
                 // ToList forces the lazy query to run inside the connection invocation, while the
                 // lock is held and the transaction is still open.
-                var reader = await tree.LoadContext.Connection.InvokeAsync(database => GetItemResults(database, parentNodeId, maxSnapshotId, timeRange, threadFilterTableName).ToList(), cancellationToken);
-                return reader
+                var results = await tree.LoadContext.Connection.InvokeAsync(database => GetItemResults(database, parentNodeId, maxSnapshotId, timeRange, threadFilterTableName).ToList(), cancellationToken);
+                return results
                     .Select(r => new CallCallTreeItem(tree, r.Node.Id, this)
                     {
                         CallInfo = r.CallInfo,

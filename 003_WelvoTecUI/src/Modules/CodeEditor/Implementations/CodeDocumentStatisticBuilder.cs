@@ -93,8 +93,8 @@ internal class CodeDocumentStatisticBuilder : ICodeDocumentStatisticBuilder
             throw new InvalidOperationException("DataState must be set.");
         }
 
-        ProfilerTimeTuple elapsedTime = ProfilerTimeTuple.Zero;
-        double hitCount = 0;
+        ProfilerTimeTuple maxLineElapsedTime = ProfilerTimeTuple.Zero;
+        double maxLineHitCount = 0;
 
         // Lines are sorted by number so the statistic lists them top to bottom, whatever order the
         // builders were created in.
@@ -107,12 +107,12 @@ internal class CodeDocumentStatisticBuilder : ICodeDocumentStatisticBuilder
         // example, lines with hit counts 3, 10 and 7 give 10.
         foreach (ICodeLineStatistic lineStatistic in lineStatistics)
         {
-            elapsedTime = ProfilerTimeTuple.Max(elapsedTime, lineStatistic.ElapsedTime);
-            hitCount = Math.Max(hitCount, lineStatistic.HitCount);
+            maxLineElapsedTime = ProfilerTimeTuple.Max(maxLineElapsedTime, lineStatistic.ElapsedTime);
+            maxLineHitCount = Math.Max(maxLineHitCount, lineStatistic.HitCount);
         }
 
-        ProfilerTimeTuple elapsedTimeMax = ProfilerTimeTuple.Zero;
-        double hitCountMax = 0;
+        ProfilerTimeTuple maxSequenceElapsedTime = ProfilerTimeTuple.Zero;
+        double maxSequenceHitCount = 0;
 
         List<ICodeMethodStatistic> methodStatistics = methodStatisticBuilders.Values
             .Select(b => b.ToStatistic())
@@ -122,8 +122,8 @@ internal class CodeDocumentStatisticBuilder : ICodeDocumentStatisticBuilder
         // its own scale independent of line totals.
         foreach (ICodeSequenceStatistic sequenceStatistic in methodStatistics.SelectMany(m => m.SequenceStatistics))
         {
-            elapsedTimeMax = ProfilerTimeTuple.Max(elapsedTimeMax, sequenceStatistic.ElapsedTime.ToTuple());
-            hitCountMax = Math.Max(hitCountMax, sequenceStatistic.HitCount);
+            maxSequenceElapsedTime = ProfilerTimeTuple.Max(maxSequenceElapsedTime, sequenceStatistic.ElapsedTime.ToTuple());
+            maxSequenceHitCount = Math.Max(maxSequenceHitCount, sequenceStatistic.HitCount);
         }
 
         return new CodeDocumentStatistic(
@@ -131,10 +131,10 @@ internal class CodeDocumentStatisticBuilder : ICodeDocumentStatisticBuilder
             HasHitCounts,
             lineStatistics,
             methodStatistics,
-            elapsedTime,
-            elapsedTimeMax,
-            hitCount,
-            hitCountMax,
+            maxLineElapsedTime,
+            maxSequenceElapsedTime,
+            maxLineHitCount,
+            maxSequenceHitCount,
             TotalElapsedTime);
     }
 }

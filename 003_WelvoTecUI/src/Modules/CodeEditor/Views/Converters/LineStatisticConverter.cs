@@ -25,10 +25,10 @@ internal class LineStatisticConverter : IMultiValueConverter
             {
                 // A line without statistics still gets a context, with a null line statistic, so
                 // the template can render an empty state.
-                if (!documentStatistic.TryGetLineStatistic(textViewLine.StartPosition.DisplayLine, out var lnineStat))
-                    lnineStat = null;
+                if (!documentStatistic.TryGetLineStatistic(textViewLine.StartPosition.DisplayLine, out var lineStatistic))
+                    lineStatistic = null;
 
-                return new LineStatisticContext(viewModel, textViewLine, documentStatistic, lnineStat);
+                return new LineStatisticContext(viewModel, textViewLine, documentStatistic, lineStatistic);
             }
         }
 
