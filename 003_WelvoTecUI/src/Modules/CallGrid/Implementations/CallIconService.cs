@@ -48,7 +48,7 @@ internal class CallIconService : ICallIconService
             accessKeys = TypeResourceKeys.Enum;
             semanticsName = Strings.Enum;
         }
-        else if ((type.TypeDefinition.Attributes & TypeAttributes.ClassSemanticsMask) == TypeAttributes.ClassSemanticsMask)
+        else if ((type.TypeDefinition.Attributes & TypeAttributes.ClassSemanticsMask) == TypeAttributes.Interface)
         {
             accessKeys = TypeResourceKeys.Interface;
             semanticsName = Strings.Interface;
@@ -66,9 +66,9 @@ internal class CallIconService : ICallIconService
 
         ResourceKey imageSource;
         string accessName;
-        // Masking with NestedFamORAssem keeps the low visibility bits, the values matched by the
+        // Masking with VisibilityMask keeps the low visibility bits, the values matched by the
         // cases below.
-        switch (type.TypeDefinition.Attributes & TypeAttributes.NestedFamORAssem)
+        switch (type.TypeDefinition.Attributes & TypeAttributes.VisibilityMask)
         {
             case TypeAttributes.NestedPrivate:
                 imageSource = accessKeys.PrivateIcon;
@@ -91,8 +91,8 @@ internal class CallIconService : ICallIconService
                 break;
 
             case TypeAttributes.NestedAssembly:
-            // AnsiClass equals zero, so a masked value of zero is shown as internal.
-            case TypeAttributes.AnsiClass:
+            // NotPublic is zero: a top-level type that is not public, shown as internal.
+            case TypeAttributes.NotPublic:
                 imageSource = accessKeys.InternalIcon;
                 accessName = Strings.InternalAccess;
                 break;
