@@ -1,3 +1,4 @@
+using System.Reflection.Metadata;
 using System.Text;
 using WelvoTec.UI.Modules.CodeEditor.Interfaces;
 
@@ -9,7 +10,7 @@ internal class CodeSequence : ICodeSequence
 	/// A sequence with only an offset is hidden and has no columns.
 	/// </summary>
 	public CodeSequence(int offset)
-		: this(offset, 0xfe_efee, 0xfe_efee, 0, 0, CodeSequenceFlags.Hidden)
+		: this(offset, SequencePoint.HiddenLine, SequencePoint.HiddenLine, 0, 0, CodeSequenceFlags.Hidden)
 	{
 	}
 
