@@ -79,15 +79,16 @@ internal class SessionSaveService : ISessionSaveService
                 {
                     // Any existing database at the target, other than the source itself, is removed
                     // first, so the move or copy does not collide with it.
-                    var samePath = PathHelper.PathEquals(savePath, oldPath);
-                    if (!samePath)
+                    if (!PathHelper.PathEquals(savePath, oldPath))
+                    {
                         ProfilerDatabase.Delete(savePath);
-                    // A temporary file is moved, leaving no copy behind. A saved file is copied,
-                    // so the original stays intact.
-                    if (!samePath && state.DatabaseSource.IsTemporary)
-                        File.Move(oldPath, savePath, overwrite: true);
-                    else if (!samePath)
-                        ProfilerDatabase.Copy(oldPath, savePath);
+                        // A temporary file is moved, leaving no copy behind. A saved file is
+                        // copied, so the original stays intact.
+                        if (state.DatabaseSource.IsTemporary)
+                            File.Move(oldPath, savePath, overwrite: true);
+                        else
+                            ProfilerDatabase.Copy(oldPath, savePath);
+                    }
                     // Reopened with the same object cache, which the ProfilerDatabase setter
                     // requires.
                     return ProfilerDatabase.Open(savePath, state.DatabaseSource.ProfilerDatabase.Objects);
