@@ -38,6 +38,7 @@ public static class ReadingHelpers
         string createTableStatement = "create temporary table " + quotedTableName + " (Id INTEGER PRIMARY KEY NOT NULL)";
         // The table must not already exist, or the create fails before any IDs are inserted.
         connection.ExecuteNonQuery(createTableStatement);
+        string dropTableStatement = "drop table " + quotedTableName;
 
         try
         {
@@ -55,7 +56,7 @@ public static class ReadingHelpers
         catch
         {
             // Drop the table so that a later call with the same name can create it again
-            connection.ExecuteNonQuery("drop table " + quotedTableName);
+            connection.ExecuteNonQuery(dropTableStatement);
             throw;
         }
 
@@ -64,7 +65,6 @@ public static class ReadingHelpers
         {
             // The returned object must be disposed on the same connection, or the temporary table
             // stays until it closes.
-            string dropTableStatement = "drop table " + quotedTableName;
             connection.ExecuteNonQuery(dropTableStatement);
         });
     }
