@@ -40,10 +40,10 @@ namespace WelvoTec.UI.Core.Mvvm
 
         private void Unlock()
         {
-            // The semaphore is released before IsLocked is cleared, so a waiter that takes the
-            // lock right away can have its true value overwritten by false.
-            this.semaphore.Release();
+            // IsLocked is cleared before the semaphore is released, so a waiter that takes the
+            // lock right away keeps its true value.
             this.IsLocked = false;
+            this.semaphore.Release();
         }
 
         /// <inheritdoc/>
