@@ -60,9 +60,8 @@ public static class HighResolutionClock
         {
             var counter = Counter;
             // Example: a counter of 30,000,000 at a frequency of 10,000,000 gives 3.0 seconds.
-            // FromSeconds rounds this to whole milliseconds.
             double seconds = (double)counter / Frequency;
-            return PreciseTimeSpan.FromSeconds(seconds);
+            return PreciseTimeSpan.FromTicks((long)(seconds * PreciseTimeSpan.TicksPerSecond));
         }
     }
 

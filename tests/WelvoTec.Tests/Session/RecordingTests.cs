@@ -189,4 +189,14 @@ public class RecordingTests
             ProfilerDatabase.Delete(path);
         }
     }
+
+    [Fact]
+    public void SessionClock_KeepsTheCounterPrecisionOfTheSessionTimes()
+    {
+        static long Ticks(long counter) => (long)((Int128)counter * PreciseTimeSpan.TicksPerSecond / HighResolutionClock.Frequency);
+        long before = HighResolutionClock.Counter;
+        long time = HighResolutionClock.CounterAsPreciseTimeSpan.Ticks;
+        long after = HighResolutionClock.Counter;
+        Assert.InRange(time, Ticks(before) - 10, Ticks(after) + 10);
+    }
 }
