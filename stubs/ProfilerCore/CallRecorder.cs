@@ -32,7 +32,7 @@ internal sealed class CallRecorder
     /// </summary>
     public Dictionary<string, long> MethodIds { get; } = [];
 
-    private static long Now => (long)((double)HighResolutionClock.Counter * PreciseTimeSpan.TicksPerSecond / HighResolutionClock.Frequency);
+    private static long Now => HighResolutionClock.CounterAsPreciseTimeSpan.Ticks;
 
     public IDisposable Enter(string methodName)
     {
